@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[BindPrefabV("Prefab/Pool/Cell_word_develop")]
+public class Cell_word_develop : PoolBase
+{
+    /// <summary>
+    /// Shows only the index number. It has no word and no input state.
+    /// </summary>
+    public void Init(int index)
+    {
+        Util.Get("text_index").Text.text = index.ToString();
+    }
+}

@@ -1,0 +1,82 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DailyMgr : NormalSingleton<DailyMgr>
+{
+    private int DT_LastLogin = 0;
+    public int DT_CurLogin = 0;
+    // 累计登陆
+    public int Count_sumLogin { get; private set; } = 0;
+    
+    private int _count_lucky = 0;
+    public int Count_Lucky {
+        get {
+            return _count_lucky;
+        }
+        private set {
+            _count_lucky = value;
+            NormalSingleton<DataMgr>.Instance.Set("todayLuckyCount", _count_lucky);
+            EventCenter.Broadcast(EventType.ChangLuckyCount);
+        }
+    }
+    private int _count_duanan = 0;
+    public int Count_Duanan {
+        get {
+            return _count_duanan;
+        }
+        private set {
+            _count_duanan = value;
+            NormalSingleton<DataMgr>.Instance.Set("todayDuanan", _count_duanan);
+        }
+    }
+
+    public void Init() {
+        DailyRefresh();
+    }
+
+    /// <summary>
+    /// DT_CurLogin must be set before this runs. Only equality is checked, so any value different
+    /// from the stored one counts as a new day.
+    /// </summary>
+    public void DailyRefresh() {
+        DT_LastLogin = NormalSingleton<DataMgr>.Instance.Get<int>("DT_LastLogin");
+        if (DT_CurLogin != DT_LastLogin) {
+            Debug.Log($"首次登陆:/本次登录时间：{DT_CurLogin}/上次登录时间：{DT_LastLogin}");
+            ChangeSumLoginCount();
+            DT_LastLogin = DT_CurLogin;
+            NormalSingleton<DataMgr>.Instance.Set("DT_LastLogin", DT_LastLogin);
+            // A new day resets the tries to 10 lucky and 5 duanan. Both setters persist the value,
+            // and the lucky setter also broadcasts ChangLuckyCount.
+            Count_Lucky = 10;
+            Count_Duanan = 5;
+            NormalSingleton<ActivityMgr>.Instance.FirstLogin();
+            
+        }
+        else {
+            Debug.Log($"非首次登陆:/本次登录时间：{DT_CurLogin}/上次登录时间：{DT_LastLogin}");
+            // On the same day the saved counts are restored. The setters write them back unchanged
+            // and broadcast again.
+            Count_Lucky = NormalSingleton<DataMgr>.Instance.Get<int>("todayLuckyCount");
+            Count_Duanan = NormalSingleton<DataMgr>.Instance.Get<int>("todayDuanan");
+        }
+    }
+
+    private void ChangeSumLoginCount() {
+        // Read from storage only on the new-day path. On a same-day start Count_sumLogin stays 0
+        // in memory.
+        Count_sumLogin = NormalSingleton<DataMgr>.Instance.Get<int>("Count_sumLogin");
+        Count_sumLogin++;
+        NormalSingleton<DataMgr>.Instance.Set("Count_sumLogin", Count_sumLogin);
+    }
+
+    public void ChangeLuckyCount() {
+        // Never goes below 0. At 0 nothing is saved or broadcast.
+        if (Count_Lucky > 0)
+            Count_Lucky -= 1;
+    }
+
+    public void ChangeDuananCount() {
+        if (Count_Duanan > 0)
+            Count_Duanan -= 1;
+    }
+}

@@ -1,0 +1,16 @@
+[BindPrefabV("Prefab/View/Normal/ViewACInfo")]
+public class ViewACInfo : ViewBase
+{
+    /// <summary>
+    /// The only button closes the view through the shared back navigation.
+    /// </summary>
+    public override void InitBtn()
+    {
+        Util.Get("btn_close").AddListener(ClickClose);
+    }
+
+    private void ClickClose()
+    {
+        Close();
+    }
+}

@@ -1,0 +1,85 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// 添加查看次数
+/// </summary>
+[BindPrefabV("Prefab/View/Normal/ViewAddFind")]
+public class ViewAddFind : ViewBase
+{
+    #region 初始化
+    public override void InitUI()
+    {
+        Util.Get("node/text_title").Text.text = "次数已用完";
+        Util.Get("node/text_tip").Text.text = "看一个30秒的小视频可获得";
+        Util.Get("node/btn_ad/text_btn").Text.text = "免费获得";
+        Util.Get("node/btn_coin/text_btn").Text.text = "购买次数";
+        // The 300 shown here must match the price checked and deducted in ClickCoin.
+        Util.Get("node/btn_coin/text_coin").Text.text = 300.ToString();
+    }
+    #endregion
+
+    #region 按钮点击事件
+    public override void InitBtn()
+    {
+        Util.Get("node/btn_ad").AddListener(ClickAd);
+        Util.Get("node/btn_coin").AddListener(ClickCoin);
+        Util.Get("node/btn_close").AddListener(ClickClose);
+    }
+    #endregion
+
+    #region 逻辑刷新
+    public override void Init()
+    {
+    }
+    #endregion
+
+    #region 事件监听
+    public override void RegisterEvent()
+    {
+        EventCenter.AddListener(EventType.Ad_AddFind, AddFind);
+    }
+
+    public override void RemoveEvent()
+    {
+        EventCenter.RemoveListener(EventType.Ad_AddFind, AddFind);
+    }
+    #endregion
+
+    #region 按钮点击
+    /// <summary>
+    /// Shared by the coin purchase and the Ad_AddFind reward event. It grants one lookup and closes
+    /// the pop-up.
+    /// </summary>
+    void AddFind()
+    {
+        NormalSingleton<UserMgr>.Instance.FindCount++;
+        Close();
+    }
+
+    void ClickAd()
+    {
+        // No lookup is granted by this call. It only comes when Ad_AddFind is raised.
+        AdMgr.ShowRewardAd("AddFind");
+    }
+
+    void ClickCoin()
+    {
+        // The balance must be more than 300, so exactly 300 is refused.
+        if (NormalSingleton<UserMgr>.Instance.Coin > 300)
+        {
+            NormalSingleton<UserMgr>.Instance.ChangeCoin(-300);
+            AddFind();
+        }
+        else
+        {
+            NormalSingleton<UIMgr>.Instance.ShowTip("元宝不足", 40, 0, Vector3.zero, true);
+        }
+    }
+
+    void ClickClose()
+    {
+        Close();
+    }
+    #endregion
+}
