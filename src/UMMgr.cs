@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class UMMgr
 {
+    public enum GameMode { 猜成语 }
     // 初始化友盟统计
     public static void Init()
     {

@@ -6,7 +6,7 @@ public class UnityToAndroid
     //微信好友分享
     public static void OnWxGroupShareClick()
     {
-        string content = string.Format("挂机养龙就能轻松赚钱，您的好友{0}也在玩，一起来吧");
+        string content = string.Format("挂机养龙就能轻松赚钱，您的好友{0}也在玩，一起来吧", SystemInfo.deviceName);
         // Reaches the current Android activity through UnityPlayer. This works only in an Android
         // build.
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -41,7 +41,7 @@ public class ViewConfirm : ViewBase
                 break;
             case 2:
                 text_count.text = string.Format("体力x{0}", count);
-                NormalSingleton<UserMgr>.Instance.ChangeEnergy(count, false);
+                NormalSingleton<UserMgr>.Instance.ChangeEnergy(count, true);
                 break;
         }
         
