@@ -227,7 +227,6 @@ public class ViewLevel : ViewBase
     /// </summary>
     public void SelectAnswer(int answerIndex)
     {
-        UIMgr.Instance.HideGuide();
         dic_answer_cell[answerIndex] = cur_select;
         dic_cell[cur_select].SelectAnswer(answerIndex, list_answer[answerIndex].word);
     }
