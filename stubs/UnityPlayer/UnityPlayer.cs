@@ -42,6 +42,8 @@ public static class UnityPlayer
                     break;
                 case "quit":
                     return;
+                case "":
+                    break;
                 default:
                     Console.WriteLine("commands: show, click PATH, type PATH TEXT, wait SECONDS, pause, resume, quit");
                     break;

@@ -1,0 +1,107 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+
+/// <summary>
+/// Plays the game as a user does: the player stand-in on a save folder, driven line by line, against
+/// the server stand-in (started once on a free loopback port).
+/// </summary>
+public sealed class Game : IDisposable
+{
+    public static readonly string Root = FindRoot();
+    static readonly Lazy<string> server = new Lazy<string>(StartServer);
+    static readonly StringBuilder serverLog = new StringBuilder();
+
+    public readonly string Save;
+    readonly Process player;
+    readonly StringBuilder log = new StringBuilder();
+
+    public Game(string save = null, bool withServer = true)
+    {
+        Save = save ?? Directory.CreateTempSubdirectory("save-").FullName;
+        ProcessStartInfo info = Start("UnityPlayer.dll");
+        info.Environment["UNITY_DATA_DIR"] = Save;
+        info.Environment["UNITY_WEB_SERVER"] = withServer ? server.Value : "http://127.0.0.1:9";
+        info.RedirectStandardInput = true;
+        player = Process.Start(info);
+        player.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
+        player.BeginErrorReadLine();
+    }
+
+    /// <summary>What the game has logged so far.</summary>
+    public string Log { get { lock (log) return log.ToString(); } }
+
+    public static string ServerLog { get { lock (serverLog) return serverLog.ToString(); } }
+
+    /// <summary>Runs the commands, each followed by its frame; returns what the player printed.</summary>
+    public string Do(params string[] commands)
+    {
+        foreach (string command in commands) player.StandardInput.WriteLine(command);
+        player.StandardInput.WriteLine();
+        player.StandardInput.Flush();
+        StringBuilder output = new StringBuilder();
+        string line;
+        while ((line = player.StandardOutput.ReadLine()) != null && line != "> ") output.AppendLine(line);
+        return output.ToString();
+    }
+
+    public string Show() => Do("show");
+
+    /// <summary>The path of the shown node whose text is exactly text, less its last segments up to the
+    /// node named up.</summary>
+    public static string PathOf(string shown, string text, string up = "")
+    {
+        string path = shown.Split('\n').Select(l => l.TrimEnd('\r')).First(l => l.EndsWith(" = " + text));
+        path = path.Substring(0, path.Length - text.Length - 3);
+        return up == "" ? path : path.Substring(0, path.LastIndexOf("/" + up));
+    }
+
+    public void Dispose()
+    {
+        if (!player.HasExited)
+        {
+            player.StandardInput.WriteLine("quit");
+            player.StandardInput.Flush();
+            if (!player.WaitForExit(10000)) player.Kill();
+        }
+        player.Dispose();
+    }
+
+    static ProcessStartInfo Start(string dll)
+    {
+        ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, dll));
+        info.RedirectStandardOutput = true;
+        info.RedirectStandardError = true;
+        info.UseShellExecute = false;
+        info.WorkingDirectory = Root;
+        info.Environment["UNITY_RESOURCES_DIR"] = Path.Combine(Root, "Resources");
+        return info;
+    }
+
+    static string StartServer()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        ProcessStartInfo info = Start("GameServer.dll");
+        info.Environment["GAME_SERVER_PORT"] = port.ToString();
+        Process p = Process.Start(info);
+        p.OutputDataReceived += (s, e) => { lock (serverLog) serverLog.AppendLine(e.Data); };
+        p.BeginOutputReadLine();
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => p.Kill();
+        for (int i = 0; i < 200 && !ServerLog.Contains("listening"); i++) System.Threading.Thread.Sleep(50);
+        return "http://127.0.0.1:" + port;
+    }
+
+    static string FindRoot()
+    {
+        DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(dir.FullName, "Resources"))) dir = dir.Parent;
+        return dir.FullName;
+    }
+}
