@@ -32,6 +32,15 @@ public sealed class Game : IDisposable
         player.BeginErrorReadLine();
     }
 
+    /// <summary>A new save folder holding the given PlayerPrefs ints, e.g. ("GameLv", 12).</summary>
+    public static string SaveWith(params (string key, int value)[] ints)
+    {
+        string save = Directory.CreateTempSubdirectory("save-").FullName;
+        File.WriteAllText(Path.Combine(save, "PlayerPrefs.json"),
+            "{\"ints\":{" + string.Join(",", ints.Select(i => "\"" + i.key + "\":" + i.value)) + "}}");
+        return save;
+    }
+
     /// <summary>What the game has logged so far.</summary>
     public string Log { get { lock (log) return log.ToString(); } }
 

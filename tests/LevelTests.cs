@@ -1,4 +1,3 @@
-using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -27,6 +26,9 @@ public class LevelTests
             Assert.Contains("点击\"", shown);
             SolveFirstLevel(game);
         }
-        File.WriteAllText(Path.Combine(Directory.CreateTempSubdirectory().FullName, "x"), "");
+        using (Game game = new Game(Game.SaveWith(("GameLv", 3))))
+        {
+            Assert.Contains("ViewHome(Clone)/node_bottom/btn_level [button]", game.Show());
+        }
     }
 }
