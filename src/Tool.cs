@@ -18,12 +18,14 @@ public static class Tool
         return new Color((rgb >> 16 & 255) / 255f, (rgb >> 8 & 255) / 255f, (rgb & 255) / 255f);
     }
 
+    private static readonly int startTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - (int)Time.realtimeSinceStartup;
+
     /// <summary>
-    /// 当前时间戳（秒）
+    /// 当前时间戳（秒）：启动时的时间戳加启动以来的秒数（Time.realtimeSinceStartup）
     /// </summary>
     public static int GetCurTime()
     {
-        return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        return startTime + (int)Time.realtimeSinceStartup;
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public class UserMgr : NormalSingleton<UserMgr>
     public int skipAdCount;
     public int skipAdCount_guess;
     /// <summary>
-    /// 红包关闭后去向：0-无，1-ViewEnd，2-ViewEndGuess，3-短暗语奖励
+    /// 红包关闭后去向：0-无，1-ViewEnd，2-ViewEndGuess，3-断案奖励
     /// </summary>
     public int redEndState;
     public int LuckyRed;
@@ -166,13 +166,12 @@ public class UserMgr : NormalSingleton<UserMgr>
     #endregion
 
     #region 体力
-    // Energy_FullTime is the time stamp when energy is full again. The clock is the time stamp at
-    // start plus realtimeSinceStartup, so it follows the frames the engine runs.
-    private int startTime = Tool.GetCurTime() - (int)Time.realtimeSinceStartup;
-
+    /// <summary>
+    /// Energy_FullTime为体力回满的时间戳
+    /// </summary>
     private int EnergyRemainTime
     {
-        get { return Mathf.Max(DataMgr.Instance.Get<int>(DataKey.RES_ENERGY_FULL_TIME) - startTime - (int)Time.realtimeSinceStartup, 0); }
+        get { return Mathf.Max(DataMgr.Instance.Get<int>(DataKey.RES_ENERGY_FULL_TIME) - Tool.GetCurTime(), 0); }
     }
 
     public int Energy
@@ -190,7 +189,7 @@ public class UserMgr : NormalSingleton<UserMgr>
 
     public void ChangeEnergy(int count, bool isAdd)
     {
-        int fullTime = startTime + (int)Time.realtimeSinceStartup + EnergyRemainTime + (isAdd ? -count : count) * ENERGY_CD;
+        int fullTime = Tool.GetCurTime() + EnergyRemainTime + (isAdd ? -count : count) * ENERGY_CD;
         DataMgr.Instance.Set(DataKey.RES_ENERGY_FULL_TIME, fullTime);
         EventCenter.Broadcast(EventType.ChangeEnergy);
     }

@@ -52,6 +52,8 @@ public class ViewLevel : ViewBase
     /// </summary>
     public void RefreshData()
     {
+        // Pooled tiles still hear ClickTip; marked used, a tip no longer clicks them.
+        list_answer?.ForEach(answer => answer.isUsed = true);
         EventCenter.Broadcast(EventType.JoinPool);
         dataLevel = ConfigDataMgr.Instance.GetLvData();
         queue_confirm_index.Clear();

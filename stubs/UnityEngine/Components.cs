@@ -1,5 +1,4 @@
 // Stand-in for Unity's engine (no drawing, no sound): assets, Canvas, CanvasGroup, Camera, AudioSource, Renderer, ParticleSystem.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -27,18 +26,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, int> m_Values = new Dictionary<string, int>();
-
         public Material(Shader shader) { name = shader.name; }
-
-        public Material(Material source)
-        {
-            name = source.name;
-            m_Values = new Dictionary<string, int>(source.m_Values);
-        }
-
-        public void SetInt(string property, int value) => m_Values[property] = value;
-        public int GetInt(string property) => m_Values.TryGetValue(property, out var v) ? v : 0;
+        public Material(Material source) { name = source.name; }
     }
 
     public class Canvas : Behaviour
@@ -61,19 +50,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5;
-        public float fieldOfView { get; set; } = 60;
-
-        // Screen pixels (Screen.width x Screen.height) to a ray from this camera.
-        public Ray ScreenPointToRay(Vector3 pos)
-        {
-            float aspect = (float)Screen.width / Screen.height, x = pos.x / Screen.width * 2 - 1, y = pos.y / Screen.height * 2 - 1;
-            Quaternion r = transform.rotation;
-            if (orthographic) return new Ray(transform.position + r * new Vector3(x * orthographicSize * aspect, y * orthographicSize), r * Vector3.forward);
-            float tan = (float)System.Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
-            return new Ray(transform.position, r * new Vector3(x * tan * aspect, y * tan, 1));
-        }
     }
 
     public class AudioSource : Behaviour
@@ -94,10 +70,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public int sortingOrder { get; set; }
-    }
-
-    public class MeshRenderer : Renderer
-    {
     }
 
     public class ParticleSystemRenderer : Renderer

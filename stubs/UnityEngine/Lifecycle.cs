@@ -197,10 +197,10 @@ namespace UnityEngine
             coroutines.RemoveAll(match);
         }
 
-        // Runs the coroutine to its next yield and records what it waits for.
+        // Runs the coroutine to its next yield and records what it waits for; once stopped it goes no further.
         static void Step(Coroutine c)
         {
-            while (c.m_Stack.Count > 0)
+            while (c.m_Stack.Count > 0 && !c.m_Done)
             {
                 var top = c.m_Stack.Peek();
                 bool more;
@@ -244,22 +244,18 @@ namespace UnityEngine
         public static int frameCount { get; internal set; }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public virtual bool isDone => true;
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour m_Owner;
         internal string m_Name;

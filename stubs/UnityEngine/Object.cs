@@ -47,7 +47,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => Prefab.Clone(original, null, true);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Prefab.Clone(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => Prefab.Clone(original, parent, worldPositionStays);
     }
 
     public class Component : Object
@@ -92,7 +91,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineLoop.invokes.Add(new EngineLoop.Invocation { owner = this, name = methodName, due = Time.t + time, repeat = repeatRate });
         public void CancelInvoke() => EngineLoop.invokes.RemoveAll(i => i.owner == this);
-        public void CancelInvoke(string methodName) => EngineLoop.invokes.RemoveAll(i => i.owner == this && i.name == methodName);
     }
 
     public sealed class GameObject : Object

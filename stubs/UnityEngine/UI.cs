@@ -12,11 +12,7 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public abstract class UnityEventBase
-    {
-    }
-
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent
     {
         readonly List<UnityAction> m_Calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => m_Calls.Add(call);
@@ -27,7 +23,7 @@ namespace UnityEngine.Events
         }
     }
 
-    public class UnityEvent<T0> : UnityEventBase
+    public class UnityEvent<T0>
     {
         readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => m_Calls.Add(call);
@@ -110,7 +106,7 @@ namespace UnityEngine.UI
         public void SetNativeSize()
         {
             if (!overrideSprite) return;
-            rectTransform.anchorMax = rectTransform.anchorMin;
+            rectTransform.m_AnchorMax = rectTransform.m_AnchorMin;
             rectTransform.sizeDelta = overrideSprite.rect.size;
         }
     }
@@ -122,11 +118,7 @@ namespace UnityEngine.UI
         public int fontSize { get; set; } = 14;
     }
 
-    public class Selectable : UIBehaviour
-    {
-    }
-
-    public class Button : Selectable
+    public class Button : UIBehaviour
     {
         public class ButtonClickedEvent : UnityEvent
         {
@@ -135,7 +127,7 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
     }
 
-    public class InputField : Selectable
+    public class InputField : UIBehaviour
     {
         public class OnChangeEvent : UnityEvent<string>
         {
@@ -157,7 +149,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable
+    public class Toggle : UIBehaviour
     {
     }
 
@@ -165,7 +157,7 @@ namespace UnityEngine.UI
     {
     }
 
-    public class Slider : Selectable
+    public class Slider : UIBehaviour
     {
     }
 
@@ -240,12 +232,6 @@ namespace UnityEngine.UI
             if (e == null)
             {
                 var m = new Material(baseMat) { name = $"Stencil Id:{stencilID}, Op:{operation}, Comp:{compareFunction}, WriteMask:{writeMask}, ReadMask:{readMask}, ColorMask:{colorWriteMask} ({baseMat.name})" };
-                m.SetInt("_Stencil", stencilID);
-                m.SetInt("_StencilOp", (int)operation);
-                m.SetInt("_StencilComp", (int)compareFunction);
-                m.SetInt("_StencilReadMask", readMask);
-                m.SetInt("_StencilWriteMask", writeMask);
-                m.SetInt("_ColorMask", (int)colorWriteMask);
                 entries.Add(e = new Entry { key = key, material = m });
             }
             e.count++;
@@ -274,7 +260,6 @@ namespace UnityEngine.UI
         readonly List<int> m_Indices = new List<int>();
 
         public int currentVertCount => m_Verts.Count;
-        public int currentIndexCount => m_Indices.Count;
 
         public void Clear()
         {
@@ -283,8 +268,6 @@ namespace UnityEngine.UI
         }
 
         public void PopulateUIVertex(ref UIVertex vertex, int i) => vertex = m_Verts[i];
-        public void AddVert(UIVertex v) => m_Verts.Add(v);
-        public void AddTriangle(int idx0, int idx1, int idx2) => m_Indices.AddRange(new[] { idx0, idx1, idx2 });
 
         public void AddUIVertexStream(List<UIVertex> verts, List<int> indices)
         {
@@ -313,23 +296,13 @@ namespace UnityEngine
 {
     public static class RectTransformUtility
     {
+        // No camera renders the UI (an overlay canvas): the screen point is cast straight along z onto the rect's plane.
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam = null)
         {
-            return ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var local) && rect.rect.Contains(local);
-        }
-
-        // Casts the screen point onto the rect's plane (straight along z without a camera) and returns it in the rect's space.
-        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
-        {
-            localPoint = Vector2.zero;
-            Ray ray = cam ? cam.ScreenPointToRay(screenPoint) : new Ray(new Vector3(screenPoint.x, screenPoint.y, -100), Vector3.forward);
-            Vector3 normal = rect.rotation * Vector3.forward;
-            float along = Vector3.Dot(ray.direction, normal);
-            if (Mathf.Abs(along) < 1e-6f) return false;
-            float dist = Vector3.Dot(rect.position - ray.origin, normal) / along;
-            if (dist < 0) return false;
-            localPoint = rect.InverseTransformPoint(ray.GetPoint(dist));
-            return true;
+            Vector3 normal = rect.rotation * Vector3.forward, p = screenPoint;
+            if (Mathf.Abs(normal.z) < 1e-6f) return false;
+            p.z = Vector3.Dot(rect.position - p, normal) / normal.z;
+            return rect.rect.Contains(rect.InverseTransformPoint(p));
         }
     }
 }

@@ -9,7 +9,11 @@ public static class UnityPlayer
 {
     public static void Main()
     {
-        new GameObject("LaunchGame").AddComponent<LaunchGame>();
+        // The start scene: one GameObject with LaunchGame, carrying the audio manager so that the
+        // saved sound settings are read before the first tap.
+        GameObject scene = new GameObject("LaunchGame");
+        scene.AddComponent<AudioMgr>();
+        scene.AddComponent<LaunchGame>();
         EngineLoop.Frame();
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -22,8 +26,10 @@ public static class UnityPlayer
                     Show(NormalSingleton<UIMgr>.Instance.ViewParent, "");
                     break;
                 case "click":
-                    Button button = Find(words[1])?.GetComponent<Button>();
-                    if (button == null) Console.WriteLine("no button at " + words[1]);
+                    // The path is the rest of the line: node names may hold spaces ("Scroll View").
+                    string path = line.Trim().Substring(6);
+                    Button button = Find(path)?.GetComponent<Button>();
+                    if (button == null) Console.WriteLine("no button at " + path);
                     else button.onClick.Invoke();
                     break;
                 case "type":

@@ -1,0 +1,63 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class HeroTests
+{
+    const string Find = "ViewFind(Clone)/node/";
+
+    /// <summary>Whether the game logs text within a second (the log is read apart from the output).</summary>
+    static bool Logged(Game game, string text)
+    {
+        for (int i = 0; i < 20 && !game.Log.Contains(text); i++) System.Threading.Thread.Sleep(50);
+        return game.Log.Contains(text);
+    }
+
+    [Fact]
+    public void NoDrawLeftBuysOneThenTheDrawRevealsAHeroCountedInTheHeroList()
+    {
+        using (Game game = new Game(Game.SaveWith(("GameLv", 20), ("Coin", 500))))
+        {
+            game.Do("click ViewHome(Clone)/node_bottom/btn_find", "click " + Find + "btn_confirm");
+            string shown = game.Show();
+            Assert.Contains(Find + "text_count = 剩余点将次数：0", shown);
+            Assert.Contains("ViewAddFind(Clone)/node/text_title = 次数已用完", shown);
+            game.Do("click ViewAddFind(Clone)/node/btn_coin");
+            shown = game.Show();
+            Assert.Contains(Find + "text_count = 剩余点将次数：1", shown);
+            Assert.Contains("NodeRes/node_coin/text_coinCount = 200", shown);
+            Assert.DoesNotContain("ViewAddFind(Clone)", shown);
+            game.Do("click " + Find + "btn_confirm", "wait 2.5");
+            shown = game.Show();
+            Assert.Contains(Find + "text_count = 剩余点将次数：0", shown);
+            string hero = Regex.Match(shown, @"ViewFindConfirm\(Clone\)/node/text_name = (\S+)").Groups[1].Value;
+            Assert.NotEqual("", hero);
+            Assert.True(Logged(game, "Armature effect plays newAnimation x1"));
+            game.Do("click ViewFindConfirm(Clone)/node/btn_confirm", "wait 0.5");
+            shown = game.Show();
+            Assert.Contains("/Cell_hero(Clone)", shown);
+            Assert.Contains("/text_name = " + hero + "1/8", shown);
+            Assert.DoesNotContain("ViewFindConfirm(Clone)", shown);
+        }
+    }
+
+    [Fact]
+    public void AddFindRefusesExactly300CoinsGrantsADrawForAnAdAndAPressDuringTheShakeIsIgnored()
+    {
+        using (Game game = new Game(Game.SaveWith(("GameLv", 20), ("Coin", 300))))
+        {
+            game.Do("click ViewHome(Clone)/node_bottom/btn_find", "click " + Find + "btn_confirm", "click ViewAddFind(Clone)/node/btn_coin");
+            string shown = game.Show();
+            Assert.Contains("UITip/text_show = 元宝不足", shown);
+            Assert.Contains("NodeRes/node_coin/text_coinCount = 300", shown);
+            Assert.Contains(Find + "text_count = 剩余点将次数：0", shown);
+            game.Do("click ViewAddFind(Clone)/node/btn_ad", "wait 0.5");
+            shown = game.Show();
+            Assert.Contains(Find + "text_count = 剩余点将次数：1", shown);
+            Assert.DoesNotContain("ViewAddFind(Clone)", shown);
+            game.Do("click " + Find + "btn_confirm", "click " + Find + "btn_confirm", "click " + Find + "btn_close");
+            shown = game.Show();
+            Assert.Contains(Find + "text_count = 剩余点将次数：0", shown);
+            Assert.DoesNotContain("ViewAddFind(Clone)", shown);
+        }
+    }
+}
