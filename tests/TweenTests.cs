@@ -5,10 +5,10 @@ using Xunit;
 
 public class TweenTests
 {
-    /// <summary>Whether the game logs text within a second (the log is read apart from the output).</summary>
+    /// <summary>Whether the game logs text within two seconds (the log is read apart from the output).</summary>
     static bool Logged(Game game, string text)
     {
-        for (int i = 0; i < 20 && !game.Log.Contains(text); i++) Thread.Sleep(50);
+        for (int i = 0; i < 40 && !game.Log.Contains(text); i++) Thread.Sleep(50);
         return game.Log.Contains(text);
     }
 

@@ -71,6 +71,8 @@ namespace UnityEngine
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
+            // As in Unity, the same parent leaves the sibling order as it is.
+            if (ReferenceEquals(m_Parent, p ? p : null)) return;
             GameObject g = gameObject;
             bool was = g.activeInHierarchy;
             Vector3 wp = position, ws = lossyScale;
