@@ -21,7 +21,7 @@ public class AdTests
             string shown = game.Show();
             Assert.Contains("ViewHome(Clone)/NodeRes/node_energy/text_energyCount = 20", shown);
             Assert.DoesNotContain("ViewAddEnergy(Clone)/node", shown);
-            Assert.True(EndTests.Logged(game, "Developer onRewardedVideoAdPlayFail"));
+            Assert.True(game.Logged("Developer onRewardedVideoAdPlayFail"));
             Assert.Equal(1, Count(game, "ATRewardedVideo plays"));
             Assert.Equal(1, Count(game, "BrabevoEventADS(0, 2, AddEnergy)"));
         }
@@ -33,17 +33,17 @@ public class AdTests
         using (Game game = new Game(Game.SaveWith(("GameLv", 3), ("Tip", 30), ("redAdCount", 1))))
         {
             EndTests.Solve(game);
-            Assert.True(EndTests.Logged(game, "ATBannerAd YOUR_BANNER_PLACEMENT_ID shown at 0,1217 size 750x117"));
+            Assert.True(game.Logged("ATBannerAd YOUR_BANNER_PLACEMENT_ID shown at 0,1217 size 750x117"));
             game.Do("click " + Red + "node_sealed/img_close", "wait 1.5");
-            Assert.True(EndTests.Logged(game, "ATNativeAd YOUR_NATIVE_PLACEMENT_ID shown at 50,751 size 650x717"));
+            Assert.True(game.Logged("ATNativeAd YOUR_NATIVE_PLACEMENT_ID shown at 50,751 size 650x717"));
             game.Do("click " + End + "node/btn_next", "wait 0.5");
-            Assert.True(EndTests.Logged(game, "ATBannerAd YOUR_BANNER_PLACEMENT_ID shown again"));
+            Assert.True(game.Logged("ATBannerAd YOUR_BANNER_PLACEMENT_ID shown again"));
             Assert.DoesNotContain("ATInterstitialAd shows", game.Log);
 
             EndTests.Solve(game);
             game.Do("click " + Red + "node_sealed/img_close", "wait 1.5", "click " + End + "NodeEvent/node/btn_close", "click " + End + "node/btn_back", "wait 0.5");
-            Assert.True(EndTests.Logged(game, "ATInterstitialAd shows YOUR_INTER_PLACEMENT_ID"));
-            Assert.True(EndTests.Logged(game, "Developer onInterstitialAdClose"));
+            Assert.True(game.Logged("ATInterstitialAd shows YOUR_INTER_PLACEMENT_ID"));
+            Assert.True(game.Logged("Developer onInterstitialAdClose"));
             Assert.Contains("ViewHome(Clone)/node_bottom/btn_level [button]", game.Show());
         }
     }
@@ -73,10 +73,10 @@ public class AdTests
             game.Do("wait 0.5", "pause");
             Assert.True(System.Threading.SpinWait.SpinUntil(() => Game.ServerLog.Contains("&gold=4321&level=3&"), 5000));
             game.Do("wait 11", "resume");
-            Assert.True(EndTests.Logged(game, "currentActivity.kaiping()"));
+            Assert.True(game.Logged("currentActivity.kaiping()"));
             game.Do("pause", "wait 5", "resume");
             game.Do("click ViewHome(Clone)/NodeRes/node_energy", "click ViewAddEnergy(Clone)/node/btn_ad", "wait 0.5", "pause", "wait 11", "resume");
-            Assert.True(EndTests.Logged(game, "BrabevoEventADS(0, 2, AddEnergy)"));
+            Assert.True(game.Logged("BrabevoEventADS(0, 2, AddEnergy)"));
             game.Do("pause", "wait 11", "resume");
             Assert.True(System.Threading.SpinWait.SpinUntil(() => Count(game, "进入前台") == 4, 2000));
             Assert.Equal(2, Count(game, "currentActivity.kaiping()"));

@@ -10,22 +10,10 @@ public class DuananTests
     static readonly string[] Idioms = Regex.Matches(File.ReadAllText(Path.Combine(Game.Root, "Resources", "Config", "duanan.json")),
         "\"Idiom\":\"(.{4})\"").Select(m => m.Groups[1].Value).ToArray();
 
-    /// <summary>A game on a new save at this level, once the day's counts came with the config server's answer.</summary>
-    internal static Game Started(int level)
-    {
-        Game game = new Game(Game.SaveWith(("GameLv", level)));
-        for (int i = 0; i < 200 && !game.Log.Contains("登陆:"); i++)
-        {
-            Thread.Sleep(25);
-            game.Do();
-        }
-        return game;
-    }
-
     /// <summary>Opens duanan from home at level 12 and starts a round.</summary>
     static Game Play()
     {
-        Game game = Started(12);
+        Game game = new Game(Game.SaveWith(("GameLv", 12)));
         game.Do("click ViewHome(Clone)/node_bottom/btn_duanan", "click " + V + "node_normal/btn_play");
         return game;
     }
@@ -41,19 +29,12 @@ public class DuananTests
         return With(Shown(firstRight ? "answer1/text_cell" : "answer2/text_cell"));
     }
 
-    /// <summary>Runs the commands, then shows.</summary>
-    internal static string After(Game game, params string[] commands)
-    {
-        game.Do(commands);
-        return game.Show();
-    }
-
     static int Time(string shown) => int.Parse(Regex.Match(shown, "text_time = (\\d+)").Groups[1].Value);
 
     [Fact]
     public void TwentyOneRightAnswersSpendOneTryAndGiveAReward()
     {
-        using (Game game = Started(12))
+        using (Game game = new Game(Game.SaveWith(("GameLv", 12))))
         {
             game.Do("click ViewHome(Clone)/node_bottom/btn_duanan");
             Assert.Contains(V + "node_normal/text_count = 今天还剩5次断案机会", game.Show());
@@ -78,16 +59,16 @@ public class DuananTests
         {
             string idiom = Answer(game, false);
             int time = Time(game.Show());
-            string shown = After(game, "wait 3");
+            string shown = game.After("wait 3");
             Assert.Contains("ViewDuananFalse(Clone)/node/text_idiom = " + idiom, shown);
             Assert.Contains("ViewDuananFalse(Clone)/node/text_desc = ", shown);
             Assert.Equal(time, Time(shown));
-            shown = After(game, "click ViewDuananFalse(Clone)/node/btn_ad", "wait 3");
+            shown = game.After("click ViewDuananFalse(Clone)/node/btn_ad", "wait 3");
             Assert.DoesNotContain("ViewDuananFalse", shown);
             Assert.Contains(V + "node_play/img_barbg/img_point/text_bar = 1/21", shown);
             Assert.InRange(Time(shown), time - 4, time - 2);
             Answer(game, false);
-            shown = After(game, "click ViewDuananFalse(Clone)/node/btn_giveup");
+            shown = game.After("click ViewDuananFalse(Clone)/node/btn_giveup");
             Assert.DoesNotContain("ViewDuananFalse", shown);
             Assert.Contains(V + "node_normal/text_count = 今天还剩4次断案机会", shown);
         }
@@ -99,9 +80,9 @@ public class DuananTests
         using (Game game = Play())
         {
             Answer(game, true);
-            string shown = After(game, "wait 120");
+            string shown = game.After("wait 120");
             Assert.Contains("ViewDuananTimeOut(Clone)/node/text_count = 时间到！本次答对1题", shown);
-            shown = After(game, "click ViewDuananTimeOut(Clone)/node/btn_confirm");
+            shown = game.After("click ViewDuananTimeOut(Clone)/node/btn_confirm");
             Assert.DoesNotContain("ViewDuananTimeOut", shown);
             Assert.Contains(V + "node_normal/text_count = 今天还剩4次断案机会", shown);
         }
@@ -110,9 +91,9 @@ public class DuananTests
     [Fact]
     public void DuananIsLockedBelowLevelTenAndGivesFiveRoundsADay()
     {
-        using (Game game = Started(9))
+        using (Game game = new Game(Game.SaveWith(("GameLv", 9))))
         {
-            string shown = After(game, "click ViewHome(Clone)/node_bottom/btn_duanan");
+            string shown = game.After("click ViewHome(Clone)/node_bottom/btn_duanan");
             Assert.Contains("UITip/text_show = 完成答题<color=#f14736>10</color>关后解锁", shown);
             Assert.DoesNotContain(V, shown);
         }

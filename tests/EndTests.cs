@@ -16,28 +16,10 @@ public class EndTests
         string shown = "";
         for (int i = 0; i < 30 && !shown.Contains(Red + "node_sealed/img_open"); i++)
         {
-            shown = After(game, "click ViewLevel(Clone)/btn_tips", "wait 0.3");
+            shown = game.After("click ViewLevel(Clone)/btn_tips", "wait 0.3");
         }
         return shown;
     }
-
-    /// <summary>Runs the commands, then shows.</summary>
-    static string After(Game game, params string[] commands)
-    {
-        game.Do(commands);
-        return game.Show();
-    }
-
-    /// <summary>Lets game time pass until the shown screen holds text (web answers come in real time).</summary>
-    public static string Until(Game game, string text)
-    {
-        string shown = "";
-        for (int i = 0; i < 100 && !shown.Contains(text); i++) shown = After(game, "wait 0.1");
-        return shown;
-    }
-
-    /// <summary>Whether the game logs text within two seconds (its log is read as it comes).</summary>
-    public static bool Logged(Game game, string text) => SpinWait.SpinUntil(() => game.Log.Contains(text), 2000);
 
     [Fact]
     public void LevelEndPaysCoinsListsIdiomsExplainsOneAndGoesOn()
@@ -45,7 +27,7 @@ public class EndTests
         using (Game game = new Game(Game.SaveWith(("GameLv", 3), ("Tip", 30), ("redAdCount", 1))))
         {
             Solve(game);
-            string shown = After(game, "click " + Red + "node_sealed/img_close", "wait 1.5");
+            string shown = game.After("click " + Red + "node_sealed/img_close", "wait 1.5");
             Assert.Contains(End + "node/text_lv = 第4关", shown);
             Assert.Contains(End + "node/text_tip = 还差1关可以晋升", shown);
             Assert.Contains(End + "node/img_barbg/text_bar1 = 第5关", shown);
@@ -54,12 +36,12 @@ public class EndTests
             Assert.Contains(End + "NodeRes/node_coin/text_coinCount = 8", shown);
 
             game.Do("click " + Cells + "Cell_idiomInfo(Clone)");
-            shown = Until(game, "ViewIdiom(Clone)/text_desc");
+            shown = game.Until("ViewIdiom(Clone)/text_desc");
             Assert.Contains("ViewIdiom(Clone)/node_char/img0/text_pinyin = yī", shown);
             Assert.Contains("ViewIdiom(Clone)/node_char/img3/text_wenzi = 里", shown);
             Assert.Contains("ViewIdiom(Clone)/text_desc = 原指马跑得很快，后形容进展极快。\\n《庄子·秋水》", shown);
 
-            shown = After(game, "click ViewIdiom(Clone)/btn_close", "click " + End + "node/btn_next", "wait 0.5");
+            shown = game.After("click ViewIdiom(Clone)/btn_close", "click " + End + "node/btn_next", "wait 0.5");
             Assert.Contains("ViewLevel(Clone)/node_top/text_lv = 第5关", shown);
             Assert.Contains("ViewLevel(Clone)/NodeRes/node_energy/text_energyCount = 18", shown);
             Assert.DoesNotContain(End, shown);
@@ -73,11 +55,11 @@ public class EndTests
         using (Game game = new Game(Game.SaveWith(("GameLv", 4), ("Tip", 30), ("redAdCount", 1), ("Energy_FullTime", now + 19 * 300))))
         {
             Solve(game);
-            string shown = After(game, "click " + Red + "node_sealed/img_close", "wait 1.5");
+            string shown = game.After("click " + Red + "node_sealed/img_close", "wait 1.5");
             Assert.Contains(End + "NodeEvent/node/text_tip = 返回首页可以晋升", shown);
             Assert.Contains(End + "node/btn_back/img_back/text_back = 可晋升", shown);
 
-            shown = After(game, "click " + End + "NodeEvent/node/btn_close", "click " + End + "node/btn_next", "wait 0.5");
+            shown = game.After("click " + End + "NodeEvent/node/btn_close", "click " + End + "node/btn_next", "wait 0.5");
             Assert.DoesNotContain(End + "NodeEvent", shown);
             Assert.Contains("ViewAddEnergy(Clone)/node/btn_ad [button]", shown);
             Assert.DoesNotContain("ViewLevel(Clone)/node_top", shown);
@@ -86,10 +68,10 @@ public class EndTests
         using (Game game = new Game(Game.SaveWith(("GameLv", 2), ("Tip", 30), ("redAdCount", 1))))
         {
             Solve(game);
-            string shown = After(game, "click " + Red + "node_sealed/img_close", "wait 2");
+            string shown = game.After("click " + Red + "node_sealed/img_close", "wait 2");
             Assert.Contains(End + "node/text_lv = 第3关", shown);
             Assert.DoesNotContain(End + "NodeEvent", shown);
-            Assert.True(Logged(game, "Armature dianjiang_end plays Sprite"));
+            Assert.True(game.Logged("Armature dianjiang_end plays Sprite"));
         }
     }
 
@@ -100,10 +82,10 @@ public class EndTests
         {
             Solve(game);
             game.Do("click " + Red + "node_sealed/img_close", "wait 1.5", "click " + Cells + "Cell_idiomInfo(Clone)#1");
-            string shown = Until(game, "UITip/text_show = 网络异常");
+            string shown = game.Until("UITip/text_show = 网络异常");
             Assert.Contains("UITip/text_show = 网络异常", shown);
             Assert.DoesNotContain("text_pinyin", shown);
-            shown = After(game, "click ViewIdiom(Clone)/btn_close", "click " + End + "node/btn_next", "wait 0.5");
+            shown = game.After("click ViewIdiom(Clone)/btn_close", "click " + End + "node/btn_next", "wait 0.5");
             Assert.Contains("ViewLevel(Clone)/node_top/text_lv = 第5关", shown);
         }
     }
@@ -114,27 +96,27 @@ public class EndTests
         using (Game game = new Game(Game.SaveWith(("GameLv", 3), ("Tip", 30))))
         {
             Solve(game);
-            string shown = After(game, "click " + Red + "node_sealed/img_open");
+            string shown = game.After("click " + Red + "node_sealed/img_open");
             string first = Regex.Match(shown, Regex.Escape(Red) + @"node_open/text_red = ([\d.]+)元").Groups[1].Value;
             Assert.NotEqual("0", first);
             Assert.Contains(Red + "node_open/text_red_cur = " + first + "元", shown);
             Assert.Contains("ViewLevel(Clone)/NodeRedBtn/img_money/text_red = " + first + "元", shown);
             Assert.DoesNotContain("ATRewardedVideo plays", game.Log);
 
-            shown = After(game, "click " + Red + "node_open/btn_cliamAgain", "wait 0.5");
+            shown = game.After("click " + Red + "node_open/btn_cliamAgain", "wait 0.5");
             string total = Regex.Match(shown, Regex.Escape(Red) + @"node_open/text_red = ([\d.]+)元").Groups[1].Value;
             string again = Regex.Match(shown, Regex.Escape(Red) + @"node_open/text_red_cur = ([\d.]+)元").Groups[1].Value;
-            Assert.True(Logged(game, "ATRewardedVideo plays"));
+            Assert.True(game.Logged("ATRewardedVideo plays"));
             Assert.Equal(decimal.Parse(first) + decimal.Parse(again), decimal.Parse(total));
 
-            shown = After(game, "click " + Red + "node_open/btn_tixian");
+            shown = game.After("click " + Red + "node_open/btn_tixian");
             Assert.Contains("ViewWallet(Clone)/node_top/text_red_count = " + total, shown);
             Assert.DoesNotContain(Red, shown);
-            shown = After(game, "click ViewWallet(Clone)/btn_claim", "click ViewWallet(Clone)/node_top/btn_img_txjilu");
+            shown = game.After("click ViewWallet(Clone)/btn_claim", "click ViewWallet(Clone)/node_top/btn_img_txjilu");
             Assert.Contains("UITip/text_show = 您的余额不足", shown);
             Assert.Contains("ViewTiXianJiLu(Clone)/panel/node_empty/text_01 = 哎呀，还没有相关数据哟~", shown);
 
-            shown = After(game, "click ViewTiXianJiLu(Clone)/panel/btn_img_close", "click ViewWallet(Clone)/node_top/btn_img_close");
+            shown = game.After("click ViewTiXianJiLu(Clone)/panel/btn_img_close", "click ViewWallet(Clone)/node_top/btn_img_close");
             Assert.Contains(End + "node/text_lv = 第4关", shown);
             Assert.DoesNotContain("ViewWallet(Clone)/node_top", shown);
         }
@@ -145,16 +127,16 @@ public class EndTests
     {
         using (Game game = new Game(Game.SaveWith(("GameLv", 3), ("Red", 1234), ("redAdCount", 1))))
         {
-            string shown = After(game, "click ViewHome(Clone)/node_bottom/btn_level", "wait 0.5", "click ViewLevel(Clone)/NodeRedBtn");
+            string shown = game.After("click ViewHome(Clone)/node_bottom/btn_level", "wait 0.5", "click ViewLevel(Clone)/NodeRedBtn");
             Assert.DoesNotContain("NodeRedBtn/img_money", shown);
             Assert.Contains(Red + "node_sealed/img_open [button]", shown);
-            shown = After(game, "click " + Red + "node_sealed/img_open");
+            shown = game.After("click " + Red + "node_sealed/img_open");
             string cur = Regex.Match(shown, Regex.Escape(Red) + @"node_open/text_red_cur = ([\d.]+)元").Groups[1].Value;
             Assert.Contains(Red + "node_open/text_red = " + (12.34m + decimal.Parse(cur)).ToString("0.##") + "元", shown);
-            Assert.True(Logged(game, "ATRewardedVideo plays"));
+            Assert.True(game.Logged("ATRewardedVideo plays"));
 
             // Once opened, the button shows the balance and reopens the packet open.
-            shown = After(game, "click " + Red + "node_open/img_close", "click ViewLevel(Clone)/NodeRedBtn");
+            shown = game.After("click " + Red + "node_open/img_close", "click ViewLevel(Clone)/NodeRedBtn");
             Assert.Contains("ViewLevel(Clone)/NodeRedBtn/img_money/text_red = " + (12.34m + decimal.Parse(cur)).ToString("0.##") + "元", shown);
             Assert.DoesNotContain(Red + "node_sealed", shown);
         }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 
 /// <summary>
 /// Plays the game as a user does: the player stand-in on a save folder, driven line by line, against
@@ -30,6 +31,12 @@ public sealed class Game : IDisposable
         player = Process.Start(info);
         player.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
         player.BeginErrorReadLine();
+        // The config server answers in real time; the day's counts come with its answer.
+        for (int i = 0; i < 200 && !Log.Contains("登陆:") && !Log.Contains("请求失败-cfg"); i++)
+        {
+            Thread.Sleep(25);
+            Do();
+        }
     }
 
     /// <summary>A new save folder holding the given PlayerPrefs ints, e.g. ("GameLv", 12).</summary>
@@ -59,6 +66,24 @@ public sealed class Game : IDisposable
     }
 
     public string Show() => Do("show");
+
+    /// <summary>Runs the commands, then shows.</summary>
+    public string After(params string[] commands)
+    {
+        Do(commands);
+        return Show();
+    }
+
+    /// <summary>Lets game time pass until the shown screen holds text (web answers come in real time).</summary>
+    public string Until(string text)
+    {
+        string shown = "";
+        for (int i = 0; i < 100 && !shown.Contains(text); i++) shown = After("wait 0.1");
+        return shown;
+    }
+
+    /// <summary>Whether the game logs text within five seconds (its log is read as it comes).</summary>
+    public bool Logged(string text) => SpinWait.SpinUntil(() => Log.Contains(text), 5000);
 
     /// <summary>The path of the shown node whose text is exactly text, less its last segments up to the
     /// node named up.</summary>
@@ -103,7 +128,7 @@ public sealed class Game : IDisposable
         p.OutputDataReceived += (s, e) => { lock (serverLog) serverLog.AppendLine(e.Data); };
         p.BeginOutputReadLine();
         AppDomain.CurrentDomain.ProcessExit += (s, e) => p.Kill();
-        for (int i = 0; i < 200 && !ServerLog.Contains("listening"); i++) System.Threading.Thread.Sleep(50);
+        for (int i = 0; i < 200 && !ServerLog.Contains("listening"); i++) Thread.Sleep(50);
         return "http://127.0.0.1:" + port;
     }
 

@@ -5,13 +5,6 @@ public class HeroTests
 {
     const string Find = "ViewFind(Clone)/node/";
 
-    /// <summary>Whether the game logs text within two seconds (the log is read apart from the output).</summary>
-    static bool Logged(Game game, string text)
-    {
-        for (int i = 0; i < 40 && !game.Log.Contains(text); i++) System.Threading.Thread.Sleep(50);
-        return game.Log.Contains(text);
-    }
-
     [Fact]
     public void NoDrawLeftBuysOneThenTheDrawRevealsAHeroCountedInTheHeroList()
     {
@@ -31,7 +24,7 @@ public class HeroTests
             Assert.Contains(Find + "text_count = 剩余点将次数：0", shown);
             string hero = Regex.Match(shown, @"ViewFindConfirm\(Clone\)/node/text_name = (\S+)").Groups[1].Value;
             Assert.NotEqual("", hero);
-            Assert.True(Logged(game, "Armature effect plays newAnimation x1"));
+            Assert.True(game.Logged("Armature effect plays newAnimation x1"));
             game.Do("click ViewFindConfirm(Clone)/node/btn_confirm", "wait 0.5");
             shown = game.Show();
             Assert.Contains("/Cell_hero(Clone)", shown);

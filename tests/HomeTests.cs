@@ -10,13 +10,6 @@ public class HomeTests
     const string Home = "ViewHome(Clone)/";
     const string Bottom = Home + "node_bottom/";
 
-    /// <summary>Runs the commands, then shows.</summary>
-    static string After(Game game, params string[] commands)
-    {
-        game.Do(commands);
-        return game.Show();
-    }
-
     [Fact]
     public void GoButtonsClaimRankAndHouseInOrder()
     {
@@ -26,7 +19,7 @@ public class HomeTests
             string shown = game.Show();
             Assert.Contains(Bottom + "img_rank/text_rank = 童生", shown);
             Assert.DoesNotContain(Bottom + "node_goto/img_buyHouse", shown);
-            shown = After(game, "click " + Bottom + "node_goto/img_upRank");
+            shown = game.After("click " + Bottom + "node_goto/img_upRank");
             Assert.Contains(Bottom + "img_rank/text_rank = 秀才", shown);
             Assert.DoesNotContain(Bottom + "node_goto/img_upRank", shown);
             game.Do("click " + Bottom + "node_goto/img_buyHouse", "click " + Bottom + "node_goto/img_upRank");
@@ -49,17 +42,17 @@ public class HomeTests
             .TrimEnd('}') + "},\"strings\":{\"HeroList\":\"[8" + string.Concat(Enumerable.Repeat(",0", 19)) + "]\"}}");
         using (Game game = new Game(save))
         {
-            string shown = After(game, "click " + Bottom + "btn_music/img_musicOn", "wait 2");
+            string shown = game.After("click " + Bottom + "btn_music/img_musicOn", "wait 2");
             Assert.Matches(@"node_hero/0/Cell_hero_home\(Clone\)/text_bg = (鞠躬尽瘁，死而后已。|非淡泊无以明志，非宁静无以致远。)\n", shown);
             Assert.Contains(Bottom + "btn_music/img_musicOff [button]", shown);
-            Assert.Contains(Bottom + "btn_music/img_musicOn [button]", After(game, "click " + Bottom + "btn_music/img_musicOff"));
-            shown = After(game, "click " + Home + "node_fly/fly");
+            Assert.Contains(Bottom + "btn_music/img_musicOn [button]", game.After("click " + Bottom + "btn_music/img_musicOff"));
+            shown = game.After("click " + Home + "node_fly/fly");
             Assert.Contains("ViewFly(Clone)/text_tip = 获得1体力", shown);
             Assert.Contains(Home + "NodeRes/node_energy/text_energyCount = 10", shown);
-            shown = After(game, "click ViewFly(Clone)/btn_double", "wait 0.5");
+            shown = game.After("click ViewFly(Clone)/btn_double", "wait 0.5");
             Assert.Contains(Home + "NodeRes/node_energy/text_energyCount = 12", shown);
             Assert.DoesNotContain("ViewFly(Clone)", shown);
-            shown = After(game, "type " + Home + "SelectLv 30", "click " + Bottom + "btn_level");
+            shown = game.After("type " + Home + "SelectLv 30", "click " + Bottom + "btn_level");
             Assert.Contains("ViewLevel(Clone)/node_top/text_lv = 第31关", shown);
         }
     }
@@ -69,14 +62,14 @@ public class HomeTests
     {
         using (Game game = new Game(Game.SaveWith(("GameLv", 12))))
         {
-            string shown = After(game, "click " + Home + "node_top/btn_lucky", "click " + Home + "node_top/btn_tongguan",
+            string shown = game.After("click " + Home + "node_top/btn_lucky", "click " + Home + "node_top/btn_tongguan",
                 "click " + Bottom + "btn_find", "click " + Home + "btn_ac", "click " + Home + "NodeRes/node_red",
                 "click " + Home + "NodeRes/node_energy", "click " + Bottom + "btn_guess");
             foreach (string view in new[] { "ViewLucky", "ViewTongguan", "ViewFind", "ViewGetPhone", "ViewWallet", "ViewAddEnergy" })
                 Assert.Contains(view + "(Clone)/", shown);
             Assert.Contains("UITip/text_show = 完成答题<color=#f14736>15</color>关后解锁", shown);
             Assert.DoesNotContain("ViewLevelGuess", shown);
-            shown = After(game, "click " + Bottom + "btn_duanan");
+            shown = game.After("click " + Bottom + "btn_duanan");
             Assert.Contains("ViewLevelDuanan(Clone)/", shown);
             Assert.DoesNotContain(Home, shown);
         }
@@ -88,13 +81,13 @@ public class HomeTests
         using (Game game = new Game(Game.SaveWith(("GameLv", 12))))
         {
             const string Content = "/node/Scroll View/Viewport/Content/";
-            string shown = After(game, "click " + Bottom + "btn_rank");
+            string shown = game.After("click " + Bottom + "btn_rank");
             Assert.Equal(10, Regex.Matches(shown, "Cell_rank.*/text_name = ").Count);
             Assert.Contains("ViewRank(Clone)" + Content + "Cell_rank(Clone)/text_name = 童生", shown);
             Assert.Contains("ViewRank(Clone)" + Content + "Cell_rank(Clone)#2/text_name = 举人", shown);
             Assert.Contains("ViewRank(Clone)" + Content + "Cell_rank(Clone)#2/text_need = 完成12关", shown);
             Assert.DoesNotContain("Cell_rank(Clone)/text_need", shown);
-            shown = After(game, "click ViewRank(Clone)/node/btn_close", "click " + Home + "node_middle/img_house/btn_house");
+            shown = game.After("click ViewRank(Clone)/node/btn_close", "click " + Home + "node_middle/img_house/btn_house");
             Assert.DoesNotContain("ViewRank(Clone)", shown);
             Assert.Equal(9, Regex.Matches(shown, "Cell_house.*/text_name = ").Count);
             Assert.Contains("ViewHouse(Clone)" + Content + "Cell_house(Clone)#8/text_name = 王府", shown);
@@ -109,7 +102,7 @@ public class HomeTests
         const string Lucky = Home + "node_top/btn_lucky/img_red/text_count = ";
         using (Game game = new Game(Game.SaveWith(("GameLv", 12), ("Coin", 4817), ("DT_LastLogin", today), ("todayLuckyCount", 3))))
         {
-            string shown = After(game, "wait 0.5");
+            string shown = game.After("wait 0.5");
             Assert.Contains(Lucky + "3", shown);
             Assert.DoesNotContain(Home + "btn_ac/img_red", shown);
             game.Do("pause", "wait 0.5", "resume");
@@ -118,13 +111,13 @@ public class HomeTests
         }
         using (Game game = new Game(Game.SaveWith(("GameLv", 12), ("DT_LastLogin", today - 1), ("todayLuckyCount", 3))))
         {
-            string shown = After(game, "wait 0.5");
+            string shown = game.After("wait 0.5");
             Assert.Contains(Lucky + "10", shown);
             Assert.Contains(Home + "btn_ac/img_red/text_count = 1", shown);
         }
         using (Game game = new Game(Game.SaveWith(("GameLv", 12), ("DT_LastLogin", today - 1), ("todayLuckyCount", 3)), false))
         {
-            Assert.DoesNotContain(Lucky, After(game, "wait 0.5"));
+            Assert.DoesNotContain(Lucky, game.After("wait 0.5"));
         }
     }
 }

@@ -7,18 +7,10 @@ public class LuckyTests
 {
     const string Lucky = "ViewLucky(Clone)/";
 
-    /// <summary>A game on the save once the config server's date has set the day's spins.</summary>
-    static Game Started(string save)
-    {
-        Game game = new Game(save);
-        for (int i = 0; i < 50 && !game.Log.Contains("登陆:"); i++) { game.Do("wait 0.1"); Thread.Sleep(50); }
-        return game;
-    }
-
     [Fact]
     public void FirstSpinOfTheFirstDayGivesARedPacketAndTheNextCoinsOrTips()
     {
-        using (Game game = Started(Game.SaveWith(("GameLv", 20), ("Coin", 500))))
+        using (Game game = new Game(Game.SaveWith(("GameLv", 20), ("Coin", 500))))
         {
             game.Do("click ViewHome(Clone)/node_top/btn_lucky");
             Assert.Contains(Lucky + "text_count = 剩余次数：10/10", game.Show());
@@ -45,12 +37,12 @@ public class LuckyTests
     public void SecondLoginDayFirstSpinGivesTheBigPacketAndNoSpinIsLeftAfterTheDailyTen()
     {
         int today = int.Parse(DateTime.Now.ToString("yyyyMMdd"));
-        using (Game game = Started(Game.SaveWith(("GameLv", 20), ("DT_LastLogin", today - 1), ("Count_sumLogin", 1))))
+        using (Game game = new Game(Game.SaveWith(("GameLv", 20), ("DT_LastLogin", today - 1), ("Count_sumLogin", 1))))
         {
             game.Do("click ViewHome(Clone)/node_top/btn_lucky", "click " + Lucky + "btn_confirm", "wait 4");
             Assert.Contains("ViewRed(Clone)/node_open/text_red_cur = 1.04元", game.Show());
         }
-        using (Game game = Started(Game.SaveWith(("GameLv", 20), ("DT_LastLogin", today), ("todayLuckyCount", 0))))
+        using (Game game = new Game(Game.SaveWith(("GameLv", 20), ("DT_LastLogin", today), ("todayLuckyCount", 0))))
         {
             game.Do("click ViewHome(Clone)/node_top/btn_lucky", "click " + Lucky + "btn_confirm", "wait 1");
             string shown = game.Show();

@@ -5,13 +5,6 @@ using Xunit;
 
 public class TweenTests
 {
-    /// <summary>Whether the game logs text within two seconds (the log is read apart from the output).</summary>
-    static bool Logged(Game game, string text)
-    {
-        for (int i = 0; i < 40 && !game.Log.Contains(text); i++) Thread.Sleep(50);
-        return game.Log.Contains(text);
-    }
-
     static int Coins(string shown, string view)
     {
         return int.Parse(Regex.Match(shown, Regex.Escape(view) + @"/NodeRes/node_coin/text_coinCount = (\d+)").Groups[1].Value);
@@ -27,10 +20,10 @@ public class TweenTests
             game.Do("wait 0.4");
             Assert.DoesNotContain("UITip/", game.Show());
             game.Do("click ViewHome(Clone)/node_bottom/node_goto/img_upRank", "wait 1.2");
-            Assert.True(Logged(game, "Armature node_effect2 plays newAnimation x1"));
+            Assert.True(game.Logged("Armature node_effect2 plays newAnimation x1"));
             Assert.DoesNotContain("Armature node_effect2 hidden", game.Log);
             game.Do("wait 0.6");
-            Assert.True(Logged(game, "Armature node_effect2 hidden"));
+            Assert.True(game.Logged("Armature node_effect2 hidden"));
         }
     }
 

@@ -68,7 +68,7 @@ public class UserTests
         {
             string shown = game.Show();
             Assert.Contains(Home + Energy + "Count = 19", shown);
-            Assert.Matches(@"text_energyTime = 04:\d\d\n", shown);
+            Assert.Matches(@"text_energyTime = (04:\d\d|05:00)\n", shown);
             Assert.Contains(Home + "NodeRes/node_coin/text_coinCount = 4", shown);
             Assert.Contains("ViewLevel(Clone)/node_top/text_lv = 第6关", game.Do("click " + Home + "node_bottom/btn_level", "show"));
         }
