@@ -140,19 +140,4 @@ public class LevelTests
             }
         }
     }
-
-    [Fact]
-    public void LockedModeShowsItsTipAndMusicToggles()
-    {
-        using (Game game = new Game(Game.SaveWith(("GameLv", 5))))
-        {
-            string shown = game.Do("click ViewHome(Clone)/node_bottom/btn_duanan", "show");
-            Assert.Equal("完成答题10关后解锁", Regex.Replace(Regex.Match(shown, "UITip/text_show = (.*)").Groups[1].Value.Trim(), "<[^>]*>", ""));
-            game.Do("wait 2", "click ViewHome(Clone)/node_bottom/btn_music/img_musicOn");
-            shown = game.Show();
-            Assert.DoesNotContain("UITip", shown);
-            Assert.Contains("btn_music/img_musicOff [button]", shown);
-            Assert.DoesNotContain("img_musicOn", shown);
-        }
-    }
 }

@@ -59,14 +59,15 @@ public static class UnityPlayer
     }
 
     /// <summary>
-    /// Prints every active node that shows text as "path = text" and marks active buttons; the K-th
+    /// Prints every shown node that shows text as "path = text" and marks active buttons; the K-th
     /// (from 0) of several active siblings of one name is written name#K.
     /// </summary>
     static void Show(Transform parent, string path)
     {
         foreach (Transform child in parent)
         {
-            if (!child.gameObject.activeSelf) continue;
+            // Hidden and shrunk-away nodes are not seen.
+            if (!child.gameObject.activeSelf || child.localScale.x == 0 || child.localScale.y == 0) continue;
             string name = child.name + Index(parent, child);
             string childPath = path + name;
             Text text = child.GetComponent<Text>();
