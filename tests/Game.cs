@@ -29,8 +29,8 @@ public sealed class Game : IDisposable
         info.Environment["UNITY_WEB_SERVER"] = withServer ? server.Value : "http://127.0.0.1:9";
         info.RedirectStandardInput = true;
         player = Process.Start(info);
-        player.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
-        player.BeginErrorReadLine();
+        // A thread of its own reads the log as it comes, so busy parallel tests do not hold it back.
+        new Thread(() => { string line; while ((line = player.StandardError.ReadLine()) != null) lock (log) log.AppendLine(line); }) { IsBackground = true }.Start();
         // The config server answers in real time; the day's counts come with its answer.
         for (int i = 0; i < 200 && !Log.Contains("登陆:") && !Log.Contains("请求失败-cfg"); i++)
         {
