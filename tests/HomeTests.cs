@@ -54,6 +54,10 @@ public class HomeTests
             Assert.DoesNotContain("ViewFly(Clone)", shown);
             shown = game.After("type " + Home + "SelectLv 30", "click " + Bottom + "btn_level");
             Assert.Contains("ViewLevel(Clone)/node_top/text_lv = 第31关", shown);
+            // No level -5: the exception is logged and the game goes on.
+            shown = game.After("click ViewLevel(Clone)/btn_back", "type " + Home + "SelectLv -5", "click " + Bottom + "btn_level", "click ViewLevel(Clone)/btn_back");
+            Assert.True(game.Logged("Exception: System.ArgumentOutOfRangeException"));
+            Assert.Contains(Bottom + "btn_level [button]", shown);
         }
     }
 

@@ -145,7 +145,7 @@ namespace DG.Tweening
             {
                 if (i.callback != null)
                 {
-                    if (cursor < i.at && i.at <= to) i.callback();
+                    if (cursor < i.at && i.at <= to) DOTween.Call(i.callback);
                 }
                 else if (cursor < i.at + i.tween.Full && to >= i.at && !i.tween.Goto(to - i.at)) return false;
             }
@@ -202,6 +202,19 @@ namespace DG.Tweening
             }
         }
 
+        // As DOTween's safe mode does, a callback's exception is logged and the tweens go on.
+        internal static void Call(TweenCallback callback)
+        {
+            try
+            {
+                callback();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
+
         internal static float Evaluate(Ease ease, float k)
         {
             switch (ease)
@@ -235,7 +248,7 @@ namespace DG.Tweening
                 {
                     t.paused = true;
                     if (t.autoKill) DOTween.tweens.Remove(t);
-                    if (t.onComplete != null) t.onComplete();
+                    if (t.onComplete != null) DOTween.Call(t.onComplete);
                 }
             }
         }

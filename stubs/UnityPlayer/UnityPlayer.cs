@@ -30,12 +30,12 @@ public static class UnityPlayer
                     string path = line.Trim().Substring(6);
                     Button button = Find(path)?.GetComponent<Button>();
                     if (button == null) Console.WriteLine("no button at " + path);
-                    else button.onClick.Invoke();
+                    else Safely(button.onClick.Invoke);
                     break;
                 case "type":
                     InputField input = Find(words[1])?.GetComponent<InputField>();
                     if (input == null) Console.WriteLine("no input at " + words[1]);
-                    else input.text = words.Length > 2 ? words[2] : "";
+                    else Safely(() => input.text = words.Length > 2 ? words[2] : "");
                     break;
                 case "wait":
                     EngineLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
@@ -55,6 +55,19 @@ public static class UnityPlayer
                     break;
             }
             EngineLoop.Frame();
+        }
+    }
+
+    // As Unity's event system does, an exception thrown by a handler is logged and the game goes on.
+    static void Safely(Action handler)
+    {
+        try
+        {
+            handler();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
         }
     }
 
