@@ -9,6 +9,10 @@ public class UIMgr : NormalSingleton<UIMgr>
     /// Views in the order they were last shown, so Back hides the newest one still visible.
     /// </summary>
     private List<ViewBase> list_show = new List<ViewBase>();
+    /// <summary>
+    /// The shown views that a view's isCloseOther hid, so its Back brings them again.
+    /// </summary>
+    private Dictionary<ViewBase, List<ViewBase>> dic_closed = new Dictionary<ViewBase, List<ViewBase>>();
 
     public Transform ViewParent
     {
@@ -37,13 +41,17 @@ public class UIMgr : NormalSingleton<UIMgr>
             view.Init();
             dic_view.Add(path, view);
         }
+        var closed = new List<ViewBase>();
         if (isCloseOther)
         {
             foreach (var view in dic_view.Values)
             {
-                if (view != dic_view[path]) view.Hide();
+                if (view == dic_view[path]) continue;
+                if (view.gameObject.activeSelf) closed.Add(view);
+                view.Hide();
             }
         }
+        dic_closed[dic_view[path]] = closed;
         list_show.Remove(dic_view[path]);
         list_show.Add(dic_view[path]);
         dic_view[path].Show(animType);
@@ -57,6 +65,7 @@ public class UIMgr : NormalSingleton<UIMgr>
             if (list_show[i].gameObject.activeSelf)
             {
                 list_show[i].Hide();
+                dic_closed[list_show[i]].ForEach(view => view.gameObject.SetActive(true));
                 return;
             }
         }

@@ -123,7 +123,7 @@ public class EndTests
     }
 
     [Fact]
-    public void LaterRedPacketOpensThroughItsAdAndTheButtonShowsTheBalance()
+    public void LaterRedPacketOpensThroughItsAdTheButtonShowsTheBalanceAndTheWalletLeadsBack()
     {
         using (Game game = new Game(Game.SaveWith(("GameLv", 3), ("Red", 1234), ("redAdCount", 1))))
         {
@@ -139,6 +139,10 @@ public class EndTests
             shown = game.After("click " + Red + "node_open/img_close", "click ViewLevel(Clone)/NodeRedBtn");
             Assert.Contains("ViewLevel(Clone)/NodeRedBtn/img_money/text_red = " + (12.34m + decimal.Parse(cur)).ToString("0.##") + "元", shown);
             Assert.DoesNotContain(Red + "node_sealed", shown);
+
+            shown = game.After("click " + Red + "node_open/btn_tixian", "click ViewWallet(Clone)/node_top/btn_img_close", "click " + Red + "node_open/img_close");
+            Assert.Contains("ViewLevel(Clone)/node_top/text_lv = 第4关", shown);
+            Assert.DoesNotContain("ViewWallet(Clone)/node_top", shown);
         }
     }
 }
