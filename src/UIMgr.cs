@@ -71,6 +71,17 @@ public class UIMgr : NormalSingleton<UIMgr>
         }
     }
 
+    /// <summary>
+    /// Destroys the view, if it was made; its next Show makes it afresh.
+    /// </summary>
+    public void DestroyView(string path)
+    {
+        if (!dic_view.ContainsKey(path)) return;
+        list_show.Remove(dic_view[path]);
+        dic_view[path].DestroySelf();
+        dic_view.Remove(path);
+    }
+
     public void ShowTip(string desc, int fontsize = 40, float delayTime = 0, Vector3 startPos = default(Vector3), bool showAnim = true)
     {
         var tip = ViewParent.Find("UITip");

@@ -55,6 +55,8 @@ public class ViewLevel : ViewBase
         // Pooled tiles still hear ClickTip; marked used, a tip no longer clicks them.
         list_answer?.ForEach(answer => answer.isUsed = true);
         EventCenter.Broadcast(EventType.JoinPool);
+        // A new level: the last one's end screen is made afresh when next shown.
+        UIMgr.Instance.DestroyView("Prefab/View/Normal/ViewEnd");
         dataLevel = ConfigDataMgr.Instance.GetLvData();
         queue_confirm_index.Clear();
 

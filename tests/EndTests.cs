@@ -49,18 +49,24 @@ public class EndTests
     }
 
     [Fact]
-    public void ReachedEventOffersHomeAndNextWithoutEnergyAsksForEnergy()
+    public void ReachedEventLeadsHomeAndTheNextLevelCountsAndNextWithoutEnergyAsksForEnergy()
     {
         int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        using (Game game = new Game(Game.SaveWith(("GameLv", 4), ("Tip", 30), ("redAdCount", 1), ("Energy_FullTime", now + 19 * 300))))
+        using (Game game = new Game(Game.SaveWith(("GameLv", 4), ("Tip", 30), ("redAdCount", 1), ("Energy_FullTime", now + 18 * 300))))
         {
             Solve(game);
             string shown = game.After("click " + Red + "node_sealed/img_close", "wait 1.5");
             Assert.Contains(End + "NodeEvent/node/text_tip = 返回首页可以晋升", shown);
             Assert.Contains(End + "node/btn_back/img_back/text_back = 可晋升", shown);
 
-            shown = game.After("click " + End + "NodeEvent/node/btn_close", "click " + End + "node/btn_next", "wait 0.5");
+            game.Do("click " + End + "NodeEvent/node/btn_confirm");
+            Solve(game);
+            shown = game.After("click " + Red + "node_sealed/img_close", "wait 1.5");
+            Assert.Contains(End + "node/text_lv = 第6关", shown);
+            Assert.Contains(End + "NodeRes/node_coin/text_coinCount = 16", shown);
             Assert.DoesNotContain(End + "NodeEvent", shown);
+
+            shown = game.After("click " + End + "node/btn_next", "wait 0.5");
             Assert.Contains("ViewAddEnergy(Clone)/node/btn_ad [button]", shown);
             Assert.DoesNotContain("ViewLevel(Clone)/node_top", shown);
         }

@@ -153,10 +153,11 @@ namespace UnityEngine
             else o.m_Destroyed = true;
         }
 
+        // Parent first, so an OnDestroy still reaches the children (a view handing its cells back to a pool).
         static void Kill(GameObject g)
         {
-            foreach (var t in g.transform.m_Children.ToArray()) Kill(t.gameObject);
             foreach (var c in g.m_Components.ToArray()) Kill(c);
+            foreach (var t in g.transform.m_Children.ToArray()) Kill(t.gameObject);
             g.m_Destroyed = true;
         }
 
