@@ -52,8 +52,6 @@ public class ViewLevel : ViewBase
     /// </summary>
     public void RefreshData()
     {
-        // Pooled tiles still hear ClickTip; marked used, a tip no longer clicks them.
-        list_answer?.ForEach(answer => answer.isUsed = true);
         EventCenter.Broadcast(EventType.JoinPool);
         // A new level: the last one's end screen is made afresh when next shown.
         UIMgr.Instance.DestroyView("Prefab/View/Normal/ViewEnd");
@@ -130,6 +128,8 @@ public class ViewLevel : ViewBase
 
     private void ClickBack()
     {
+        // Left tiles still hear ClickTip, the picture guess's too; marked used, a tip no longer clicks them.
+        list_answer?.ForEach(answer => answer.isUsed = true);
         AdMgr.HideBannerAd();
         AdMgr.ShowInterAd();
         UIMgr.Instance.Show("Prefab/View/Normal/ViewHome", 0, true, null);

@@ -42,23 +42,27 @@ public class GuessTests
     [Fact]
     public void NoTipOpensAddTipAndATipPutsTheRightIdiomOverAWrongOne()
     {
-        using (Game game = new Game(Game.SaveWith(("GameLv", 20), ("Coin", 500))))
+        using (Game game = new Game(Game.SaveWith(("GameLv", 20), ("Coin", 500), ("Tip", 1), ("GuessLv", 8))))
         {
+            // Level 5 left for home with one tile, index 0 or 1; the guess tip below sends both indexes.
+            game.Do("type ViewHome(Clone)/SelectLv 4", "click ViewHome(Clone)/node_bottom/btn_level", "click ViewLevel(Clone)/btn_tips",
+                "click ViewLevel(Clone)/btn_back", "type ViewHome(Clone)/SelectLv 20");
             game.Do("click ViewHome(Clone)/node_bottom/btn_guess", "click " + Guess + "btn_tips");
             Assert.Contains("ViewAddTip(Clone)/node/btn_coin [button]", game.Show());
             game.Do("click ViewAddTip(Clone)/node/btn_coin");
             Assert.Contains(Guess + "btn_tips/node/text_tipCount = 1", game.Show());
-            foreach (char ch in "分滴攻庐") Tap(game, ch.ToString());
+            foreach (char ch in "窟识穿郎") Tap(game, ch.ToString());
             game.Do("wait 2.5");
             string shown = game.Show();
-            Assert.Contains(Guess + "node_question/3/Cell_word_guess(Clone)/text_word = 庐", shown);
+            Assert.Contains(Guess + "node_question/3/Cell_word_guess(Clone)/text_word = 郎", shown);
             Assert.DoesNotContain("ViewRed(Clone)", shown);
             game.Do("click " + Guess + "btn_tips", "wait 2.5");
             shown = game.Show();
             for (int i = 0; i < 4; i++)
-                Assert.Contains(Guess + "node_question/" + i + "/Cell_word_guess(Clone)/text_word = " + "自相矛盾"[i], shown);
+                Assert.Contains(Guess + "node_question/" + i + "/Cell_word_guess(Clone)/text_word = " + "四海为家"[i], shown);
             Assert.DoesNotContain("text_tipCount", shown);
             Assert.Contains("ViewRed(Clone)/node_sealed/img_open [button]", shown);
+            Assert.DoesNotContain("'Cell_word(Clone)' is inactive", game.Log);
         }
     }
 }
