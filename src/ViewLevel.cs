@@ -231,6 +231,9 @@ public class ViewLevel : ViewBase
     /// </summary>
     public void SelectAnswer(int answerIndex)
     {
+        // On the first level the guide's hint goes once a right tile is placed.
+        if (UserMgr.Instance.GameLv == 0 && list_answer[answerIndex].word == dic_word[cur_select])
+            UIMgr.Instance.HideGuide();
         dic_answer_cell[answerIndex] = cur_select;
         dic_cell[cur_select].SelectAnswer(answerIndex, list_answer[answerIndex].word);
     }

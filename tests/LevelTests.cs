@@ -45,6 +45,7 @@ public class LevelTests
         using (Game game = new Game(save))
         {
             string shown = SolveFirstLevel(game);
+            Assert.DoesNotContain("GuideMgr", shown);
             Assert.Contains("node_yuanbao/node/text_yuanbao_count = 8", shown);
             Assert.Contains("ViewRed(Clone)/node_sealed/img_open [button]", shown);
             shown = game.Do("click ViewRed(Clone)/node_sealed/img_open", "wait 1",
