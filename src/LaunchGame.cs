@@ -23,6 +23,8 @@ public class LaunchGame : MonoBehaviour
         AdMgr.LoadRewardAd();
         AdMgr.LoadInterAd();
         AdMgr.LoadNativeAd();
+        // The background music loops as AudioMgr's music (type 0), which the music toggle pauses and plays.
+        MonoSingleton<AudioMgr>.Instance.PlayAudio("BGM", 0, true);
         //加载数据
         NormalSingleton<UserMgr>.Instance.InitHeroFindList();
         //友盟统计

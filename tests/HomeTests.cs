@@ -45,7 +45,9 @@ public class HomeTests
             string shown = game.After("click " + Bottom + "btn_music/img_musicOn", "wait 2");
             Assert.Matches(@"node_hero/0/Cell_hero_home\(Clone\)/text_bg = (鞠躬尽瘁，死而后已。|非淡泊无以明志，非宁静无以致远。)\n", shown);
             Assert.Contains(Bottom + "btn_music/img_musicOff [button]", shown);
+            Assert.True(game.Logged("AudioSource.Pause: BGM"));
             Assert.Contains(Bottom + "btn_music/img_musicOn [button]", game.After("click " + Bottom + "btn_music/img_musicOff"));
+            Assert.True(SpinWait.SpinUntil(() => Regex.Matches(game.Log, "AudioSource.Play: BGM").Count == 2, 5000));
             shown = game.After("click " + Home + "node_fly/fly");
             Assert.Contains("ViewFly(Clone)/text_tip = 获得1体力", shown);
             Assert.Contains(Home + "NodeRes/node_energy/text_energyCount = 10", shown);

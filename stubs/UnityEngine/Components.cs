@@ -60,10 +60,12 @@ namespace UnityEngine
 
         public void Play()
         {
+            Debug.Log("AudioSource.Play: " + clip?.name);
         }
 
         public void Pause()
         {
+            Debug.Log("AudioSource.Pause: " + clip?.name);
         }
     }
 
