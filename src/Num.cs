@@ -277,11 +277,11 @@ public class Num
         {
             if (num1.isP)
             {
-                return NumExpand.Compare1(num1.value, num2.ToString());
+                return NumExpand.Compare1(num1.value, Mathf.Abs(num2).ToString());
             }
             else
             {
-                return NumExpand.Compare1(num2.ToString(), num1.value);
+                return NumExpand.Compare1(Mathf.Abs(num2).ToString(), num1.value);
 
             }
         }
@@ -333,11 +333,11 @@ public class Num
         {
             if (num1.isP)
             {
-                return NumExpand.Compare1(num2.ToString(), num1.value);
+                return NumExpand.Compare1(Mathf.Abs(num2).ToString(), num1.value);
             }
             else
             {
-                return NumExpand.Compare1(num1.value, num2.ToString());
+                return NumExpand.Compare1(num1.value, Mathf.Abs(num2).ToString());
 
             }
         }
@@ -419,11 +419,11 @@ public class Num
         {
             if (num1.isP)
             {
-                return NumExpand.Compare(num1.value, num2.ToString());
+                return NumExpand.Compare(num1.value, Mathf.Abs(num2).ToString());
             }
             else
             {
-                return NumExpand.Compare(num2.ToString(), num1.value);
+                return NumExpand.Compare(Mathf.Abs(num2).ToString(), num1.value);
 
             }
         }
@@ -439,11 +439,11 @@ public class Num
         {
             if (num1.isP)
             {
-                return NumExpand.Compare(num2.ToString(), num1.value);
+                return NumExpand.Compare(Mathf.Abs(num2).ToString(), num1.value);
             }
             else
             {
-                return NumExpand.Compare(num1.value, num2.ToString());
+                return NumExpand.Compare(num1.value, Mathf.Abs(num2).ToString());
 
             }
         }
@@ -462,7 +462,7 @@ public class Num
 
     public static bool operator ==(Num num1, int num2)
     {
-        return num1.value == num2.ToString() && num1.isP == num2 >= 0;
+        return num1.value == Mathf.Abs(num2).ToString() && num1.isP == num2 >= 0;
     }
 
     public static bool operator !=(Num num1, Num num2)
@@ -477,7 +477,7 @@ public class Num
 
     public static bool operator !=(Num num1, int num2)
     {
-        return num1.value != num2.ToString() || num1.isP != num2 >= 0;
+        return num1.value != Mathf.Abs(num2).ToString() || num1.isP != num2 >= 0;
     }
     public override string ToString()
     {

@@ -28,6 +28,7 @@ public class LibraryTests
         Assert.Equal("-5", (new Num(3) - "8").GetString());
         Assert.Equal("375", (new Num(250) * 1.5f).value);
         Assert.True(new Num(-3) < 0 && new Num("12") > new Num("9") && new Num(7) == 7);
+        Assert.True(new Num(-42) == -42 && new Num(-3) < -2 && !(new Num(-5) >= -3));
         Assert.Equal("1.23M", new Num(1234567).ToString());
         Assert.Equal(new Num(-42), (Num)(string)new Num(-42));
     }
