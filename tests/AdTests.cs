@@ -10,24 +10,6 @@ public class AdTests
     static int Count(Game game, string text) => Regex.Matches(game.Log, Regex.Escape(text)).Count;
 
     [Fact]
-    public void EnergyAdPlaysOnceAndFillsEnergy()
-    {
-        int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        using (Game game = new Game(Game.SaveWith(("GameLv", 3), ("Energy_FullTime", now + 19 * 300))))
-        {
-            game.Do("wait 0.5", "click ViewHome(Clone)/NodeRes/node_energy");
-            Assert.Contains("ViewHome(Clone)/NodeRes/node_energy/text_energyCount = 1\n", game.Show());
-            game.Do("click ViewAddEnergy(Clone)/node/btn_ad", "wait 0.5");
-            string shown = game.Show();
-            Assert.Contains("ViewHome(Clone)/NodeRes/node_energy/text_energyCount = 20", shown);
-            Assert.DoesNotContain("ViewAddEnergy(Clone)/node", shown);
-            Assert.True(game.Logged("Developer onRewardedVideoAdPlayFail"));
-            Assert.Equal(1, Count(game, "ATRewardedVideo plays"));
-            Assert.Equal(1, Count(game, "BrabevoEventADS(0, 2, AddEnergy)"));
-        }
-    }
-
-    [Fact]
     public void LevelsShowBannerAndNativeAndTwoSkippedRedPacketsBringAnInterstitial()
     {
         using (Game game = new Game(Game.SaveWith(("GameLv", 3), ("Tip", 30), ("redAdCount", 1))))

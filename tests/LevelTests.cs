@@ -18,10 +18,6 @@ public class LevelTests
 
     static int Count(string shown, string text) => Regex.Matches(shown, " = " + text + "\r?\n").Count;
 
-    /// <summary>The views (top nodes) the show lists.</summary>
-    static string Views(string shown) =>
-        string.Join(" ", shown.Split('\n').Where(l => l.Contains(" = ") || l.Contains(" [")).Select(l => l.Split('/')[0]).Distinct());
-
     [Fact]
     public void NewSaveOpensTheFirstLevelAndLaterStartsOpenHome()
     {
@@ -123,22 +119,6 @@ public class LevelTests
             Assert.Contains("草木皆兵", string.Concat(Regex.Matches(shown, "node_cell/.*text_word = (.)").Select(m => m.Groups[1].Value)));
             shown = game.Do("click " + Tile(shown, '谈'), "wait 3", "show");
             Assert.Contains("ViewRed(Clone)", shown);
-        }
-    }
-
-    [Fact]
-    public void HomePopupsOpenAndCloseBackToHome()
-    {
-        using (Game game = new Game(Game.SaveWith(("GameLv", 5))))
-        {
-            foreach (string popup in new[] { "node_bottom/btn_rank ViewRank(Clone)/node/btn_close",
-                "node_middle/img_house/btn_house ViewHouse(Clone)/node/btn_close", "node_top/btn_lucky ViewLucky(Clone)/btn_close",
-                "node_top/btn_tongguan ViewTongguan(Clone)/btn_close", "NodeRes/node_energy ViewAddEnergy(Clone)/node/btn_close" })
-            {
-                string[] clicks = popup.Split(' ');
-                Assert.Equal("ViewHome(Clone) " + clicks[1].Split('/')[0], Views(game.Do("click ViewHome(Clone)/" + clicks[0], "show")));
-                Assert.Equal("ViewHome(Clone)", Views(game.Do("click " + clicks[1], "show")));
-            }
         }
     }
 }

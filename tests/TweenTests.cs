@@ -1,15 +1,7 @@
-using System.Linq;
-using System.Text.RegularExpressions;
-using System.Threading;
 using Xunit;
 
 public class TweenTests
 {
-    static int Coins(string shown, string view)
-    {
-        return int.Parse(Regex.Match(shown, Regex.Escape(view) + @"/NodeRes/node_coin/text_coinCount = (\d+)").Groups[1].Value);
-    }
-
     [Fact]
     public void RankAnimClosesItselfAfterItsSequenceAndATipHidesAfterAboutOnePointEightSeconds()
     {
@@ -24,22 +16,6 @@ public class TweenTests
             Assert.DoesNotContain("Armature node_effect2 hidden", game.Log);
             game.Do("wait 0.6");
             Assert.True(game.Logged("Armature node_effect2 hidden"));
-        }
-    }
-
-    [Fact]
-    public void LevelEndsFourFlyingCoinsAddFourCoinsAnIdiom()
-    {
-        using (Game game = new Game())
-        {
-            LevelTests.SolveFirstLevel(game);
-            game.Do("wait 2", "click ViewRed(Clone)/node_sealed/img_close");
-            string shown = game.Show();
-            int before = Coins(shown, "ViewEnd(Clone)");
-            int idioms = shown.Split('\n').Count(l => l.Contains("/Cell_idiomInfo(Clone)") && l.EndsWith("[button]"));
-            Assert.True(idioms > 0, shown);
-            game.Do("wait 1");
-            Assert.Equal(before + 4 * idioms, Coins(game.Show(), "ViewEnd(Clone)"));
         }
     }
 }

@@ -49,6 +49,7 @@ public class UserTests
             shown = game.Do("click " + AddEnergy + "btn_ad", "wait 0.5", "show");
             Assert.Contains(Home + Energy + "Time = 已满", shown);
             Assert.Contains(Home + "NodeRes/node_coin/text_coinCount = 50", shown);
+            Assert.DoesNotContain(AddEnergy + "btn_ad [button]", shown);
         }
     }
 
