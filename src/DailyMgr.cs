@@ -54,6 +54,7 @@ public class DailyMgr : NormalSingleton<DailyMgr>
         }
         else {
             Debug.Log($"非首次登陆:/本次登录时间：{DT_CurLogin}/上次登录时间：{DT_LastLogin}");
+            Count_sumLogin = NormalSingleton<DataMgr>.Instance.Get<int>("Count_sumLogin");
             // On the same day the saved counts are restored. The setters write them back unchanged
             // and broadcast again.
             Count_Lucky = NormalSingleton<DataMgr>.Instance.Get<int>("todayLuckyCount");
@@ -62,8 +63,7 @@ public class DailyMgr : NormalSingleton<DailyMgr>
     }
 
     private void ChangeSumLoginCount() {
-        // Read from storage only on the new-day path. On a same-day start Count_sumLogin stays 0
-        // in memory.
+        // A new day counts one more login; a same-day start reads the saved total in DailyRefresh.
         Count_sumLogin = NormalSingleton<DataMgr>.Instance.Get<int>("Count_sumLogin");
         Count_sumLogin++;
         NormalSingleton<DataMgr>.Instance.Set("Count_sumLogin", Count_sumLogin);

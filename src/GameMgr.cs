@@ -105,14 +105,15 @@ public class GameMgr : MonoSingleton<GameMgr>
             //猜图监测CD
             AdMgr.ad_inter_red_cd_guess = dt("caitu_ins_cnt", ref x);
             //监测开关
-            AdMgr.ins_time_kg = x.data.ext["ins_time_kg"];
+            AdMgr.ins_time_kg = dt("ins_time_kg", ref x);
             //监测CD
-            AdMgr.ins_time_interval = x.data.ext["ins_time_interval"];
+            AdMgr.ins_time_interval = dt("ins_time_interval", ref x);
 
             //完成每日流程启动
             NormalSingleton<DailyMgr>.Instance.DT_CurLogin = x.data.server_dt;
             NormalSingleton<DailyMgr>.Instance.Init();
         }
+        webRequest.Dispose();
     }
 
     /// <summary>
@@ -166,6 +167,7 @@ public class GameMgr : MonoSingleton<GameMgr>
             Debug.Log("请求成功-ping");
             Debug.Log(webRequest.downloadHandler.text);
         }
+        webRequest.Dispose();
     }
 
     //启动插屏监测时长冷却协程

@@ -70,8 +70,8 @@ public class Num
         Num result = new Num();
 
         // Same signs: add the magnitudes. Different signs: subtract and take the larger
-        // magnitude's sign. For example, 5 + (-8) = -3. With equal magnitudes the result takes
-        // num1's sign, so -5 + 5 gives a negative "0".
+        // magnitude's sign. For example, 5 + (-8) = -3. With equal magnitudes the result is a
+        // positive "0", so -5 + 5 equals 0.
         if (num1.isP == num2.isP)
         {
             result.value = NumExpand.Add(num1.value, num2.value);
@@ -80,7 +80,7 @@ public class Num
         else
         {
             result.value = NumExpand.Reduce(num1.value, num2.value);
-            if (NumExpand.Compare(num1.value, num2.value))
+            if (num1.isP ? NumExpand.Compare(num1.value, num2.value) : NumExpand.Compare1(num1.value, num2.value))
             {
                 result.isP = num1.isP;
             }
@@ -99,7 +99,7 @@ public class Num
 
         // num2 is treated as a non-negative magnitude. For example, -3 + "8": Reduce gives 5 and
         // the result is positive.
-        if (NumExpand.Compare(num1.value, num2))
+        if (num1.isP ? NumExpand.Compare(num1.value, num2) : NumExpand.Compare1(num1.value, num2))
         {
             result.isP = num1.isP;
             if (num1.isP)
@@ -158,7 +158,7 @@ public class Num
         {
             result.value = NumExpand.Reduce(num1.value, num2.value);
 
-            if (NumExpand.Compare(num1.value, num2.value))
+            if (num1.isP ? NumExpand.Compare(num1.value, num2.value) : NumExpand.Compare1(num1.value, num2.value))
             {
                 result.isP = num1.isP;
             }

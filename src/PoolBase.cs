@@ -61,7 +61,7 @@ public class PoolBase : UIUtilBase, IPool
                 break;
 
             case 1:
-                transform.localScale = Vector3.zero;
+                transform.localScale = Vector3.one;
                 transform.DOKill();
                 transform.DOScale(Vector3.zero, 0.3f).SetEase(Ease.OutBack).SetUpdate(true).OnComplete(() =>
                 {

@@ -94,6 +94,18 @@ public class PoolMgr:NormalSingleton<PoolMgr>
         for (int i = 0; i < count; i++)
         {
             GameObject obj = NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/Pool/"+name, parent);
+            PoolBase p = obj.AddComponent(BindUtil.GetViewType("Prefab/Pool/"+name)) as PoolBase;
+            if (p != null)
+            {
+                 p.InitUI();
+                 p.InitBtn();
+                 p.RegisterEvent();
+                 p.Init();
+            }
+            else
+            {
+                 Debug.LogError("当前添加脚本未继承自PoolBase");
+            }
             obj.SetActive(false);
             if (pools.ContainsKey(name))
             { 

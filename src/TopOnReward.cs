@@ -88,7 +88,6 @@ public class TopOnReward {
 
     public static void showVideo() {
         Debug.Log("Developer show video....");
-        ATRewardedVideo.Instance.showAd(mPlacementId_rewardvideo_all);
         Dictionary<string, string> showExtra = new Dictionary<string, string>();
         showExtra.Add("Scenario", showingScenario);
         ATRewardedVideo.Instance.showAd(mPlacementId_rewardvideo_all, showExtra);

@@ -42,6 +42,7 @@ public class AdTests
             game.Do("click " + Red + "node_sealed/img_close", "wait 1.5", "click " + End + "NodeEvent/node/btn_close", "click " + End + "node/btn_back", "wait 0.5");
             Assert.Contains("ViewHome(Clone)/node_bottom/btn_level [button]", game.Show());
             Assert.Equal(1, Count(game, "ATRewardedVideo plays"));
+            Assert.DoesNotContain("onRewardedVideoAdPlayFail", game.Log);
             Assert.DoesNotContain("ATInterstitialAd shows", game.Log);
         }
     }

@@ -21,12 +21,12 @@ public sealed class Game : IDisposable
     readonly Process player;
     readonly StringBuilder log = new StringBuilder();
 
-    public Game(string save = null, bool withServer = true)
+    public Game(string save = null, bool withServer = true, string server = null)
     {
         Save = save ?? Directory.CreateTempSubdirectory("save-").FullName;
         ProcessStartInfo info = Start("UnityPlayer.dll");
         info.Environment["UNITY_DATA_DIR"] = Save;
-        info.Environment["UNITY_WEB_SERVER"] = withServer ? server.Value : "http://127.0.0.1:9";
+        info.Environment["UNITY_WEB_SERVER"] = server ?? (withServer ? Game.server.Value : "http://127.0.0.1:9");
         info.RedirectStandardInput = true;
         player = Process.Start(info);
         // A thread of its own reads the log as it comes, so busy parallel tests do not hold it back.

@@ -1,8 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 public class HomeTests
@@ -124,6 +128,23 @@ public class HomeTests
         using (Game game = new Game(Game.SaveWith(("GameLv", 12), ("DT_LastLogin", today - 1), ("todayLuckyCount", 3)), false))
         {
             Assert.DoesNotContain(Lucky, game.After("wait 0.5"));
+        }
+        // A config answer without the interstitial timings still starts the new day.
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        using (HttpListener cfg = new HttpListener { Prefixes = { url + "/" } })
+        {
+            cfg.Start();
+            Task.Run(() =>
+            {
+                HttpListenerContext ctx = cfg.GetContext();
+                ctx.Response.OutputStream.Write(Encoding.UTF8.GetBytes("{\"data\":{\"server_dt\":" + today + ",\"ext\":{\"ins_level\":3}}}"));
+                ctx.Response.Close();
+            });
+            using (Game game = new Game(Game.SaveWith(("GameLv", 12), ("DT_LastLogin", today - 1), ("todayLuckyCount", 3)), server: url))
+                Assert.Contains(Lucky + "10", game.After("wait 0.5"));
         }
     }
 }

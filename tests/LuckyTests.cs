@@ -37,11 +37,14 @@ public class LuckyTests
     public void SecondLoginDayFirstSpinGivesTheBigPacketAndNoSpinIsLeftAfterTheDailyTen()
     {
         int today = int.Parse(DateTime.Now.ToString("yyyyMMdd"));
-        using (Game game = new Game(Game.SaveWith(("GameLv", 20), ("DT_LastLogin", today - 1), ("Count_sumLogin", 1))))
-        {
-            game.Do("click ViewHome(Clone)/node_top/btn_lucky", "click " + Lucky + "btn_confirm", "wait 4");
-            Assert.Contains("ViewRed(Clone)/node_open/text_red_cur = 1.04元", game.Show());
-        }
+        // The second login day, counted on its first start and read again on a restart that day.
+        foreach (string save in new[] { Game.SaveWith(("GameLv", 20), ("DT_LastLogin", today - 1), ("Count_sumLogin", 1)),
+            Game.SaveWith(("GameLv", 20), ("DT_LastLogin", today), ("todayLuckyCount", 10), ("Count_sumLogin", 2)) })
+            using (Game game = new Game(save))
+            {
+                game.Do("click ViewHome(Clone)/node_top/btn_lucky", "click " + Lucky + "btn_confirm", "wait 4");
+                Assert.Contains("ViewRed(Clone)/node_open/text_red_cur = 1.04元", game.Show());
+            }
         using (Game game = new Game(Game.SaveWith(("GameLv", 20), ("DT_LastLogin", today), ("todayLuckyCount", 0))))
         {
             game.Do("click ViewHome(Clone)/node_top/btn_lucky", "click " + Lucky + "btn_confirm", "wait 1");
