@@ -28,12 +28,12 @@ public void InitDragon (int index) {
     // instance.
     if (dragonIndex != index) {
         for (int i = 0; i < count; i++) {
-            Destroy (Util.Get ("dragon").Trans.GetChild (0).gameObject);
+            Destroy (Util.Get ("dragon").Trans.GetChild (i).gameObject);
         }
         NormalSingleton<LoadMgr>.Instance.LoadPrefab ("Prefab/Dragon/Hero/" + index, Util.Get ("dragon").Trans, Vector3.zero);
         dragonIndex = index;
     }
-    Util.Get ("btn_click").SetActive (count > 0);
+    Util.Get ("btn_click").SetActive (Util.Get ("dragon").Trans.childCount > 0);
 }
 
 void ShowTalk (int index) {

@@ -52,6 +52,7 @@ public class Cell_word_guess : PoolBase
         relWord = word;
         isFull = false;
         isRel = false;
+        isConfirm = false;
         curWord = "";
         text_word.text = "";
 
@@ -173,8 +174,8 @@ public class Cell_word_guess : PoolBase
             {
                 ShowCell(2);
             }
-            // Kills any running shake or pop first, so tweens don't stack and drift the position.
-            transform.DOKill();
+            // Completes any running shake or pop first, so tweens don't stack and drift the position.
+            transform.DOKill(true);
             transform.DOBlendableLocalMoveBy(new Vector3(-2, 0), 0.05f).SetLoops(6, LoopType.Yoyo);
         }
     }
@@ -212,7 +213,7 @@ public class Cell_word_guess : PoolBase
     {
         if (cellIndex == index)
         {
-            if (isRel)
+            if (IsRel())
             {
                 isConfirm = true;
             }

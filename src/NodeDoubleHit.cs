@@ -21,7 +21,7 @@ public class NodeDoubleHit : UIUtilBase
         img_icon.gameObject.SetActive(true);
         img_icon.transform.localScale = Vector3.zero;
         CancelInvoke();
-        img_icon.DOKill();
+        img_icon.transform.DOKill();
         img_icon.transform.DOScale(new Vector3(1f, 1f), 0.3f).SetEase(Ease.OutBack);
         Invoke("Hide", 2f);
     }

@@ -19,8 +19,8 @@ public class NodeRandomTip : MonoBehaviour
         s1.AppendCallback(() => {
             transform.Find("bg").gameObject.SetActive(false);
         });
-        // Without auto-kill the sequence survives, so Restart can replay it every 6 s. Each run
-        // takes 1.5 + 2 = 3.5 s, so runs never overlap.
+        // Without auto-kill the sequence survives until OnDestroy, so Restart can replay it every
+        // 6 s. Each run takes 1.5 + 2 = 3.5 s, so runs never overlap.
         s1.SetAutoKill(false);
         s1.Pause();
         InvokeRepeating("ShowRandomTip", 6, 6);
@@ -45,5 +45,10 @@ public class NodeRandomTip : MonoBehaviour
         }
 
         s1.Restart();
+    }
+
+    void OnDestroy()
+    {
+        s1.Kill();
     }
 }

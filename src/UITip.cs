@@ -65,7 +65,7 @@ public class UITip : MonoBehaviour
         {
             gameObject.SetActive(false);
         });
-        // Must stay alive so Restart can replay it.
+        // Must stay alive until OnDestroy so Restart can replay it.
         seq.SetAutoKill(false);
         seq.Pause();
         // Runs on unscaled time, so it still plays while Time.timeScale is 0.
@@ -76,5 +76,10 @@ public class UITip : MonoBehaviour
     private void Hide()
     {
         GetComponent<CanvasGroup>().alpha = 0;
+    }
+
+    private void OnDestroy()
+    {
+        seq.Kill();
     }
 }

@@ -65,8 +65,8 @@ public class ViewAddFind : ViewBase
 
     void ClickCoin()
     {
-        // The balance must be more than 300, so exactly 300 is refused.
-        if (NormalSingleton<UserMgr>.Instance.Coin > 300)
+        // A balance of 300 or more pays for it.
+        if (NormalSingleton<UserMgr>.Instance.Coin >= 300)
         {
             NormalSingleton<UserMgr>.Instance.ChangeCoin(-300);
             AddFind();

@@ -72,7 +72,7 @@ public class ViewAddTip : ViewBase
     {
         // The purchase analytics is sent only when the purchase succeeds, before the 300 coins are
         // taken.
-        if (NormalSingleton<UserMgr>.Instance.Coin > 300)
+        if (NormalSingleton<UserMgr>.Instance.Coin >= 300)
         {
             if (NormalSingleton<UserMgr>.Instance.isGuessAddTip)
             {

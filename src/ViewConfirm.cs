@@ -36,7 +36,7 @@ public class ViewConfirm : ViewBase
                 break;
             case 1:
                 MonoSingleton<AudioMgr>.Instance.PlayAudio("ItemGet");
-                text_count.text = "提示x1";
+                text_count.text = string.Format("提示x{0}", count);
                 NormalSingleton<UserMgr>.Instance.TipCount += count;
                 break;
             case 2:

@@ -85,9 +85,9 @@ public class ViewEnd : ViewBase
 
             CheckEvent();
             ShowCoinAnim();
-            // GameLv + 1 is added as numbers before the string is joined, so GameLv 5 sends
-            // "6_pass".
-            UMMgr.UMEvent("level_data", NormalSingleton<UserMgr>.Instance.GameLv + 1 + "_pass");
+            // GameLv is already raised to the cleared level's number, so clearing 第5关 sends
+            // "5_pass".
+            UMMgr.UMEvent("level_data", NormalSingleton<UserMgr>.Instance.GameLv + "_pass");
         }
         RefreshBar();
         text_lv.text = string.Format("第{0}关", lv);

@@ -126,7 +126,7 @@ public class ViewEndGuess : ViewBase
             data = Newtonsoft.Json.JsonConvert.DeserializeObject<DataIdiomInfo>(webRequest.downloadHandler.text);
             Util.Get("node/node_guess/Viewport/Content/text_info").Text.text = data.word + "\n" + data.expl + "\n" + data.source;
         }
-
+        webRequest.Dispose();
     }
     #endregion
 

@@ -164,6 +164,7 @@ public class ViewHome : ViewBase
             queue_talkIndex.Enqueue(list[i]);
         }
 
+        StopCoroutine("ShowTalk");
         StartCoroutine("ShowTalk");
     }
 

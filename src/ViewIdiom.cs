@@ -117,6 +117,7 @@ public class ViewIdiom : ViewBase
             Debug.Log(webRequest.downloadHandler.text);
             data = JsonConvert.DeserializeObject<DataIdiomInfo>(webRequest.downloadHandler.text);
         }
+        webRequest.Dispose();
         RefreshShow();
     }
     #endregion

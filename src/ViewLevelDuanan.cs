@@ -239,7 +239,7 @@ public class ViewLevelDuanan : ViewBase
             // Resets only the 5-second play-time accumulator. The countdown value timer is reset
             // in Refresh.
             StopTimer();
-            timer_duanan = 120;
+            timer_duanan = 0;
             text_time.text = timer.ToString();
             StartTimer();
             DailyMgr.Instance.ChangeDuananCount();

@@ -21,7 +21,8 @@ public class GuessTests
             game.Do("click ViewHome(Clone)/node_bottom/btn_guess");
             Assert.Contains(Guess + "text_lv = 第1关", game.Show());
             foreach (char ch in "自相矛盾") Tap(game, ch.ToString());
-            game.Do("wait 2.5");
+            // A confirmed cell keeps its character when tapped.
+            game.Do("click " + Guess + "node_question/3/Cell_word_guess(Clone)", "wait 2.5");
             string shown = game.Show();
             Assert.Contains(Guess + "node_question/3/Cell_word_guess(Clone)/text_word = 盾", shown);
             Assert.Contains(Guess + "node_yuanbao/node/text_yuanbao_count = 20", shown);
@@ -36,6 +37,10 @@ public class GuessTests
             shown = game.Show();
             Assert.Contains(Guess + "text_lv = 第2关", shown);
             Assert.DoesNotContain("ViewEndGuess(Clone)", shown);
+            // The next picture's cells are open again: a tapped tile comes back from its cell.
+            Tap(game, "一");
+            Assert.Contains(Guess + "node_question/0/Cell_word_guess(Clone)/text_word = 一", game.Show());
+            Assert.DoesNotContain("node_question/0/Cell_word_guess(Clone)/text_word", game.After("click " + Guess + "node_question/0/Cell_word_guess(Clone)"));
         }
     }
 

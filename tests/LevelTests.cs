@@ -78,9 +78,9 @@ public class LevelTests
     }
 
     [Fact]
-    public void TipsFillCellsAndViewAddTipSellsThemForMoreThan300Coins()
+    public void TipsFillCellsAndViewAddTipSellsThemFor300Coins()
     {
-        using (Game game = new Game(Game.SaveWith(("GameLv", 5), ("Coin", 600))))
+        using (Game game = new Game(Game.SaveWith(("GameLv", 5), ("Coin", 300))))
         {
             string shown = game.Do("click ViewHome(Clone)/node_bottom/btn_level", "click ViewLevel(Clone)/btn_tips", "show");
             Assert.Contains("ViewAddTip(Clone)/node/btn_coin/text_coin = 300", shown);
@@ -88,14 +88,14 @@ public class LevelTests
             shown = game.Show();
             Assert.DoesNotContain("ViewAddTip", shown);
             Assert.Contains("btn_tips/node/text_tipCount = 1", shown);
-            Assert.Contains("node_coin/text_coinCount = 300", shown);
+            Assert.Contains("node_coin/text_coinCount = 0", shown);
             game.Do("click ViewLevel(Clone)/btn_tips", "wait 0.5");
             shown = game.Show();
             Assert.Single(Regex.Matches(shown, "node_answer/.*text_word = "));
             Assert.DoesNotContain("text_tipCount", shown);
             shown = game.Do("click ViewLevel(Clone)/btn_tips", "click ViewAddTip(Clone)/node/btn_coin", "show");
             Assert.Contains("UITip/text_show = 元宝不足", shown);
-            Assert.Contains("node_coin/text_coinCount = 300", shown);
+            Assert.Contains("node_coin/text_coinCount = 0", shown);
             game.Do("click ViewAddTip(Clone)/node/btn_ad", "wait 0.5");
             shown = game.Show();
             Assert.DoesNotContain("ViewAddTip", shown);

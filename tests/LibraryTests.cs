@@ -7,7 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The library parts nothing in the game calls, run in this process on the engine stand-in.</summary>
+/// <summary>The library parts nothing in the game calls, and layouts the player does not print, run in this
+/// process on the engine stand-in.</summary>
 public class LibraryTests
 {
     static void Set(object target, string field, object value) =>
@@ -31,6 +32,24 @@ public class LibraryTests
         Assert.True(new Num(-42) == -42 && new Num(-3) < -2 && !(new Num(-5) >= -3));
         Assert.Equal("1.23M", new Num(1234567).ToString());
         Assert.Equal(new Num(-42), (Num)(string)new Num(-42));
+    }
+
+    [Fact]
+    public void HeroListLaysOutATypeFromItsFirstSlotWithCellsFilledAheadInThePool()
+    {
+        new InitCustomAttributes().Init();
+        ConfigDataMgr.Instance.Init();
+        UserMgr.Instance.Init();
+        GameObject pool = Node("pool"), content = Node("content");
+        PoolMgr.Instance.initPool("Cell_hero", pool.transform, 4);
+        PoolMgr.Instance.OutPool("NodeHeroArray", content.transform).GetComponent<NodeHeroArray>().Init(1);
+        Transform heroes = content.transform.Find("NodeHeroArray(Clone)/node_hero");
+        Assert.Equal(0, pool.transform.childCount);
+        Assert.Equal("孔子0/8", heroes.GetChild(0).Find("text_name").GetComponent<Text>().text);
+        Assert.Equal(new Vector2(-205, 0), ((RectTransform)heroes.GetChild(0)).anchoredPosition);
+        Assert.Equal(new Vector2(-205, 315), ((RectTransform)heroes.GetChild(3)).anchoredPosition);
+        UnityEngine.Object.Destroy(pool);
+        UnityEngine.Object.Destroy(content);
     }
 
     [Fact]

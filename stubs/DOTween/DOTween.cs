@@ -42,6 +42,11 @@ namespace DG.Tweening
             paused = true;
         }
 
+        public void Kill()
+        {
+            DOTween.tweens.Remove(this);
+        }
+
         public virtual void Restart(bool includeDelay = true, float changeDelayTo = -1)
         {
             pos = 0;
@@ -188,6 +193,8 @@ namespace DG.Tweening
 
         public static int Kill(object targetOrId, bool complete = false)
         {
+            // Completing puts each finite tween at its end before it goes.
+            if (complete) foreach (var t in tweens.FindAll(t => t.target == targetOrId && t.loops > 0)) t.Goto(t.Full);
             return tweens.RemoveAll(t => t.target == targetOrId);
         }
 
