@@ -24,7 +24,7 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
     // 签到信息
     public readonly int[] SigninData = new int[7] { 5, 5, 5, 10, 10, 15, 20 };
     /// <summary>
-    /// Wheel slot i shows type LuckyTypeData[i] with amount LuckyCountData[i]. GetLukcyRewardIndex
+    /// Wheel slot i shows type LuckyTypeData[i] with amount LuckyCountData[i]. GetLuckyRewardIndex
     /// must return a slot whose pair matches the drawn reward; for example, a red amount of 2 maps
     /// to slot 5.
     /// </summary>
@@ -129,12 +129,12 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
 
     public int LuckyCountByAd
     {
-        get { return NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.AC_Lucky_COUNT_BY_AD); }
+        get { return NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.AC_LUCKY_COUNT_BY_AD); }
         set
         {
             // At most 3 ad-earned spins are recorded; higher values are stored as 3.
             value = Mathf.Clamp(value, 0, 3);
-            NormalSingleton<DataMgr>.Instance.Set(DataKey.AC_Lucky_COUNT_BY_AD, value);//可以直接获取，已经保存
+            NormalSingleton<DataMgr>.Instance.Set(DataKey.AC_LUCKY_COUNT_BY_AD, value);//可以直接获取，已经保存
             EventCenter.Broadcast(EventType.AC_LuckyCountByAdChange);
         }
     }
@@ -211,7 +211,7 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
     /// 返回获取的
     /// </summary>
     /// <returns></returns>
-    public int GetLukcyRewardIndex()
+    public int GetLuckyRewardIndex()
     {
         int randRewardType = LuckyDailyRewardType[TodayLuckyCount];
         TodayLuckyCount++;
@@ -221,22 +221,22 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
         randRewardType = randRewardType == 0 && SumLuckyRedTimes >= LuckyRewardRedData.Length ? 2 : randRewardType;
         randRewardType = randRewardType == 1 && SumLuckyPhoneTimes >= LuckyRewardPhoneData.Length ? 2 : randRewardType;
 
-        int rewardInfoVale = 0;
+        int rewardInfoValue = 0;
         switch (randRewardType)
         {
             case 0:
                 Debug.Log($"第{SumLuckyRedTimes}次出红包碎片");
                 // The count is read before it is incremented, so the first red draw takes entry 0.
-                rewardInfoVale = LuckyRewardRedData[SumLuckyRedTimes];
+                rewardInfoValue = LuckyRewardRedData[SumLuckyRedTimes];
                 SumLuckyRedTimes++;
                 break;
             case 1:
                 Debug.Log($"第{SumLuckyPhoneTimes}次出手机碎片");
-                rewardInfoVale = LuckyRewardPhoneData[SumLuckyPhoneTimes];
+                rewardInfoValue = LuckyRewardPhoneData[SumLuckyPhoneTimes];
                 SumLuckyPhoneTimes++;
                 break;
             case 2:
-                rewardInfoVale = 100;
+                rewardInfoValue = 100;
                 break;
         }
 
@@ -246,7 +246,7 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
         switch (randRewardType)
         {
             case 0:
-                switch (rewardInfoVale)
+                switch (rewardInfoValue)
                 {
                     case 1:
                         acLuckyIndex = 0;
@@ -260,7 +260,7 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
                 }
                 break;
             case 1:
-                switch (rewardInfoVale)
+                switch (rewardInfoValue)
                 {
                     case 1:
                         acLuckyIndex = 2;

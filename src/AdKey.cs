@@ -8,7 +8,7 @@ public class AdKey
     public const string AddFind = "AddFind";//探索
     public const string AddTip = "AddTip";//提示
     public const string Red = "Red";//红包
-    public const string Red_daunan = "Red_duanan";//红包（断案）
+    public const string Red_duanan = "Red_duanan";//红包（断案）
     public const string Red_caitu = "Red_caitu";//红包（猜图）
     public const string Lucky = "Lucky";//幸运抽奖
     public const string Fly = "Fly";//飞行奖励

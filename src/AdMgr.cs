@@ -274,7 +274,7 @@ public class AdMgr
                 // 5th, up to 30).
                 NormalSingleton<ActivityMgr>.Instance.DailyRedAdCount++;
                 break;
-            case AdKey.Red_daunan:
+            case AdKey.Red_duanan:
                 EventCenter.Broadcast(EventType.Ad_Red);
                 NormalSingleton<ActivityMgr>.Instance.DailyRedAdCount++;
                 break;

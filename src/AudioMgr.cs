@@ -156,11 +156,11 @@ public class AudioMgr:MonoSingleton<AudioMgr>
         else
         {
             audioSource.Play();
-            StartCoroutine(RemoAudio(obj, audioSource));
+            StartCoroutine(RemoveAudio(obj, audioSource));
         }
 	}
 
-	private IEnumerator RemoAudio(GameObject obj, AudioSource audioClip)
+	private IEnumerator RemoveAudio(GameObject obj, AudioSource audioClip)
 	{
 		if ((bool)audioClip && (bool)obj)
 		{

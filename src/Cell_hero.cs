@@ -21,10 +21,10 @@ public override void RemoveEvent () {
 
 public void Init (int index) {
     data = NormalSingleton<ConfigDataMgr>.Instance.list_hero[index];
-    int count = NormalSingleton<UserMgr>.Instance.OwendHeroList[data.index];
+    int count = NormalSingleton<UserMgr>.Instance.OwnedHeroList[data.index];
     // At 8 or more only the name is shown. Below that the count is appended, for example
     // "name3/8".
-    Util.Get ("text_name").Text.text = count >= 8 ? data.name : data.name + NormalSingleton<UserMgr>.Instance.OwendHeroList[data.index] + "/8";
+    Util.Get ("text_name").Text.text = count >= 8 ? data.name : data.name + NormalSingleton<UserMgr>.Instance.OwnedHeroList[data.index] + "/8";
     Util.Get ("img_icon").SetSprite (NormalSingleton<LoadMgr>.Instance.LoadImage ("UI/Event/hero/" + data.index), false);
     Util.Get ("img_mask").SetSprite (NormalSingleton<LoadMgr>.Instance.LoadImage ("UI/Event/hero/" + data.index), false);
     // The fill is (8 - count) / 8, so 3 owned gives 0.625 and 8 owned gives 0. Image.fillAmount
@@ -38,10 +38,10 @@ void ShowFindAnim (int index) {
     if (index == data.index) {
         Util.Get ("effect1").SetActive (true);
         Util.Get ("effect1").Trans.GetComponentInChildren<DragonBones.UnityArmatureComponent> ().animation.Play ("newAnimation", 1);
-        Util.Get ("img_mask").Img.DOFillAmount ((8 - NormalSingleton<UserMgr>.Instance.OwendHeroList[data.index]) / 8f, 1f);
-        Util.Get ("text_name").Text.text = NormalSingleton<UserMgr>.Instance.OwendHeroList[data.index] >= 8 ? data.name : data.name + NormalSingleton<UserMgr>.Instance.OwendHeroList[data.index] + "/8";
+        Util.Get ("img_mask").Img.DOFillAmount ((8 - NormalSingleton<UserMgr>.Instance.OwnedHeroList[data.index]) / 8f, 1f);
+        Util.Get ("text_name").Text.text = NormalSingleton<UserMgr>.Instance.OwnedHeroList[data.index] >= 8 ? data.name : data.name + NormalSingleton<UserMgr>.Instance.OwnedHeroList[data.index] + "/8";
     } else {
-        if (NormalSingleton<UserMgr>.Instance.OwendHeroList[data.index] == 8) {
+        if (NormalSingleton<UserMgr>.Instance.OwnedHeroList[data.index] == 8) {
             Util.Get ("effect2").SetActive (true);
             Util.Get ("effect2").Trans.GetComponentInChildren<DragonBones.UnityArmatureComponent> ().animation.Play ("newAnimation", 1);
         }

@@ -282,7 +282,7 @@ public class DataDuanan
         get;
         set;
     }
-    private string[] array_pinyi;
+    private string[] array_pinyin;
     private string _pron = "";
     public string Pron {
         get {
@@ -290,9 +290,9 @@ public class DataDuanan
         }
         set {
             _pron = value;
-            // Splits the pronunciation on single spaces. Until Pron is set, array_pinyi stays
+            // Splits the pronunciation on single spaces. Until Pron is set, array_pinyin stays
             // null.
-            array_pinyi = _pron.Split(' ');
+            array_pinyin = _pron.Split(' ');
         }
     }
     public string T {
@@ -311,6 +311,6 @@ public class DataDuanan
     /// index is the syllable position. An index past the last syllable throws.
     /// </summary>
     public string GetPinYin(int index) {
-        return array_pinyi[index] + "";
+        return array_pinyin[index] + "";
     }
 }

@@ -9,7 +9,7 @@ public class DataKey
     public const string IS_FIRST_LOGIN = "isF";//是否首次登录
     public const string IS_VISITOR = "isV";//是否是游客登录
     public const string IS_MUSIC_OPEN = "music";//是否打开音乐
-    public const string IS_AUDIO_OEPN = "audio";//是否打开音效
+    public const string IS_AUDIO_OPEN = "audio";//是否打开音效
     public const string IS_SHOCK_OPEN = "shock";//是否打开震动
     /// <summary>
     /// 玩家数据类得的对应的键值，Dictionary<string,string>的形式存储
@@ -72,7 +72,7 @@ public class DataKey
     /// <summary>
     /// ActivityMgr.LuckyCountByAd clamps what is stored under this key to 0..3.
     /// </summary>
-    public const string AC_Lucky_COUNT_BY_AD = "acLuckyCountByAd";//广告增加的幸运转盘次数
+    public const string AC_LUCKY_COUNT_BY_AD = "acLuckyCountByAd";//广告增加的幸运转盘次数
     public const string DAILY_RED_COUNT = "todayRedCount";//每日红包广告次数
     public const string AC_SIGNIN_COUNT = "acSigninCount";//签到次数，连续的
     /// <summary>

@@ -19,7 +19,7 @@ public class GameConst
 
 
     //大数值
-    public static string[] BINGINT_UNITS = new string[] { "", "K", "M", "B", "T","aa","bb","cc","dd","ee","ff","gg","hh","ii","jj","kk","ll","mm","nn","oo","pp","qq","rr","ss","tt","uu","vv","ww","xx","yy","zz"};//大数字符串单位
+    public static string[] BIGINT_UNITS = new string[] { "", "K", "M", "B", "T","aa","bb","cc","dd","ee","ff","gg","hh","ii","jj","kk","ll","mm","nn","oo","pp","qq","rr","ss","tt","uu","vv","ww","xx","yy","zz"};//大数字符串单位
 
     #region 红包词汇内容
     public const string CHAR_SPECIAL = "提红现包元金支账付包钱到零账额养钱龙赚";//红包特殊词语
@@ -48,7 +48,7 @@ public class GameConst
     //看图识字解锁等级
     public const int LV_GUESS_UNLOCK = 15;//开启看图识字限制等级
     public const int LV_DUANAN_UNLOCK = 10;//开启看图识字限制等级
-    public const int CD_DUANAN_DUTTIME = 5;//看图时间
-    public const int CD_GUESS_DUTTIME = 5;
+    public const int CD_DUANAN_DURTIME = 5;//看图时间
+    public const int CD_GUESS_DURTIME = 5;
 
 }

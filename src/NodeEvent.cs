@@ -14,7 +14,7 @@ public class NodeEvent : UIUtilBase
     {
         text_tip = Util.Get("node/text_tip");
         img_icon = Util.Get("node/img_icon");
-        Util.Get("node/btn_confirm").AddListener(ClickCOnfirm);
+        Util.Get("node/btn_confirm").AddListener(ClickConfirm);
         Util.Get("node/btn_close").AddListener(ClickClose);
 
         Util.Get("node/text_title").Text.text = "恭喜升级";
@@ -51,7 +51,7 @@ public class NodeEvent : UIUtilBase
             img_icon.Trans.localScale = new Vector3(1f, 1f);
         }
     }
-    void ClickCOnfirm()
+    void ClickConfirm()
     {
         // The analytics and the isFirstEventBackk flag happen only on the first open.
         if (isFirstOpenNodeEvent)

@@ -74,7 +74,7 @@ public class NodeLuckyAC : UIUtilBase
     {
         // The reward is picked before the animation, which only lands on it. rewardIndex must be
         // 0..7 for the i % 8 stop to match.
-        rewardIndex = ActivityMgr.Instance.GetLukcyRewardIndex();
+        rewardIndex = ActivityMgr.Instance.GetLuckyRewardIndex();
         this.StartCoroutine("Move");
     }
 

@@ -36,12 +36,12 @@ public class NodeRandomTip : MonoBehaviour
             // The amount shown is the first list entry, 150.
             int i = listTxi[0];
             transform.Find("bg/node/desc").GetComponent<Text>().text =
-                string.Format("用户<color=#50ccbc>{0}</color>{1}<color=#f24736>{2}</color>元成功", Tool.GetChinessName(), GameConst.RED_tixian, i);
+                string.Format("用户<color=#50ccbc>{0}</color>{1}<color=#f24736>{2}</color>元成功", Tool.GetChineseName(), GameConst.RED_tixian, i);
         }
         else
         {
             transform.Find("bg/node/desc").GetComponent<Text>().text =
-                string.Format("用户<color=#50ccbc>{0}</color>兑换了<color=#f24736>华为手机</color>",Tool.GetChinessName());
+                string.Format("用户<color=#50ccbc>{0}</color>兑换了<color=#f24736>华为手机</color>",Tool.GetChineseName());
         }
 
         s1.Restart();

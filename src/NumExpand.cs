@@ -375,9 +375,9 @@ public static class NumExpand
             taxis = strNum1;
         }
 
-        // BINGINT_UNITS needs an entry for every group count that can occur. Three digits or fewer
+        // BIGINT_UNITS needs an entry for every group count that can occur. Three digits or fewer
         // use entry 0.
-        return taxis + GameConst.BINGINT_UNITS[index];
+        return taxis + GameConst.BIGINT_UNITS[index];
     }
 
     /// <summary>

@@ -72,7 +72,7 @@ public class Paths
     public const string VIEW_LEVEL_GUESS = VIEW_NORMAL_FOLDER + "ViewLevelGuess";//看图识字
     public const string VIEW_END = VIEW_NORMAL_FOLDER + "ViewEnd";//结算确认界面
     public const string VIEW_END_GUESS = VIEW_NORMAL_FOLDER + "ViewEndGuess";//结算确认界面
-    public const string ViEW_END_DUANAN = VIEW_NORMAL_FOLDER + "ViewEndDuanan";//看图识字通关结算界面
+    public const string VIEW_END_DUANAN = VIEW_NORMAL_FOLDER + "ViewEndDuanan";//看图识字通关结算界面
     public const string VIEW_IDIOM = VIEW_NORMAL_FOLDER + "ViewIdiom";//成语弹窗界面
     public const string VIEW_ADDENERGY = VIEW_NORMAL_FOLDER + "ViewAddEnergy";//添加体力
     public const string VIEW_ADDTIP = VIEW_NORMAL_FOLDER + "ViewAddTip";//添加查看答案次数

@@ -50,7 +50,7 @@ public static class Tool
     /// <summary>
     /// 随机中文姓名
     /// </summary>
-    public static string GetChinessName()
+    public static string GetChineseName()
     {
         string xing = "王李张刘陈杨黄赵吴周徐孙马朱胡郭何林高罗";
         string ming = "伟芳娜敏静丽强磊军洋勇艳杰娟涛明超秀霞平刚英华玉兰红建国";

@@ -23,7 +23,7 @@ public class UserMgr : NormalSingleton<UserMgr>
     public int redEndState;
     public int LuckyRed;
     public int CurHeroIndex;
-    public int[] OwendHeroList { get; private set; }
+    public int[] OwnedHeroList { get; private set; }
     public int[] FindList { get; private set; }
 
     private bool isRedActive;
@@ -41,7 +41,7 @@ public class UserMgr : NormalSingleton<UserMgr>
     public void Init()
     {
         string str = DataMgr.Instance.Get<string>(DataKey.RES_HERO_LIST);
-        OwendHeroList = string.IsNullOrEmpty(str) ? new int[ConfigDataMgr.Instance.list_hero.Count] : JsonConvert.DeserializeObject<int[]>(str);
+        OwnedHeroList = string.IsNullOrEmpty(str) ? new int[ConfigDataMgr.Instance.list_hero.Count] : JsonConvert.DeserializeObject<int[]>(str);
     }
 
     /// <summary>
@@ -66,8 +66,8 @@ public class UserMgr : NormalSingleton<UserMgr>
 
     public void SetHeroList(int index)
     {
-        OwendHeroList[index]++;
-        DataMgr.Instance.Set(DataKey.RES_HERO_LIST, OwendHeroList);
+        OwnedHeroList[index]++;
+        DataMgr.Instance.Set(DataKey.RES_HERO_LIST, OwnedHeroList);
     }
 
     #region 关卡

@@ -21,7 +21,7 @@ public class ViewEvent : ViewBase
     #region 按钮点击事件
     public override void InitBtn()
     {
-        Util.Get("node/btn_confirm").AddListener(ClickCOnfirm);
+        Util.Get("node/btn_confirm").AddListener(ClickConfirm);
         Util.Get("node/btn_close").AddListener(ClickClose);
     }
     #endregion
@@ -61,7 +61,7 @@ public class ViewEvent : ViewBase
 
     #region 按钮点击
 
-    void ClickCOnfirm()
+    void ClickConfirm()
     {
         // Closes this pop-up and clears the native ad before the home view opens.
         Close();

@@ -211,9 +211,9 @@ public class ViewHome : ViewBase
         // 20 slots, so at most 20 entries may equal 8. heroCount then sizes the talk rounds.
         var showIndex = 0;
         heroCount = 0;
-        for (int i = 0; i < UserMgr.Instance.OwendHeroList.Length; i++)
+        for (int i = 0; i < UserMgr.Instance.OwnedHeroList.Length; i++)
         {
-            if (UserMgr.Instance.OwendHeroList[i] == 8)
+            if (UserMgr.Instance.OwnedHeroList[i] == 8)
             {
                 array_hero[showIndex].InitDragon(i);
                 showIndex++;

@@ -174,24 +174,24 @@ public class DataIdiomInfo
     public string expl { get; set; }
 
     /// <summary>
-    /// array_pinyi is filled only when pron is set; "yi xin yi yi" splits into four syllables on
+    /// array_pinyin is filled only when pron is set; "yi xin yi yi" splits into four syllables on
     /// single spaces.
     /// </summary>
     private string _pron="";
-    private string[] array_pinyi;
+    private string[] array_pinyin;
     public string pron
     {
         get { return _pron; }
         set
         {
             _pron = value;
-            array_pinyi = _pron.Split(' ');
+            array_pinyin = _pron.Split(' ');
         }
     }
     public string source { get; set; }
 
     public string GetPinYin(int index)
     {
-        return array_pinyi[index] + "";
+        return array_pinyin[index] + "";
     }
 }

@@ -131,14 +131,14 @@ public class ViewLevelDuanan : ViewBase
         // Only the first character equal to the correct answer T is blanked. Later repeats stay
         // filled, so curEmptyIndex points at one cell. Idiom needs at least array_cells.Length
         // characters.
-        bool isFisrtEmpty = false;
+        bool isFirstEmpty = false;
         for (int i = 0; i < array_cells.Length; i++)
         {
-            bool isEmpty = !isFisrtEmpty && curData.Idiom[i].ToString() == curData.T;
+            bool isEmpty = !isFirstEmpty && curData.Idiom[i].ToString() == curData.T;
             if (isEmpty)
             {
                 curEmptyIndex = i;
-                isFisrtEmpty = true;
+                isFirstEmpty = true;
             }
             array_cells[i].Init(i, curData.Idiom[i].ToString(), isEmpty);
         }

@@ -7,7 +7,7 @@ public class ViewRed : ViewBase
 {
     Transform node_sealed;
     Transform node_open;
-    Transform node_btn_cliamAgain;
+    Transform node_btn_claimAgain;
     Transform node_tip3;
     int redCount = 0;
     Text text_red;
@@ -34,7 +34,7 @@ public class ViewRed : ViewBase
         node_open = Util.Get("node_open").Trans;
         text_red = Util.Get("node_open/text_red").Text;
         text_red_cur = Util.Get("node_open/text_red_cur").Text;
-        node_btn_cliamAgain = Util.Get("node_open/btn_cliamAgain").Trans;
+        node_btn_claimAgain = Util.Get("node_open/btn_cliamAgain").Trans;
         node_tip3 = Util.Get("node_open/text_tip3").Trans;
         seq = DOTween.Sequence();
         seq.Append(node_sealed.transform.DOScale(Vector3.zero, 0.3f));
@@ -53,7 +53,7 @@ public class ViewRed : ViewBase
         Util.Get("node_sealed/img_close").AddListener(ClickClose1);
         Util.Get("node_open/btn_tixian").AddListener(ClickTixian);
         Util.Get("node_open/img_close").AddListener(ClickClose2);
-        Util.Get("node_open/btn_cliamAgain").AddListener(ClickCliamAgain);
+        Util.Get("node_open/btn_cliamAgain").AddListener(ClickClaimAgain);
     }
 
     public override void Enable()
@@ -202,7 +202,7 @@ public class ViewRed : ViewBase
             AdMgr.ShowRewardAd("Red");
     }
 
-    void ClickCliamAgain()
+    void ClickClaimAgain()
     {
         // Recomputed before the ad, because OpenRed credits whatever redCount holds when Ad_Red
         // arrives. States 3 and 2 use their own ad placements and all others use "Red".
@@ -236,10 +236,10 @@ public class ViewRed : ViewBase
         AdMgr.CleanNative();
     }
     bool isNewVisitorRed;
-    bool isOpend;
+    bool isOpened;
     void ClickClose1()
     {
-        isOpend = false;
+        isOpened = false;
         NormalSingleton<UserMgr>.Instance.LuckyRed = 0;
         if (isNewVisitorRed)
         {
@@ -271,7 +271,7 @@ public class ViewRed : ViewBase
         if (isNewVisitorRed) { 
             UMMgr.UMEvent1("firstred_100_close");
         }
-        isOpend = true;
+        isOpened = true;
         NormalSingleton<UserMgr>.Instance.LuckyRed = 0;
         AdMgr.CleanNative();
         AdMgr.HideBannerAd();

@@ -18,14 +18,14 @@ public class ViewTongguan : ViewBase
     public override void InitBtn()
     {
         Util.Get("btn_close").AddListener(Close);
-        Util.Get("btn_claim").AddListener(ClickCliam);
+        Util.Get("btn_claim").AddListener(ClickClaim);
     }
 
 
     /// <summary>
     /// Shows a tip only and reads no balance.
     /// </summary>
-    void ClickCliam()
+    void ClickClaim()
     {
         NormalSingleton<UIMgr>.Instance.ShowTip("金额不足", 40, 0, Vector3.zero, true);
     }
