@@ -112,8 +112,8 @@ public class ConfigDataMgr : NormalSingleton<ConfigDataMgr>
     public DataLevel GetLvData() {
         // Caps the level at 4900 and writes the cap back to the user, so the file lookup below
         // stays within the shipped files.
-        if (NormalSingleton<UserMgr>.Instance.GameLv >= 4900) {
-            NormalSingleton<UserMgr>.Instance.SetGameLv(4900);
+        if (NormalSingleton<UserMgr>.Instance.GameLv >= GameConst.DESIGN_GAMELV) {
+            NormalSingleton<UserMgr>.Instance.SetGameLv(GameConst.DESIGN_GAMELV);
         }
         // 一个关卡文件装100个数据
         string path = $"Config/Lv/{NormalSingleton<UserMgr>.Instance.GameLv / 100}";

@@ -47,8 +47,8 @@ public class DailyMgr : NormalSingleton<DailyMgr>
             NormalSingleton<DataMgr>.Instance.Set("DT_LastLogin", DT_LastLogin);
             // A new day resets the tries to 10 lucky and 5 duanan. Both setters persist the value,
             // and the lucky setter also broadcasts ChangLuckyCount.
-            Count_Lucky = 10;
-            Count_Duanan = 5;
+            Count_Lucky = GameConst.COUNT_LUCKY;
+            Count_Duanan = GameConst.COUNT_DUANAN;
             NormalSingleton<ActivityMgr>.Instance.FirstLogin();
             
         }

@@ -55,7 +55,7 @@ public class GameMgr : MonoSingleton<GameMgr>
     /// </summary>
     IEnumerator RequestCfg()
     {
-        int game_id = 10004;
+        int game_id = GameConst.COMPANY_LOCAL_ID;
         string device = SystemInfo.deviceUniqueIdentifier;
         int os_type = 0;
 
@@ -66,7 +66,7 @@ public class GameMgr : MonoSingleton<GameMgr>
 #endif
 
         string ua = Tool.getBase64ByString(SystemInfo.deviceModel);
-        string version = "1.0.3";
+        string version = GameConst.VERSION;
         int gold = NormalSingleton<UserMgr>.Instance.Coin;
         int level = NormalSingleton<UserMgr>.Instance.GameLv;
         int adv = NormalSingleton<DataMgr>.Instance.Get<int>("rewardAdCount");
@@ -121,7 +121,7 @@ public class GameMgr : MonoSingleton<GameMgr>
     /// </summary>
     IEnumerator RequestPing()
     {
-        int game_id = 10004;
+        int game_id = GameConst.COMPANY_LOCAL_ID;
         string device = SystemInfo.deviceUniqueIdentifier;
         int os_type = 0;
 
@@ -131,7 +131,7 @@ public class GameMgr : MonoSingleton<GameMgr>
 		os_type = 1;
 #endif
         string ua = Tool.getBase64ByString(SystemInfo.deviceModel);
-        string version = "1.0.3";
+        string version = GameConst.VERSION;
         int gold = NormalSingleton<UserMgr>.Instance.Coin;
         int level = NormalSingleton<UserMgr>.Instance.GameLv;
         int adv = NormalSingleton<DataMgr>.Instance.Get<int>("rewardAdCount");

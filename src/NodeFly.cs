@@ -22,7 +22,7 @@ public class NodeFly : UIUtilBase
         timer += Time.deltaTime;
         // Because timer starts at 5, the first move runs on the first Update. Each move lasts cd
         // (5 s), so the next one starts as it ends.
-        if (timer >= 5)
+        if (timer >= cd)
         {
             timer = 0;
             MoveToNextPos();

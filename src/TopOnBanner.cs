@@ -37,7 +37,7 @@ public class TopOnBanner {
         public void onAdLoad(string unitId) {
             Debug.Log ("Developer onAdLoad banner------:" + unitId);
             // A 750 x 117 reference strip on the bottom edge, scaled to the real width.
-            float adptScale = Screen.width / 750f;
+            float adptScale = (float)Screen.width / GameConst.DESIGN_WIDTH;
             int height = (int) (117f*adptScale);
             ATBannerAd.Instance.showBannerAd(unitId, new ATRect(0, Screen.height - height, Screen.width, height));
             NormalSingleton<UserMgr>.Instance.is_showedBanner = true;

@@ -23,7 +23,7 @@ public class TopOnNative {
 
         // Sizes are designed for a 750-unit-wide reference screen and scaled to the real width. On
         // a 1080 px screen the scale is 1.44, giving a 936 x 1033 px ad.
-        float adptScale = Screen.width / 750f;
+        float adptScale = (float)Screen.width / GameConst.DESIGN_WIDTH;
         int width = (int) (650f*adptScale);
         int height = (int) (717.7083333f*adptScale);
         Dictionary<string, object> localExtraDic = new Dictionary<string, object>();
@@ -54,7 +54,7 @@ public class TopOnNative {
         ATNativeConfig atNativeConfig = new ATNativeConfig();
         string atNativeBackgroundColor = "#00000000";
         string atNativeTitleColor = "#000000";
-        float adptScale = Screen.width / 750f;
+        float adptScale = (float)Screen.width / GameConst.DESIGN_WIDTH;
         // The ad is offset from the screen midpoint by 84 scaled units, or by 182 when placeIndex
         // is 1. Any other index uses 84.
         int top = (int) (Screen.height / 2 + 84f*adptScale);

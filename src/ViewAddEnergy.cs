@@ -10,7 +10,7 @@ public class ViewAddEnergy : ViewBase
         Util.Get("node/text_tip").Text.text = "看一个30秒的小视频可获得";
         Util.Get("node/btn_ad/text_btn").Text.text = "体力回满";
         Util.Get("node/btn_coin/text_btn").Text.text = "体力回满";
-        Util.Get("node/btn_coin/text_coin").Text.text = 300.ToString();
+        Util.Get("node/btn_coin/text_coin").Text.text = GameConst.DESIGN_AD_COST.ToString();
     }
 
     public override void InitBtn()
@@ -64,10 +64,10 @@ public class ViewAddEnergy : ViewBase
     private void ClickCoin()
     {
         if (NormalSingleton<UserMgr>.Instance.Energy >= 20) return;
-        if (NormalSingleton<UserMgr>.Instance.Coin >= 300)
+        if (NormalSingleton<UserMgr>.Instance.Coin >= GameConst.DESIGN_AD_COST)
         {
             // Coins are deducted before energy is added.
-            NormalSingleton<UserMgr>.Instance.ChangeCoin(-300);
+            NormalSingleton<UserMgr>.Instance.ChangeCoin(-GameConst.DESIGN_AD_COST);
             AddEnergy();
         }
         else

@@ -14,8 +14,7 @@ public class ViewAddFind : ViewBase
         Util.Get("node/text_tip").Text.text = "看一个30秒的小视频可获得";
         Util.Get("node/btn_ad/text_btn").Text.text = "免费获得";
         Util.Get("node/btn_coin/text_btn").Text.text = "购买次数";
-        // The 300 shown here must match the price checked and deducted in ClickCoin.
-        Util.Get("node/btn_coin/text_coin").Text.text = 300.ToString();
+        Util.Get("node/btn_coin/text_coin").Text.text = GameConst.DESIGN_AD_COST.ToString();
     }
     #endregion
 
@@ -66,9 +65,9 @@ public class ViewAddFind : ViewBase
     void ClickCoin()
     {
         // A balance of 300 or more pays for it.
-        if (NormalSingleton<UserMgr>.Instance.Coin >= 300)
+        if (NormalSingleton<UserMgr>.Instance.Coin >= GameConst.DESIGN_AD_COST)
         {
-            NormalSingleton<UserMgr>.Instance.ChangeCoin(-300);
+            NormalSingleton<UserMgr>.Instance.ChangeCoin(-GameConst.DESIGN_AD_COST);
             AddFind();
         }
         else

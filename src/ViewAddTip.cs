@@ -14,8 +14,7 @@ public class ViewAddTip : ViewBase
         Util.Get("node/text_tip").Text.text = "购买一个提示，直接显示当前\n空格中的正确文字";
         Util.Get("node/btn_ad/text_btn").Text.text = "免费获得";
         Util.Get("node/btn_coin/text_btn").Text.text = "购买";
-        // Must match the 300 checked and deducted in ClickCoin.
-        Util.Get("node/btn_coin/text_coin").Text.text = 300.ToString();
+        Util.Get("node/btn_coin/text_coin").Text.text = GameConst.DESIGN_AD_COST.ToString();
     }
     #endregion
 
@@ -72,7 +71,7 @@ public class ViewAddTip : ViewBase
     {
         // The purchase analytics is sent only when the purchase succeeds, before the 300 coins are
         // taken.
-        if (NormalSingleton<UserMgr>.Instance.Coin >= 300)
+        if (NormalSingleton<UserMgr>.Instance.Coin >= GameConst.DESIGN_AD_COST)
         {
             if (NormalSingleton<UserMgr>.Instance.isGuessAddTip)
             {
@@ -82,7 +81,7 @@ public class ViewAddTip : ViewBase
             {
                 UMMgr.UMEvent("tip_data", (NormalSingleton<UserMgr>.Instance.GuessLv + 1) + "_bygold");
             }
-            NormalSingleton<UserMgr>.Instance.ChangeCoin(-300);
+            NormalSingleton<UserMgr>.Instance.ChangeCoin(-GameConst.DESIGN_AD_COST);
             AddTip();
         }
         else

@@ -328,7 +328,7 @@ public class ViewEnd : ViewBase
             NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewLevel", 0, true, () =>
             {
                 UMMgr.UMEvent("level_data", NormalSingleton<UserMgr>.Instance.GameLv + 1 + "_enter");
-                UMMgr.UMEvent_Lv(NormalSingleton<UserMgr>.Instance.GameLv + 1, 0);
+                UMMgr.UMEvent_Lv(NormalSingleton<UserMgr>.Instance.GameLv + 1, (int)Level_state.enter);
                 NormalSingleton<UIMgr>.Instance.ViewParent.GetComponentInChildren<ViewLevel>().RefreshData();
 
 

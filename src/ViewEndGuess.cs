@@ -52,7 +52,7 @@ public class ViewEndGuess : ViewBase
     {
         //猜图玩法统计 5秒刷新一次
         timer_guess += Time.deltaTime;
-        if (timer_guess >= 5)
+        if (timer_guess >= GameConst.CD_GUESS_DURTIME)
         {
             timer_guess = 0;
             RefreshGuessSumTime();
@@ -63,7 +63,7 @@ public class ViewEndGuess : ViewBase
     {
         Debug.Log("更新猜图时间统计");
         int temp = NormalSingleton<DataMgr>.Instance.Get<int>("durTimeGuess");
-        NormalSingleton<DataMgr>.Instance.Set<int>("durTimeGuess", temp + 5);
+        NormalSingleton<DataMgr>.Instance.Set<int>("durTimeGuess", temp + GameConst.CD_GUESS_DURTIME);
     }
 
     public override void Enable()

@@ -377,7 +377,7 @@ public class ViewHome : ViewBase
     private void ClickDuanan()
     {
         // Unlocks at GameLv 10; RefreshBtnShow uses the same threshold for the lock icon.
-        if (UserMgr.Instance.GameLv >= 10)
+        if (UserMgr.Instance.GameLv >= GameConst.LV_DUANAN_UNLOCK)
         {
             UIMgr.Instance.Show("Prefab/View/Normal/ViewLevelDuanan", 0, true);
             var viewLevel = UIMgr.Instance.ViewParent.GetComponentInChildren<ViewLevelDuanan>();
@@ -389,7 +389,7 @@ public class ViewHome : ViewBase
         }
         else
         {
-            UIMgr.Instance.ShowTip($"完成答题<color=#f14736>{10}</color>关后解锁");
+            UIMgr.Instance.ShowTip($"完成答题<color=#f14736>{GameConst.LV_DUANAN_UNLOCK}</color>关后解锁");
         }
 
     }
@@ -397,7 +397,7 @@ public class ViewHome : ViewBase
     private void ClickGuess()
     {
         // Unlocks at GameLv 15, matching RefreshBtnShow.
-        if (UserMgr.Instance.GameLv >= 15)
+        if (UserMgr.Instance.GameLv >= GameConst.LV_GUESS_UNLOCK)
         {
             UIMgr.Instance.Show("Prefab/View/Normal/ViewLevelGuess", 0, true, () =>
             {
@@ -418,7 +418,7 @@ public class ViewHome : ViewBase
         }
         else
         {
-            UIMgr.Instance.ShowTip($"完成答题<color=#f14736>{15}</color>关后解锁");
+            UIMgr.Instance.ShowTip($"完成答题<color=#f14736>{GameConst.LV_GUESS_UNLOCK}</color>关后解锁");
         }
     }
 
@@ -478,11 +478,10 @@ public class ViewHome : ViewBase
 
     private void RefreshBtnShow()
     {
-        // Thresholds 10 and 15 must match ClickDuanan and ClickGuess.
-        Util.Get("node_bottom/btn_duanan/img_duanan").Go.SetActive(UserMgr.Instance.GameLv >= 10);
-        Util.Get("node_bottom/btn_duanan/img_duanan_lock").Go.SetActive(UserMgr.Instance.GameLv < 10);
-        Util.Get("node_bottom/btn_guess/img_guess").Go.SetActive(UserMgr.Instance.GameLv >= 15);
-        Util.Get("node_bottom/btn_guess/img_guess_lock").Go.SetActive(UserMgr.Instance.GameLv < 15);
+        Util.Get("node_bottom/btn_duanan/img_duanan").Go.SetActive(UserMgr.Instance.GameLv >= GameConst.LV_DUANAN_UNLOCK);
+        Util.Get("node_bottom/btn_duanan/img_duanan_lock").Go.SetActive(UserMgr.Instance.GameLv < GameConst.LV_DUANAN_UNLOCK);
+        Util.Get("node_bottom/btn_guess/img_guess").Go.SetActive(UserMgr.Instance.GameLv >= GameConst.LV_GUESS_UNLOCK);
+        Util.Get("node_bottom/btn_guess/img_guess_lock").Go.SetActive(UserMgr.Instance.GameLv < GameConst.LV_GUESS_UNLOCK);
     }
     #endregion
 }

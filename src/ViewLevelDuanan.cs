@@ -105,7 +105,7 @@ public class ViewLevelDuanan : ViewBase
             isPass = true;
             // The event prefix is 5 minus the remaining daily count. For example, 4 remaining
             // gives "1_pass".
-            UMMgr.UMEvent("duanan_data", ((5- DailyMgr.Instance.Count_Duanan)) + "_pass");
+            UMMgr.UMEvent("duanan_data", ((GameConst.COUNT_DUANAN - DailyMgr.Instance.Count_Duanan)) + "_pass");
             StopTimer();
             AdMgr.HideBannerAd();
             Reward();
@@ -243,7 +243,7 @@ public class ViewLevelDuanan : ViewBase
             text_time.text = timer.ToString();
             StartTimer();
             DailyMgr.Instance.ChangeDuananCount();
-            UMMgr.UMEvent("duanan_data", ((5 - DailyMgr.Instance.Count_Duanan)) + "_enter");
+            UMMgr.UMEvent("duanan_data", ((GameConst.COUNT_DUANAN - DailyMgr.Instance.Count_Duanan)) + "_enter");
             Util.Get("node_normal").SetActive(false);
             Util.Get("node_play").SetActive(true);
         }
@@ -311,13 +311,13 @@ public class ViewLevelDuanan : ViewBase
     public void AdContinuePlay()
     {
         adCount++;
-        UMMgr.UMEvent("duanan_data", ((5 - DailyMgr.Instance.Count_Duanan)) + "_revive_" + adCount);
+        UMMgr.UMEvent("duanan_data", ((GameConst.COUNT_DUANAN - DailyMgr.Instance.Count_Duanan)) + "_revive_" + adCount);
     }
 
     private void GiveUp()
     {
         MonoSingleton<AudioMgr>.Instance.PlayAudio("duanan_fail", 1, false);
-        UMMgr.UMEvent("duanan_data", ((5 - DailyMgr.Instance.Count_Duanan)) + "_fail");
+        UMMgr.UMEvent("duanan_data", ((GameConst.COUNT_DUANAN - DailyMgr.Instance.Count_Duanan)) + "_fail");
         isPass = true;
         Refresh();
     }
@@ -344,7 +344,7 @@ public class ViewLevelDuanan : ViewBase
             text_time.text = timer.ToString();
         }
 
-        UMMgr.UMEvent("duanan_data", ((5 - DailyMgr.Instance.Count_Duanan)) + "_fail");
+        UMMgr.UMEvent("duanan_data", ((GameConst.COUNT_DUANAN - DailyMgr.Instance.Count_Duanan)) + "_fail");
         isPass = true;
         MonoSingleton<AudioMgr>.Instance.PlayAudio("duanan_fail", 1, false);
         UIMgr.Instance.Show("Prefab/View/Normal/ViewDuananTimeOut", 0, false, null);
@@ -360,7 +360,7 @@ public class ViewLevelDuanan : ViewBase
         // Each full 5 s of frame time adds 5 to "durTimeDuanan", so the stored total only grows in
         // 5-second steps.
         timer_duanan += Time.deltaTime;
-        if (timer_duanan >= 5)
+        if (timer_duanan >= GameConst.CD_DUANAN_DURTIME)
         {
             timer_duanan = 0;
             RefreshDuananSumTime();
@@ -371,7 +371,7 @@ public class ViewLevelDuanan : ViewBase
     {
         Debug.Log("更新断案时间");
         var sumTime = DataMgr.Instance.Get<int>("durTimeDuanan");
-        DataMgr.Instance.Set<int>("durTimeDuanan", sumTime + 5);
+        DataMgr.Instance.Set<int>("durTimeDuanan", sumTime + GameConst.CD_DUANAN_DURTIME);
     }
 
 }

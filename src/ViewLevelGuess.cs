@@ -51,7 +51,7 @@ public class ViewLevelGuess : ViewBase
     public void RefreshGuessSumTime()
     {
         var sumTime = DataMgr.Instance.Get<int>("durTimeGuess");
-        DataMgr.Instance.Set<int>("durTimeGuess", sumTime + 5);
+        DataMgr.Instance.Set<int>("durTimeGuess", sumTime + GameConst.CD_GUESS_DURTIME);
     }
 
     private void SetMask(bool state)
@@ -319,7 +319,7 @@ public class ViewLevelGuess : ViewBase
             isPlayingAnim = true;
         }
         timer_guess += Time.deltaTime;
-        if (timer_guess >= 5)
+        if (timer_guess >= GameConst.CD_GUESS_DURTIME)
         {
             timer_guess = 0;
             RefreshGuessSumTime();

@@ -40,7 +40,7 @@ public class ViewLucky : ViewBase
 
     private void RefreshCount()
     {
-        text_count.text = $"剩余次数：{DailyMgr.Instance.Count_Lucky}/{10}";
+        text_count.text = $"剩余次数：{DailyMgr.Instance.Count_Lucky}/{GameConst.COUNT_LUCKY}";
     }
 
     private void ClickClose()
@@ -130,11 +130,11 @@ public class ViewLucky : ViewBase
     {
         // The first spin (count still 10) on login day 1 always gives sector 0, and on login day 2
         // it always gives sector 3.
-        if (DailyMgr.Instance.Count_sumLogin == 1&& DailyMgr.Instance.Count_Lucky == 10)
+        if (DailyMgr.Instance.Count_sumLogin == 1&& DailyMgr.Instance.Count_Lucky == GameConst.COUNT_LUCKY)
         {
             return 0;
         }
-        if (DailyMgr.Instance.Count_sumLogin == 2 && DailyMgr.Instance.Count_Lucky == 10)
+        if (DailyMgr.Instance.Count_sumLogin == 2 && DailyMgr.Instance.Count_Lucky == GameConst.COUNT_LUCKY)
         {
             return 3;
         }
