@@ -162,7 +162,7 @@ public class AudioMgr:MonoSingleton<AudioMgr>
 
 	private IEnumerator RemoveAudio(GameObject obj, AudioSource audioClip)
 	{
-		if ((bool)audioClip && (bool)obj)
+		if (audioClip && obj)
 		{
 			// Adds a 0.3 s margin after the clip ends. A 1.2 s clip's object is destroyed at 1.5
 			// s.

@@ -44,8 +44,7 @@ void ShowTalk (int index) {
         DG.Tweening.DOTweenModuleUI.DOFade (Util.Get ("text_bg").CvG, 1f, 0.3f);
         // data.talk must be non-empty. Random.Range(0, 0) returns 0, and indexing an empty array
         // throws.
-        int ran = Random.Range (0, data.talk.Length);
-        talkIndex = ran;
+        talkIndex = Random.Range (0, data.talk.Length);
         Util.Get ("text_bg").Text.text = data.talk[talkIndex];
         Util.Get ("text_bg/img_talk/text").Text.text = data.talk[talkIndex];
         // The bubble fades out 5 seconds after it is shown.

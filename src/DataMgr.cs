@@ -29,11 +29,9 @@ public class DataMgr : NormalSingleton<DataMgr>, IDataMemory
             {
                 return (T)(object)new Num();
             }
-            Num num = JsonConvert.DeserializeObject<Num>(str);
-            return (T)(object)num;
+            return (T)(object)JsonConvert.DeserializeObject<Num>(str);
         }
-        T val = _dataMemory.Get<T>(key);
-        return val;
+        return _dataMemory.Get<T>(key);
     }
 
     public void Set<T>(string key, T value)

@@ -28,8 +28,7 @@ public class GameMgr : MonoSingleton<GameMgr>
     {
         if (focus)//进入后台
         {
-            int c = Tool.GetCurTime() - loginTime;
-            NormalSingleton<DataMgr>.Instance.Set<int>("durTime", NormalSingleton<DataMgr>.Instance.Get<int>("durTime") + c);
+            NormalSingleton<DataMgr>.Instance.Set<int>("durTime", NormalSingleton<DataMgr>.Instance.Get<int>("durTime") + Tool.GetCurTime() - loginTime);
             StartCoroutine(nameof(RequestPing));
 
             PlayerPrefs.SetInt("time_kaiping", Tool.GetCurTime());

@@ -34,9 +34,8 @@ public class NodeRandomTip : MonoBehaviour
         if (dice == 0)
         {
             // The amount shown is the first list entry, 150.
-            int i = listTxi[0];
             transform.Find("bg/node/desc").GetComponent<Text>().text =
-                string.Format("用户<color=#50ccbc>{0}</color>{1}<color=#f24736>{2}</color>元成功", Tool.GetChineseName(), GameConst.RED_tixian, i);
+                string.Format("用户<color=#50ccbc>{0}</color>{1}<color=#f24736>{2}</color>元成功", Tool.GetChineseName(), GameConst.RED_tixian, listTxi[0]);
         }
         else
         {

@@ -212,9 +212,7 @@ public class Num
     public static float operator /(Num num1, Num num2)
     {
         // Approximate ratio of the magnitudes. Signs are ignored.
-        float result = NumExpand.Divid1(num1.value, num2.value);
-
-        return result;
+        return NumExpand.Divid1(num1.value, num2.value);
     }
 
     public static Num operator /(Num num1, string num2)

@@ -27,10 +27,6 @@ public class PoolMgr:NormalSingleton<PoolMgr>
         //如果池中有该预制物体 则直接出池 否则实例化预制物体
         string path = "Prefab/Pool/" + objName;
 
-        //动态挂载组件
-        System.Type type = null;
-        Component component = null;
-
         if (pools.ContainsKey(objName) && pools[objName].Count >0)
         {
             GameObject obj = pools[objName][0];
@@ -38,16 +34,14 @@ public class PoolMgr:NormalSingleton<PoolMgr>
             if (obj == null)
             {
                 obj = NormalSingleton<LoadMgr>.Instance.LoadPrefab(path, parent);
-                System.Type type2 = BindUtil.GetViewType(path);
-                Component component2 = obj.AddComponent(type2);
-                var p = component2 as PoolBase;
+                //动态挂载组件
+                PoolBase p = obj.AddComponent(BindUtil.GetViewType(path)) as PoolBase;
                 if (p != null)
                 {
-                     PoolBase po = component2 as PoolBase;
-                     po.InitUI();
-                     po.InitBtn();
-                     po.RegisterEvent();
-                     po.Init();
+                     p.InitUI();
+                     p.InitBtn();
+                     p.RegisterEvent();
+                     p.Init();
                 }
                 else
                 {
@@ -63,11 +57,9 @@ public class PoolMgr:NormalSingleton<PoolMgr>
         else
         {
             GameObject ob = NormalSingleton<LoadMgr>.Instance.LoadPrefab(path, parent);
-            type = BindUtil.GetViewType(path);
-            component = ob.AddComponent(type);
-            if (component as PoolBase != null)
+            PoolBase p = ob.AddComponent(BindUtil.GetViewType(path)) as PoolBase;
+            if (p != null)
             {
-                 PoolBase p = component as PoolBase;
                  p.InitUI();
                  p.InitBtn();
                  p.RegisterEvent();

@@ -66,7 +66,7 @@ public class TopOnNative {
         int width = (int) (650f*adptScale);
         int height = (int) (717.7083333f*adptScale);
         int dateSize = 14;
-        atNativeConfig.parentProperty = new ATNativeItemProperty(left, (int)(top), width, height, atNativeBackgroundColor, atNativeTitleColor, dateSize, true);
+        atNativeConfig.parentProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, atNativeTitleColor, dateSize, true);
 
         // 广告标记
         left = (int) (400f*adptScale);
@@ -74,7 +74,7 @@ public class TopOnNative {
         width = (int)(40f*adptScale);
         height = (int)(40f*adptScale);
         dateSize = 12;
-        atNativeConfig.adLogoProperty = new ATNativeItemProperty(left, (int)(top), width, height, atNativeBackgroundColor, atNativeTitleColor, dateSize, true);
+        atNativeConfig.adLogoProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, atNativeTitleColor, dateSize, true);
 
         // icon图标
         left = (int)(0f*adptScale);
@@ -82,7 +82,7 @@ public class TopOnNative {
         width = (int)(0f*adptScale);
         height = (int)(0f*adptScale);
         dateSize = 14;
-        atNativeConfig.appIconProperty = new ATNativeItemProperty(left, (int)(top), width, height, atNativeBackgroundColor, atNativeTitleColor, dateSize, true);
+        atNativeConfig.appIconProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, atNativeTitleColor, dateSize, true);
 
         // 行动按钮
         left = (int)(0f*adptScale);
@@ -90,14 +90,14 @@ public class TopOnNative {
         width = (int)(0f*adptScale);
         height = (int)(0f*adptScale);
         dateSize = 12;
-        atNativeConfig.ctaButtonProperty = new ATNativeItemProperty(left, (int)(top), width, height, "#0389E0", "#ffffff", dateSize, true);
+        atNativeConfig.ctaButtonProperty = new ATNativeItemProperty(left, top, width, height, "#0389E0", "#ffffff", dateSize, true);
         // 描述信息
         left = (int)(20f*adptScale);
         top = (int)(22f*adptScale);
         width = (int)(560f*adptScale);
         height = (int)(40f*adptScale);
         dateSize = 14;
-        atNativeConfig.descProperty = new ATNativeItemProperty(left, (int)(top), width, height, atNativeBackgroundColor, "#777777", dateSize, true);
+        atNativeConfig.descProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, "#777777", dateSize, true);
         // 图片
         left = (int)(0f*adptScale);
         top = (int)(71f*adptScale);
@@ -105,14 +105,14 @@ public class TopOnNative {
         // A 600 x 337.5 main image keeps a 16:9 ratio.
         height = (int)(337.5f*adptScale);
         dateSize = 17;
-        atNativeConfig.mainImageProperty = new ATNativeItemProperty(left, (int)(top), width, height, atNativeBackgroundColor, atNativeTitleColor, dateSize, true);
+        atNativeConfig.mainImageProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, atNativeTitleColor, dateSize, true);
         // 标题
         left = (int)(0f*adptScale);
         top = (int)(0f*adptScale);
         width = (int)(0f*adptScale);
         height = (int)(0f*adptScale);
         dateSize = 14;
-        atNativeConfig.titleProperty = new ATNativeItemProperty(left, (int)(top), width, height, atNativeBackgroundColor, "#777777", dateSize, true);
+        atNativeConfig.titleProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, "#777777", dateSize, true);
 
         var atNativeAdView = new ATNativeAdView(atNativeConfig);
         // The view is kept on ATManager so cleanView can remove this same instance.

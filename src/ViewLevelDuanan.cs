@@ -207,7 +207,7 @@ public class ViewLevelDuanan : ViewBase
         }
         yield return new WaitForSeconds(0.4f);
         UIMgr.Instance.Show("Prefab/View/Normal/ViewDuananFalse", 1, false, null);
-        UIMgr.Instance.ViewParent.GetComponentInChildren<ViewDuananFalse>().Init(curData, new CallBack(ContinuePlay), new CallBack(GiveUp));
+        UIMgr.Instance.ViewParent.GetComponentInChildren<ViewDuananFalse>().Init(curData, ContinuePlay, GiveUp);
         SetMask(false);
     }
 
@@ -348,7 +348,7 @@ public class ViewLevelDuanan : ViewBase
         isPass = true;
         MonoSingleton<AudioMgr>.Instance.PlayAudio("duanan_fail", 1, false);
         UIMgr.Instance.Show("Prefab/View/Normal/ViewDuananTimeOut", 0, false, null);
-        UIMgr.Instance.ViewParent.GetComponentInChildren<ViewDuananTimeOut>().Init(rightCount, new CallBack(Refresh));
+        UIMgr.Instance.ViewParent.GetComponentInChildren<ViewDuananTimeOut>().Init(rightCount, Refresh);
     }
     private void SetMask(bool state)
     {

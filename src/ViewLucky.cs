@@ -139,14 +139,12 @@ public class ViewLucky : ViewBase
             return 3;
         }
 
-        var arr = Array_int_weight;
-
         int sectorNum = 0;
         int weightSum = 0;
 
-        for (int i = 0; i < arr.Length; i++)
+        for (int i = 0; i < Array_int_weight.Length; i++)
         {
-            weightSum += arr[i];
+            weightSum += Array_int_weight[i];
         }
 
         // aim is 0 to 99. Walking the running totals, aim 0–19 gives sector 1 and aim 30 gives
@@ -157,9 +155,9 @@ public class ViewLucky : ViewBase
 
         Debug.Log("随即权重" + aim);
 
-        for (int i = 0; i < arr.Length; i++)
+        for (int i = 0; i < Array_int_weight.Length; i++)
         {
-            temp += arr[i];
+            temp += Array_int_weight[i];
 
             if (aim < temp)
             {
