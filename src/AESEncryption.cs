@@ -9,7 +9,7 @@ public class AESEncryption
 
 {
 
-    private static byte[] _key1 = new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+    private static byte[] _iv = new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
 
 
 
@@ -55,7 +55,7 @@ public class AESEncryption
 
         sa.Key = Encoding.UTF8.GetBytes(strKey);
 
-        sa.IV = _key1;
+        sa.IV = _iv;
 
 
 
@@ -139,7 +139,7 @@ public class AESEncryption
 
         sa.Key = Encoding.UTF8.GetBytes(strKey);
 
-        sa.IV = _key1;
+        sa.IV = _iv;
 
         System.IO.MemoryStream ms = new System.IO.MemoryStream();
 
@@ -185,7 +185,7 @@ public class AESEncryption
 
         sa.Key = Encoding.UTF8.GetBytes(strKey);
 
-        sa.IV = _key1;
+        sa.IV = _iv;
 
         sa.Padding = PaddingMode.PKCS7;
 

@@ -160,13 +160,13 @@ public class AudioMgr:MonoSingleton<AudioMgr>
         }
 	}
 
-	private IEnumerator RemoveAudio(GameObject obj, AudioSource audioClip)
+	private IEnumerator RemoveAudio(GameObject obj, AudioSource source)
 	{
-		if (audioClip && obj)
+		if (source && obj)
 		{
 			// Adds a 0.3 s margin after the clip ends. A 1.2 s clip's object is destroyed at 1.5
 			// s.
-			yield return new WaitForSeconds(audioClip.clip.length + 0.3f);
+			yield return new WaitForSeconds(source.clip.length + 0.3f);
 			Destroy(obj);
 		}
 	}

@@ -24,9 +24,9 @@ public class GameMgr : MonoSingleton<GameMgr>
     }
 
     //特殊回调
-    private void OnApplicationPause(bool focus)
+    private void OnApplicationPause(bool pauseStatus)
     {
-        if (focus)//进入后台
+        if (pauseStatus)//进入后台
         {
             NormalSingleton<DataMgr>.Instance.Set<int>("durTime", NormalSingleton<DataMgr>.Instance.Get<int>("durTime") + Tool.GetCurTime() - loginTime);
             StartCoroutine(nameof(RequestPing));
@@ -92,24 +92,24 @@ public class GameMgr : MonoSingleton<GameMgr>
             Debug.Log(webRequest.downloadHandler.text);
             var info =
                 Newtonsoft.Json.JsonConvert.DeserializeObject<CfgRequest>(webRequest.downloadHandler.text);
-            CfgResult x;
-            x.data = info.data;
+            CfgResult result;
+            result.data = info.data;
 
             //监测开放等级
-            AdMgr.ad_inter_lv = dt("ins_level", ref x);
+            AdMgr.ad_inter_lv = GetExtValue("ins_level", ref result);
             //猜图监测开放等级
-            AdMgr.ad_inter_lv_guess = dt("caitu_ins_level", ref x);
+            AdMgr.ad_inter_lv_guess = GetExtValue("caitu_ins_level", ref result);
             //监测CD
-            AdMgr.ad_inter_red_cd = dt("ins_cnt", ref x);
+            AdMgr.ad_inter_red_cd = GetExtValue("ins_cnt", ref result);
             //猜图监测CD
-            AdMgr.ad_inter_red_cd_guess = dt("caitu_ins_cnt", ref x);
+            AdMgr.ad_inter_red_cd_guess = GetExtValue("caitu_ins_cnt", ref result);
             //监测开关
-            AdMgr.ins_time_kg = dt("ins_time_kg", ref x);
+            AdMgr.ins_time_kg = GetExtValue("ins_time_kg", ref result);
             //监测CD
-            AdMgr.ins_time_interval = dt("ins_time_interval", ref x);
+            AdMgr.ins_time_interval = GetExtValue("ins_time_interval", ref result);
 
             //完成每日流程启动
-            NormalSingleton<DailyMgr>.Instance.DT_CurLogin = x.data.server_dt;
+            NormalSingleton<DailyMgr>.Instance.DT_CurLogin = result.data.server_dt;
             NormalSingleton<DailyMgr>.Instance.Init();
         }
         webRequest.Dispose();
@@ -186,10 +186,10 @@ public class GameMgr : MonoSingleton<GameMgr>
     /// <summary>
     /// 读取字典
     /// </summary>
-    private static int dt(string name, ref GameMgr.CfgResult a)
+    private static int GetExtValue(string name, ref GameMgr.CfgResult result)
     {
-        int x = 0;
-        a.data.ext.TryGetValue(name, out x);
-        return x;
+        int value = 0;
+        result.data.ext.TryGetValue(name, out value);
+        return value;
     }
 }

@@ -80,9 +80,9 @@ public class NodeSigninAC : UIUtilBase
         Util.Get("btn_signin").Img.color = Color.gray;
         // SigninCount is read before it increments, so after 2 sign-ins the reward is
         // SigninData[2]. It must stay below SigninData.Length.
-        int coinCount = ActivityMgr.Instance.SigninData[ActivityMgr.Instance.SigninCount];
+        int phonePartCount = ActivityMgr.Instance.SigninData[ActivityMgr.Instance.SigninCount];
         // Type 1 makes NodeConfirmAC add this amount to PhonePartCount.
-        GetComponentInParent<ViewGetPhone>().ShowConfirm(1,coinCount);
+        GetComponentInParent<ViewGetPhone>().ShowConfirm(1,phonePartCount);
         ActivityMgr.Instance.SigninCount++;
         ActivityMgr.Instance.SigninState = false;
         RefreshBtn();

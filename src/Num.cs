@@ -180,7 +180,7 @@ public class Num
     {
         Num result = new Num();
 
-        result.value = NumExpand.Ride(num1.value, num2);
+        result.value = NumExpand.Multiply(num1.value, num2);
         // The result keeps num1's sign, so num2 is meant to be non-negative.
         result.isP = num1.isP;
 
@@ -192,7 +192,7 @@ public class Num
         Num result = new Num();
         // The factor is rounded to 2 decimals and applied as an integer ×100, then the last two
         // digits are dropped. For example, 250 * 1.5f = 37500 / 100 = 375, and 3 * 0.5f gives 1.
-        result.value = NumExpand.Ride(num1.value, (int)(System.Math.Round(num2, 2) * 100));
+        result.value = NumExpand.Multiply(num1.value, (int)(System.Math.Round(num2, 2) * 100));
         result.isP = num1.isP;
 
         result = result / 100;

@@ -223,7 +223,7 @@ public static class NumExpand
     /// <param name="strNum1"></param>
     /// <param name="num"></param>
     /// <returns></returns>
-    public static string Ride(this string strNum1, int num)
+    public static string Multiply(this string strNum1, int num)
     {
         int length = strNum1.Length;
 
@@ -346,7 +346,7 @@ public static class NumExpand
     {
 
         int index;
-        string taxis;
+        string number;
         if (strNum1.Length > 3)
         {
             // index counts the thousand groups above the leading one. For example, "1234567" gives
@@ -366,18 +366,18 @@ public static class NumExpand
 
             // Rounded to 2 decimals. The concatenation uses the current culture's decimal
             // separator.
-            taxis = System.Math.Round(d, 2) + "";
+            number = System.Math.Round(d, 2) + "";
 
         }
         else
         {
             index = 0;
-            taxis = strNum1;
+            number = strNum1;
         }
 
         // BIGINT_UNITS needs an entry for every group count that can occur. Three digits or fewer
         // use entry 0.
-        return taxis + GameConst.BIGINT_UNITS[index];
+        return number + GameConst.BIGINT_UNITS[index];
     }
 
     /// <summary>

@@ -65,54 +65,54 @@ public class TopOnNative {
         int left = (int) (50f*adptScale);
         int width = (int) (650f*adptScale);
         int height = (int) (717.7083333f*adptScale);
-        int dateSize = 14;
-        atNativeConfig.parentProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, atNativeTitleColor, dateSize, true);
+        int textSize = 14;
+        atNativeConfig.parentProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, atNativeTitleColor, textSize, true);
 
         // 广告标记
         left = (int) (400f*adptScale);
         top = (int)(372f*adptScale);
         width = (int)(40f*adptScale);
         height = (int)(40f*adptScale);
-        dateSize = 12;
-        atNativeConfig.adLogoProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, atNativeTitleColor, dateSize, true);
+        textSize = 12;
+        atNativeConfig.adLogoProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, atNativeTitleColor, textSize, true);
 
         // icon图标
         left = (int)(0f*adptScale);
         top = (int)(0f*adptScale);
         width = (int)(0f*adptScale);
         height = (int)(0f*adptScale);
-        dateSize = 14;
-        atNativeConfig.appIconProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, atNativeTitleColor, dateSize, true);
+        textSize = 14;
+        atNativeConfig.appIconProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, atNativeTitleColor, textSize, true);
 
         // 行动按钮
         left = (int)(0f*adptScale);
         top = (int)(0f*adptScale);
         width = (int)(0f*adptScale);
         height = (int)(0f*adptScale);
-        dateSize = 12;
-        atNativeConfig.ctaButtonProperty = new ATNativeItemProperty(left, top, width, height, "#0389E0", "#ffffff", dateSize, true);
+        textSize = 12;
+        atNativeConfig.ctaButtonProperty = new ATNativeItemProperty(left, top, width, height, "#0389E0", "#ffffff", textSize, true);
         // 描述信息
         left = (int)(20f*adptScale);
         top = (int)(22f*adptScale);
         width = (int)(560f*adptScale);
         height = (int)(40f*adptScale);
-        dateSize = 14;
-        atNativeConfig.descProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, "#777777", dateSize, true);
+        textSize = 14;
+        atNativeConfig.descProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, "#777777", textSize, true);
         // 图片
         left = (int)(0f*adptScale);
         top = (int)(71f*adptScale);
         width = (int)(600f*adptScale);
         // A 600 x 337.5 main image keeps a 16:9 ratio.
         height = (int)(337.5f*adptScale);
-        dateSize = 17;
-        atNativeConfig.mainImageProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, atNativeTitleColor, dateSize, true);
+        textSize = 17;
+        atNativeConfig.mainImageProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, atNativeTitleColor, textSize, true);
         // 标题
         left = (int)(0f*adptScale);
         top = (int)(0f*adptScale);
         width = (int)(0f*adptScale);
         height = (int)(0f*adptScale);
-        dateSize = 14;
-        atNativeConfig.titleProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, "#777777", dateSize, true);
+        textSize = 14;
+        atNativeConfig.titleProperty = new ATNativeItemProperty(left, top, width, height, atNativeBackgroundColor, "#777777", textSize, true);
 
         var atNativeAdView = new ATNativeAdView(atNativeConfig);
         // The view is kept on ATManager so cleanView can remove this same instance.

@@ -74,10 +74,10 @@ public class TopOnReward {
             ATRewardedVideo.Instance.addsetting(mPlacementId_rewardvideo_all, addsetting());
         }
         // 下面的设置应该放在loadVideo之前.
-        Dictionary<string, string> x = new Dictionary<string, string>();
-        x.Add("placement_custom_key", "placement_custom");
+        Dictionary<string, string> customData = new Dictionary<string, string>();
+        customData.Add("placement_custom_key", "placement_custom");
         // The custom data is set again on every load, before loadVideoAd.
-        ATSDKAPI.setCustomDataForPlacementID(x, mPlacementId_rewardvideo_all);
+        ATSDKAPI.setCustomDataForPlacementID(customData, mPlacementId_rewardvideo_all);
 
         Dictionary<string, string> loadExtra = new Dictionary<string, string>();
         // These user values are fixed and sent unchanged with every load.

@@ -63,7 +63,7 @@ public class ViewHome : ViewBase
         Util.Get("node_bottom/btn_duanan").AddListener(ClickDuanan);
         Util.Get("node_bottom/btn_guess").AddListener(ClickGuess);
 
-        Util.Get("btn_develop").AddListener(ClickTemp);
+        Util.Get("btn_develop").AddListener(ClickDevelop);
         // Text that does not parse as an integer is ignored; any parsed value, including zero or a
         // negative number, goes to SetGameLv.
         Util.Get("SelectLv").Input.onValueChanged.AddListener((string value) =>
@@ -299,7 +299,7 @@ public class ViewHome : ViewBase
     #endregion
 
     #region click
-    private void ClickTemp()
+    private void ClickDevelop()
     {
         UIMgr.Instance.Show("Prefab/View/Normal/ViewFind");
     }

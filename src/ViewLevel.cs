@@ -71,10 +71,10 @@ public class ViewLevel : ViewBase
         list_index.Sort();
         foreach (var index in list_index)
         {
-            var trans = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_word", node_cell);
-            trans.transform.SetAsLastSibling();
-            trans.GetComponent<RectTransform>().anchoredPosition = GetCellPos(index);
-            dic_cell[index] = trans.GetComponent<Cell_word>();
+            var go = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_word", node_cell);
+            go.transform.SetAsLastSibling();
+            go.GetComponent<RectTransform>().anchoredPosition = GetCellPos(index);
+            dic_cell[index] = go.GetComponent<Cell_word>();
             dic_cell[index].Init(index, dic_word[index], this, dataLevel.blanks.Contains(index));
         }
 
@@ -85,9 +85,9 @@ public class ViewLevel : ViewBase
             for (int i = 0; i < 81; i++)
             {
                 if (dic_word.ContainsKey(i)) continue;
-                var trans = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_word_develop", node_cell);
-                trans.GetComponent<RectTransform>().anchoredPosition = GetCellPos(i);
-                trans.GetComponent<Cell_word_develop>().Init(i);
+                var go = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_word_develop", node_cell);
+                go.GetComponent<RectTransform>().anchoredPosition = GetCellPos(i);
+                go.GetComponent<Cell_word_develop>().Init(i);
             }
         }
 
@@ -101,12 +101,12 @@ public class ViewLevel : ViewBase
         Tool.SortRandom(list_order);
         for (int i = 0; i < list_order.Count; i++)
         {
-            var trans = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_answer", node_answer);
-            trans.transform.SetAsLastSibling();
+            var go = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_answer", node_answer);
+            go.transform.SetAsLastSibling();
             // Rows of 7, spaced 100 apart, like the picture guess mode.
-            trans.GetComponent<RectTransform>().anchoredPosition = new Vector2((i % 7 - 3) * 100, (-i / 7 + 1) * 100);
-            trans.transform.localScale = Vector3.one;
-            list_answer.Add(trans.GetComponent<Cell_answer>());
+            go.GetComponent<RectTransform>().anchoredPosition = new Vector2((i % 7 - 3) * 100, (-i / 7 + 1) * 100);
+            go.transform.localScale = Vector3.one;
+            list_answer.Add(go.GetComponent<Cell_answer>());
             list_answer[i].Init(i, dic_word[dataLevel.blanks[list_order[i]]], this);
         }
 

@@ -68,8 +68,8 @@ public class ViewLevelGuess : ViewBase
         list_cell_guess = new List<Cell_word_guess>();
         for (int i = 0; i < 4; i++)
         {
-            var trans = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_word_guess", Util.Get($"node_question/{ i}").Trans);
-            list_cell_guess.Add(trans.GetComponent<Cell_word_guess>());
+            var go = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_word_guess", Util.Get($"node_question/{ i}").Trans);
+            list_cell_guess.Add(go.GetComponent<Cell_word_guess>());
         }
     }
 
@@ -77,12 +77,12 @@ public class ViewLevelGuess : ViewBase
     {
         for (int i = 0; i < dataGuess.question.Length; i++)
         {
-            var trans = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_answer_guess", node_answer);
+            var go = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_answer_guess", node_answer);
             // Lays the choices out in rows of 7, spaced 100 apart. i=0 goes to (-300,100), i=6 to
             // (300,100), i=7 to (-300,0) and i=14 to (-300,-100).
-            trans.GetComponent<RectTransform>().anchoredPosition = new Vector2((i % 7-3) * 100, (-i / 7 + 1) * 100);
-            trans.transform.localScale = Vector3.one;
-            trans.GetComponent<Cell_answer_guess>().Init(i, dataGuess.question[i].ToString());
+            go.GetComponent<RectTransform>().anchoredPosition = new Vector2((i % 7-3) * 100, (-i / 7 + 1) * 100);
+            go.transform.localScale = Vector3.one;
+            go.GetComponent<Cell_answer_guess>().Init(i, dataGuess.question[i].ToString());
         }
     }
     public void RefreshData()
@@ -140,10 +140,10 @@ public class ViewLevelGuess : ViewBase
             {
                 // Once every slot is full and correct, GetTipIndex returns -1 and the pass does
                 // nothing.
-                var tcs = GetTipIndex();
-                if (tcs >= 0)
+                var tipIndex = GetTipIndex();
+                if (tipIndex >= 0)
                 {
-                    cur_select = tcs;
+                    cur_select = tipIndex;
                     EventCenter.Broadcast(EventType.SelectCell, cur_select);
                     for (int i = 0; i < dataGuess.question.Length; i++)
                     {

@@ -45,11 +45,11 @@ public class ViewRank : ViewBase
         content.GetComponent<RectTransform>().sizeDelta = new Vector2(600, ConfigDataMgr.Instance.list_rank.Count * 100);
         for (int i = 0; i < ConfigDataMgr.Instance.list_rank.Count; i++)
         {
-            var trans = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_rank", content);
-            trans.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, (i + 0.5f)* 100);
+            var go = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_rank", content);
+            go.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, (i + 0.5f)* 100);
             Debug.Log(UserMgr.Instance.GetRank().need+"---");
-            trans.GetComponent<Cell_rank>().Init(i, UserMgr.Instance.GetRank().need);
-            list_rank.Add(trans.GetComponent<Cell_rank>());
+            go.GetComponent<Cell_rank>().Init(i, UserMgr.Instance.GetRank().need);
+            list_rank.Add(go.GetComponent<Cell_rank>());
         }
     }
 
