@@ -32,15 +32,15 @@ public class AudioMgr:MonoSingleton<AudioMgr>
 
     private void Start()
     {
-        _music = NormalSingleton<DataMgr>.Instance.Get<int>("music") == 0;
-        _audio = NormalSingleton<DataMgr>.Instance.Get<int>("audio") == 0;
-        _shock = NormalSingleton<DataMgr>.Instance.Get<int>("shock") == 0;
+        _music = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.IS_MUSIC_OPEN) == 0;
+        _audio = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.IS_AUDIO_OPEN) == 0;
+        _shock = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.IS_SHOCK_OPEN) == 0;
     }
 
     public void OnMusicStateChange()
     {
         _music = !_music;
-        NormalSingleton<DataMgr>.Instance.Set("music", _music? 0 : 1);
+        NormalSingleton<DataMgr>.Instance.Set(DataKey.IS_MUSIC_OPEN, _music? 0 : 1);
         // The flag is already flipped here: true resumes the music sources, false pauses them.
         if (_music) {
             StopAudio(false);
@@ -53,13 +53,13 @@ public class AudioMgr:MonoSingleton<AudioMgr>
     public void OnAudioStateChange()
     {
         _audio = !_audio;
-        NormalSingleton<DataMgr>.Instance.Set("audio", _audio? 0 : 1);
+        NormalSingleton<DataMgr>.Instance.Set(DataKey.IS_AUDIO_OPEN, _audio? 0 : 1);
     }
 
     public void OnShockStateChange()
     {
         _shock = !_shock;
-        NormalSingleton<DataMgr>.Instance.Set("shock", _shock? 0 : 1);
+        NormalSingleton<DataMgr>.Instance.Set(DataKey.IS_SHOCK_OPEN, _shock? 0 : 1);
     }
 
     public void UpdateAudioVal()

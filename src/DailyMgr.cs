@@ -15,7 +15,7 @@ public class DailyMgr : NormalSingleton<DailyMgr>
         }
         private set {
             _count_lucky = value;
-            NormalSingleton<DataMgr>.Instance.Set("todayLuckyCount", _count_lucky);
+            NormalSingleton<DataMgr>.Instance.Set(DataKey.COUNT_LUCKY, _count_lucky);
             EventCenter.Broadcast(EventType.ChangLuckyCount);
         }
     }
@@ -26,7 +26,7 @@ public class DailyMgr : NormalSingleton<DailyMgr>
         }
         private set {
             _count_duanan = value;
-            NormalSingleton<DataMgr>.Instance.Set("todayDuanan", _count_duanan);
+            NormalSingleton<DataMgr>.Instance.Set(DataKey.COUNT_DUANAN, _count_duanan);
         }
     }
 
@@ -39,12 +39,12 @@ public class DailyMgr : NormalSingleton<DailyMgr>
     /// from the stored one counts as a new day.
     /// </summary>
     public void DailyRefresh() {
-        DT_LastLogin = NormalSingleton<DataMgr>.Instance.Get<int>("DT_LastLogin");
+        DT_LastLogin = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.LAST_LOGIN_DAY_TIME);
         if (DT_CurLogin != DT_LastLogin) {
             Debug.Log($"首次登陆:/本次登录时间：{DT_CurLogin}/上次登录时间：{DT_LastLogin}");
             ChangeSumLoginCount();
             DT_LastLogin = DT_CurLogin;
-            NormalSingleton<DataMgr>.Instance.Set("DT_LastLogin", DT_LastLogin);
+            NormalSingleton<DataMgr>.Instance.Set(DataKey.LAST_LOGIN_DAY_TIME, DT_LastLogin);
             // A new day resets the tries to 10 lucky and 5 duanan. Both setters persist the value,
             // and the lucky setter also broadcasts ChangLuckyCount.
             Count_Lucky = GameConst.COUNT_LUCKY;
@@ -57,8 +57,8 @@ public class DailyMgr : NormalSingleton<DailyMgr>
             Count_sumLogin = NormalSingleton<DataMgr>.Instance.Get<int>("Count_sumLogin");
             // On the same day the saved counts are restored. The setters write them back unchanged
             // and broadcast again.
-            Count_Lucky = NormalSingleton<DataMgr>.Instance.Get<int>("todayLuckyCount");
-            Count_Duanan = NormalSingleton<DataMgr>.Instance.Get<int>("todayDuanan");
+            Count_Lucky = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.COUNT_LUCKY);
+            Count_Duanan = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.COUNT_DUANAN);
         }
     }
 

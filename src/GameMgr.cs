@@ -28,7 +28,7 @@ public class GameMgr : MonoSingleton<GameMgr>
     {
         if (pauseStatus)//进入后台
         {
-            NormalSingleton<DataMgr>.Instance.Set<int>("durTime", NormalSingleton<DataMgr>.Instance.Get<int>("durTime") + Tool.GetCurTime() - loginTime);
+            NormalSingleton<DataMgr>.Instance.Set<int>(DataKey.DUR_TIME, NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.DUR_TIME) + Tool.GetCurTime() - loginTime);
             StartCoroutine(nameof(RequestPing));
 
             PlayerPrefs.SetInt("time_kaiping", Tool.GetCurTime());
@@ -68,8 +68,8 @@ public class GameMgr : MonoSingleton<GameMgr>
         string version = GameConst.VERSION;
         int gold = NormalSingleton<UserMgr>.Instance.Coin;
         int level = NormalSingleton<UserMgr>.Instance.GameLv;
-        int adv = NormalSingleton<DataMgr>.Instance.Get<int>("rewardAdCount");
-        int ins = NormalSingleton<DataMgr>.Instance.Get<int>("interAdCount");
+        int adv = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.AD_REWARD_COUNT);
+        int ins = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.AD_INTER_COUNT);
 
         Uri webUrl = new Uri(
             String.Format(
@@ -133,19 +133,19 @@ public class GameMgr : MonoSingleton<GameMgr>
         string version = GameConst.VERSION;
         int gold = NormalSingleton<UserMgr>.Instance.Coin;
         int level = NormalSingleton<UserMgr>.Instance.GameLv;
-        int adv = NormalSingleton<DataMgr>.Instance.Get<int>("rewardAdCount");
-        int ins = NormalSingleton<DataMgr>.Instance.Get<int>("interAdCount");
+        int adv = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.AD_REWARD_COUNT);
+        int ins = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.AD_INTER_COUNT);
 
-        int turn = NormalSingleton<DataMgr>.Instance.Get<int>("sumTurnCount");
+        int turn = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.SUM_TURN_COUNT);
         int mm = NormalSingleton<UserMgr>.Instance.Red;
         int Count_sumLogin = NormalSingleton<DataMgr>.Instance.Get<int>("Count_sumLogin");
-        int durtime = NormalSingleton<DataMgr>.Instance.Get<int>("durTime");
+        int durtime = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.DUR_TIME);
         string channel = "tt";
         string openid = "";
         int diamond = 0;
 
-        int durtime_duanan = NormalSingleton<DataMgr>.Instance.Get<int>("durTimeDuanan");
-        int durtime_caitu = NormalSingleton<DataMgr>.Instance.Get<int>("durTimeGuess");
+        int durtime_duanan = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.DUR_TIME_DUANAN);
+        int durtime_caitu = NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.DUR_TIME_GUESS);
         Uri webUrl = new Uri(
             String.Format(
             "http://game.example/api/ping.php?id={0}&device={1}&ua={2}&os={3}&version={4}&gold={5}&level={6}&adv={7}&ins={8}&turn={9}&mm={10}&durdt={11}&durtime={12}&channel={13}&openid={14}&diamond={15}&durtime_duanan={16}&durtime_caitu={17}"

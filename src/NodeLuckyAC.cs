@@ -45,7 +45,7 @@ public class NodeLuckyAC : UIUtilBase
             // At most 3 ad spins. With none left and no count, a click does nothing.
             if (ActivityMgr.Instance.LuckyCountByAd < 3)
             {
-                AdMgr.ShowRewardAd("AC_LuckyAD");
+                AdMgr.ShowRewardAd(AdKey.AC_LuckyAD);
                 GetComponentInParent<ViewGetPhone>().SetMask(true);
             }
         }

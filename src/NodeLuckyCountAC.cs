@@ -22,7 +22,7 @@ public class NodeLuckyCountAC : UIUtilBase
         // This uses the same 3-ad cap on LuckyCountByAd as the wheel's ad spin.
         if (ActivityMgr.Instance.LuckyCountByAd<3)
         {
-            AdMgr.ShowRewardAd("AC_GetLuckyCountByAd");
+            AdMgr.ShowRewardAd(AdKey.AC_GetLuckyCountByAd);
         }
     }
 

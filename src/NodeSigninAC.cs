@@ -43,7 +43,7 @@ public class NodeSigninAC : UIUtilBase
         // ad callback Ad_ACSignin.
         if (ActivityMgr.Instance.SigninCount<7 && ActivityMgr.Instance.SigninState==true)
         {
-            AdMgr.ShowRewardAd("AC_Signin");
+            AdMgr.ShowRewardAd(AdKey.AC_Signin);
         }
         else
         {

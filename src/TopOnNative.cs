@@ -8,7 +8,7 @@ using UnityEngine;
 /// readiness check all use the same placement id.
 /// </summary>
 public class TopOnNative {
-    static string mPlacementId_native_all = "YOUR_NATIVE_PLACEMENT_ID";
+    static string mPlacementId_native_all = SDKConst.AD_NATIVE;
 
     static ATNativeCallbackListener callbackListener;
 

@@ -58,7 +58,7 @@ public class ViewAddEnergy : ViewBase
         // energy.
         if (NormalSingleton<UserMgr>.Instance.Energy >= 20) return;
 
-        AdMgr.ShowRewardAd("AddEnergy");
+        AdMgr.ShowRewardAd(AdKey.AddEnergy);
     }
 
     private void ClickCoin()

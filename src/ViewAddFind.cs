@@ -59,7 +59,7 @@ public class ViewAddFind : ViewBase
     void ClickAd()
     {
         // No lookup is granted by this call. It only comes when Ad_AddFind is raised.
-        AdMgr.ShowRewardAd("AddFind");
+        AdMgr.ShowRewardAd(AdKey.AddFind);
     }
 
     void ClickCoin()

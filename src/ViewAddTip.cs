@@ -64,7 +64,7 @@ public class ViewAddTip : ViewBase
             UMMgr.UMEvent("tip_data", (NormalSingleton<UserMgr>.Instance.GuessLv + 1) + "_byad");
         }
         // The hint itself comes from the Ad_AddTip event, not from this call.
-        AdMgr.ShowRewardAd("AddTip");
+        AdMgr.ShowRewardAd(AdKey.AddTip);
     }
 
     void ClickCoin()

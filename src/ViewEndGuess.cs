@@ -62,7 +62,7 @@ public class ViewEndGuess : ViewBase
     public void RefreshGuessSumTime()
     {
         Debug.Log("更新猜图时间统计");
-        NormalSingleton<DataMgr>.Instance.Set<int>("durTimeGuess", NormalSingleton<DataMgr>.Instance.Get<int>("durTimeGuess") + GameConst.CD_GUESS_DURTIME);
+        NormalSingleton<DataMgr>.Instance.Set<int>(DataKey.DUR_TIME_GUESS, NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.DUR_TIME_GUESS) + GameConst.CD_GUESS_DURTIME);
     }
 
     public override void Enable()

@@ -32,7 +32,7 @@ public class ViewFly : ViewBase
     void ClickAd()
     {
         // The doubled reward is granted in Ad_Fly when the Ad_Fly event arrives, not here.
-        AdMgr.ShowRewardAd("Fly");
+        AdMgr.ShowRewardAd(AdKey.Fly);
     }
 
     void Ad_Fly()

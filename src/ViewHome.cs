@@ -384,8 +384,8 @@ public class ViewHome : ViewBase
             viewLevel.Refresh();
             UMMgr.UMEvent("duanan_data", "enter");
             // Stamps the start time and zeroes the end time for this run.
-            DataMgr.Instance.Set("ts_startDuanan", Tool.GetCurTime());
-            DataMgr.Instance.Set("ts_endDuanan", 0);
+            DataMgr.Instance.Set(DataKey.TS_START_DUANAN, Tool.GetCurTime());
+            DataMgr.Instance.Set(DataKey.TS_END_DUANAN, 0);
         }
         else
         {
@@ -471,7 +471,7 @@ public class ViewHome : ViewBase
         // Toggles music and sound effects together; a stored music value of 0 means on.
         AudioMgr.Instance.OnMusicStateChange();
         AudioMgr.Instance.OnAudioStateChange();
-        var isOpen = DataMgr.Instance.Get<int>("music") == 0;
+        var isOpen = DataMgr.Instance.Get<int>(DataKey.IS_MUSIC_OPEN) == 0;
         Util.Get("node_bottom/btn_music/img_musicOn").Go.SetActive(isOpen);
         Util.Get("node_bottom/btn_music/img_musicOff").Go.SetActive(!isOpen);
     }

@@ -370,8 +370,8 @@ public class ViewLevelDuanan : ViewBase
     public void RefreshDuananSumTime()
     {
         Debug.Log("更新断案时间");
-        var sumTime = DataMgr.Instance.Get<int>("durTimeDuanan");
-        DataMgr.Instance.Set<int>("durTimeDuanan", sumTime + GameConst.CD_DUANAN_DURTIME);
+        var sumTime = DataMgr.Instance.Get<int>(DataKey.DUR_TIME_DUANAN);
+        DataMgr.Instance.Set<int>(DataKey.DUR_TIME_DUANAN, sumTime + GameConst.CD_DUANAN_DURTIME);
     }
 
 }

@@ -50,8 +50,8 @@ public class ViewLevelGuess : ViewBase
     private float timer_guess;
     public void RefreshGuessSumTime()
     {
-        var sumTime = DataMgr.Instance.Get<int>("durTimeGuess");
-        DataMgr.Instance.Set<int>("durTimeGuess", sumTime + GameConst.CD_GUESS_DURTIME);
+        var sumTime = DataMgr.Instance.Get<int>(DataKey.DUR_TIME_GUESS);
+        DataMgr.Instance.Set<int>(DataKey.DUR_TIME_GUESS, sumTime + GameConst.CD_GUESS_DURTIME);
     }
 
     private void SetMask(bool state)

@@ -58,7 +58,7 @@ public class ViewLucky : ViewBase
         {
             // The spin starts only when the Ad_Lucky event fires, which is registered in
             // RegisterEvent.
-            AdMgr.ShowRewardAd("Lucky");
+            AdMgr.ShowRewardAd(AdKey.Lucky);
         }
         else
         {

@@ -68,7 +68,7 @@ public class ViewRed : ViewBase
         }
         // A zero redAdCount marks the player's first packet, and that drives the first-packet
         // analytics in the click handlers.
-        if (NormalSingleton<DataMgr>.Instance.Get<int>("redAdCount") == 0)
+        if (NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.AD_RED_COUNT) == 0)
         {
             isNewVisitorRed = true;
             UMMgr.UMEvent1("firstred_display");
@@ -193,13 +193,13 @@ public class ViewRed : ViewBase
     /// </summary>
     void ClickOpen()
     {
-        if (NormalSingleton<DataMgr>.Instance.Get<int>("redAdCount") == 0)
+        if (NormalSingleton<DataMgr>.Instance.Get<int>(DataKey.AD_RED_COUNT) == 0)
         {
             OpenRed();
             UMMgr.UMEvent1("firstred_open");
         }
         else
-            AdMgr.ShowRewardAd("Red");
+            AdMgr.ShowRewardAd(AdKey.Red);
     }
 
     void ClickClaimAgain()
@@ -209,17 +209,17 @@ public class ViewRed : ViewBase
         redCount = NormalSingleton<UserMgr>.Instance.LuckyRed != 0 ? NormalSingleton<UserMgr>.Instance.LuckyRed : NormalSingleton<UserMgr>.Instance.GetRedByRedAdCount();
         if (NormalSingleton<UserMgr>.Instance.redEndState == 3)
         {
-            AdMgr.ShowRewardAd("Red_duanan");
+            AdMgr.ShowRewardAd(AdKey.Red_duanan);
 
         }
         else if (NormalSingleton<UserMgr>.Instance.redEndState == 2)
         {
-            AdMgr.ShowRewardAd("Red_caitu");
+            AdMgr.ShowRewardAd(AdKey.Red_caitu);
 
         }
         else
         {
-            AdMgr.ShowRewardAd("Red");
+            AdMgr.ShowRewardAd(AdKey.Red);
         }
     }
 
