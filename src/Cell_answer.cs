@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// Pooled letter cell. Click hides it and passes its index to ViewLevel, and RemoveAnswer shows it
 /// again.
 /// </summary>
-[BindPrefabV ("Prefab/Pool/Cell_answer")]
+[BindPrefabV (Paths.CELL_ANSWER_PATH)]
 public class Cell_answer : PoolBase {
 UnityEngine.UI.Text text_word;
 UnityEngine.UI.Text text_index;

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Variant that reports a selection by broadcasting index and word instead of calling a view.
 /// </summary>
-[BindPrefabV ("Prefab/Pool/Cell_answer_guess")]
+[BindPrefabV (Paths.CELL_ANSWER_GUESS_PATH)]
 public class Cell_answer_guess : PoolBase {
 UnityEngine.UI.Text text_word;
 UnityEngine.UI.Text text_index;

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Shows a hero's collection progress out of 8. The mask over the icon shrinks as more are owned.
 /// </summary>
-[BindPrefabV ("Prefab/Pool/Cell_hero")]
+[BindPrefabV (Paths.CELL_HERO_PATH)]
 public class Cell_hero : PoolBase {
 int count;
 public DataHero data;
@@ -25,8 +25,8 @@ public void Init (int index) {
     // At 8 or more only the name is shown. Below that the count is appended, for example
     // "name3/8".
     Util.Get ("text_name").Text.text = count >= 8 ? data.name : data.name + NormalSingleton<UserMgr>.Instance.OwnedHeroList[data.index] + "/8";
-    Util.Get ("img_icon").SetSprite (NormalSingleton<LoadMgr>.Instance.LoadImage ("UI/Event/hero/" + data.index), false);
-    Util.Get ("img_mask").SetSprite (NormalSingleton<LoadMgr>.Instance.LoadImage ("UI/Event/hero/" + data.index), false);
+    Util.Get ("img_icon").SetSprite (NormalSingleton<LoadMgr>.Instance.LoadImage (Paths.UI_EVENT_HERO + data.index), false);
+    Util.Get ("img_mask").SetSprite (NormalSingleton<LoadMgr>.Instance.LoadImage (Paths.UI_EVENT_HERO + data.index), false);
     // The fill is (8 - count) / 8, so 3 owned gives 0.625 and 8 owned gives 0. Image.fillAmount
     // clamps values to the 0 to 1 range.
     Util.Get ("img_mask").Img.fillAmount = (8 - count) / 8f;

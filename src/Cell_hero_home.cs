@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Home hero cell showing a DragonBones prefab and a talk bubble.
 /// </summary>
-[BindPrefabV ("Prefab/Pool/Cell_hero_home")]
+[BindPrefabV (Paths.CELL_HERO_HOME_PATH)]
 public class Cell_hero_home : PoolBase {
 DataHero data;
 int dragonIndex = -1;
@@ -30,7 +30,7 @@ public void InitDragon (int index) {
         for (int i = 0; i < count; i++) {
             Destroy (Util.Get ("dragon").Trans.GetChild (i).gameObject);
         }
-        NormalSingleton<LoadMgr>.Instance.LoadPrefab ("Prefab/Dragon/Hero/" + index, Util.Get ("dragon").Trans, Vector3.zero);
+        NormalSingleton<LoadMgr>.Instance.LoadPrefab (Paths.HERO_DRAGON_FOLDER + index, Util.Get ("dragon").Trans, Vector3.zero);
         dragonIndex = index;
     }
     Util.Get ("btn_click").SetActive (Util.Get ("dragon").Trans.childCount > 0);
@@ -58,7 +58,7 @@ void HideTalk () {
 }
 
 void ClickBtn () {
-    NormalSingleton<UIMgr>.Instance.Show ("Prefab/View/Normal/ViewHero", 0, false, null);
+    NormalSingleton<UIMgr>.Instance.Show (Paths.VIEW_HERO, 0, false, null);
 }
 
 public override void RegisterEvent () {

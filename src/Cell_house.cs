@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV ("Prefab/Pool/Cell_house")]
+[BindPrefabV (Paths.CELL_HOUSE_PATH)]
 public class Cell_house : PoolBase {
 Image img_unlock;
 Image img_lock;

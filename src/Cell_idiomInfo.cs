@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/Pool/Cell_idiomInfo")]
+[BindPrefabV(Paths.CELL_IDIOM_INFO_PATH)]
 public class Cell_idiomInfo : PoolBase
 {
     string idiom = "";
@@ -26,7 +26,7 @@ public class Cell_idiomInfo : PoolBase
 
     void Click()
     {
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewIdiom", 0,false, () =>
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_IDIOM, 0,false, () =>
          {
              // ViewIdiom is looked up under ViewParent only after Show runs this callback.
              NormalSingleton<UIMgr>.Instance.ViewParent.GetComponentInChildren<ViewIdiom>().Init(idiom,false);

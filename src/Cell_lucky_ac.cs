@@ -2,7 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV ("Prefab/Pool/Cell_lucky_ac")]
+[BindPrefabV (Paths.CELL_LUCKY_AC_PATH)]
 public class Cell_lucky_ac : PoolBase {
 int index;
 int type; //0,碎片，1手机，2,元宝

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV ("Prefab/Pool/Cell_rank")]
+[BindPrefabV (Paths.CELL_RANK_PATH)]
 public class Cell_rank : PoolBase {
 Image img_unlock;
 Image img_lock;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV ("Prefab/Pool/Cell_signin")]
+[BindPrefabV (Paths.CELL_SIGNIN_PATH)]
 
 public class Cell_signin : PoolBase {
 /// <summary>

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/Pool/Cell_word")]
+[BindPrefabV(Paths.CELL_WORD_PATH)]
 public class Cell_word : PoolBase
 {
     private string relWord = "";
@@ -223,7 +223,7 @@ public class Cell_word : PoolBase
     /// </summary>
     IEnumerator CoinAnim()
     {
-        var obj = PoolMgr.Instance.OutPool("NodeCoinAnim",
+        var obj = PoolMgr.Instance.OutPool(Paths.NODE_COIN_ANIM,
             UIMgr.Instance.ViewParent.GetComponentInChildren<ViewLevel>().transform.Find("NodeCoinAnim"));
         obj.transform.position = transform.position;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[BindPrefabV("Prefab/Pool/Cell_word_develop")]
+[BindPrefabV(Paths.CELL_WORD_DEV_PATH)]
 public class Cell_word_develop : PoolBase
 {
     /// <summary>

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/Pool/Cell_word_guess")]
+[BindPrefabV(Paths.CELL_WORD_GUESS_PATH)]
 public class Cell_word_guess : PoolBase
 {
     private string relWord = "";
@@ -230,7 +230,7 @@ public class Cell_word_guess : PoolBase
     /// </summary>
     IEnumerator CoinAnim()
     {
-        var obj = PoolMgr.Instance.OutPool("NodeCoinAnim",
+        var obj = PoolMgr.Instance.OutPool(Paths.NODE_COIN_ANIM,
             UIMgr.Instance.ViewParent.GetComponentInChildren<ViewLevelGuess>().transform.Find("NodeCoinAnim"));
         obj.transform.position = transform.position;
 

@@ -42,7 +42,7 @@ public class ConfigDataMgr : NormalSingleton<ConfigDataMgr>
     /// </summary>
     private void LoadConfigData() {
         string fileName = (string)jsonNameList[idx];
-        string filePath = $"Config/{fileName}";
+        string filePath = Paths.CONFIG_FOLDER + fileName;
         string dataStr = NormalSingleton<LoadMgr>.Instance.LoadText(filePath).text;
         OnFileLoaded(fileName, dataStr);
         idx++;
@@ -116,7 +116,7 @@ public class ConfigDataMgr : NormalSingleton<ConfigDataMgr>
             NormalSingleton<UserMgr>.Instance.SetGameLv(GameConst.DESIGN_GAMELV);
         }
         // 一个关卡文件装100个数据
-        string path = $"Config/Lv/{NormalSingleton<UserMgr>.Instance.GameLv / 100}";
+        string path = Paths.CONFIG_LV + NormalSingleton<UserMgr>.Instance.GameLv / 100;
         List<DataLevel> map = JsonConvert.DeserializeObject<List<DataLevel>>(NormalSingleton<LoadMgr>.Instance.LoadText(path).text);
         return map[NormalSingleton<UserMgr>.Instance.GameLv % 100];
     }

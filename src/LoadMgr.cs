@@ -28,6 +28,6 @@ public class LoadMgr: NormalSingleton<LoadMgr>
 
     public AudioClip LoadAudio(string name)
     {
-        return _loader.LoadAudio("Audio/"+name);
+        return _loader.LoadAudio(Paths.AUDIO_FOLDER+name);
     }
 }

@@ -28,7 +28,7 @@ public class NodeACBtn : UIUtilBase
     {
         AdMgr.HideBannerAd();
         UIMgr.Instance.HideGuide();
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewGetPhone", 0, false, null);
+        UIMgr.Instance.Show(Paths.VIEW_GET_PHONE, 0, false, null);
     }
 
     private void OnDestroy()

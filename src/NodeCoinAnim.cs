@@ -1,7 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 
-[BindPrefabV("Prefab/Pool/NodeCoinAnim")]
+[BindPrefabV(Paths.NODE_COIN_ANIM_PATH)]
 public class NodeCoinAnim : PoolBase
 {
     /// <summary>

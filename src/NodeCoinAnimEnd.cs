@@ -1,7 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 
-[BindPrefabV("Prefab/Pool/NodeCoinAnimEnd")]
+[BindPrefabV(Paths.NODE_COIN_ANIM_END_PATH)]
 public class NodeCoinAnimEnd : PoolBase
 {
     /// <summary>

@@ -37,17 +37,17 @@ public class NodeEvent : UIUtilBase
         // image at full size.
         if (data.type == 0)
         {
-            img_icon.SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage("UI/Event/player/" + data.index));
+            img_icon.SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage(Paths.UI_EVENT_PLAYER + data.index));
             img_icon.Trans.localScale = new Vector3(0.75f, 0.75f);
         }
         else if (data.type == 1)
         {
-            img_icon.SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage("UI/Event/house/" + data.index));
+            img_icon.SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage(Paths.UI_EVENT_HOUSE + data.index));
             img_icon.Trans.localScale = new Vector3(0.6f, 0.6f);
         }
         else
         {
-            img_icon.SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage("UI/Event/2"));
+            img_icon.SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage(Paths.UI_EVENT_FIND));
             img_icon.Trans.localScale = new Vector3(1f, 1f);
         }
     }
@@ -63,7 +63,7 @@ public class NodeEvent : UIUtilBase
         // Hides this node rather than closing a view, because it sits inside the level-end screen.
         gameObject.SetActive(false);
         AdMgr.CleanNative();
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewHome");
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_HOME);
         
     }
 

@@ -96,7 +96,7 @@ public class NodeFly : UIUtilBase
 
     private void ClickFly()
     {
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewFly", 0, false, () =>
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_FLY, 0, false, () =>
          {
              // Receives index before Hide increments it.
              NormalSingleton<UIMgr>.Instance.ViewParent.GetComponentInChildren<ViewFly>().Init(index);

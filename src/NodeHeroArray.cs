@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[BindPrefabV("Prefab/Pool/NodeHeroArray")]
+[BindPrefabV(Paths.NODE_HERO_ARRAY_PATH)]
 public class NodeHeroArray : PoolBase
 {
     private int type;
@@ -23,7 +23,7 @@ public class NodeHeroArray : PoolBase
         {
             if (ConfigDataMgr.Instance.list_hero[i].type == type)
             {
-                var go = PoolMgr.Instance.OutPool("Cell_hero", Util.Get("node_hero").Trans);
+                var go = PoolMgr.Instance.OutPool(Paths.CELL_HERO_NAME, Util.Get("node_hero").Trans);
                 go.GetComponent<RectTransform>().anchoredPosition = new Vector2((n % 3 - 1) * 205, n / 3 * 315);
                 go.GetComponent<Cell_hero>().Init(i);
                 n++;

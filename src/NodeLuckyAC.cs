@@ -22,7 +22,7 @@ public class NodeLuckyAC : UIUtilBase
     {
         for (int i = 0; i < ActivityMgr.Instance.LuckyTypeData.Length; i++)
         {
-            PoolMgr.Instance.OutPool("Cell_lucky_ac", Util.Get("node_cell/" + i).Trans).GetComponent<Cell_lucky_ac>().Init(i, ActivityMgr.Instance.LuckyTypeData[i], ActivityMgr.Instance.LuckyCountData[i]);
+            PoolMgr.Instance.OutPool(Paths.CELL_LUCKY_AC, Util.Get("node_cell/" + i).Trans).GetComponent<Cell_lucky_ac>().Init(i, ActivityMgr.Instance.LuckyTypeData[i], ActivityMgr.Instance.LuckyCountData[i]);
         }
     }
 
@@ -109,7 +109,7 @@ public class NodeLuckyAC : UIUtilBase
         GetComponentInParent<ViewGetPhone>().SetMask(false);
         int type = ActivityMgr.Instance.LuckyTypeData[rewardIndex];
         int count = ActivityMgr.Instance.LuckyCountData[rewardIndex];
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewConfirmAC", 0, false, () =>
+        UIMgr.Instance.Show(Paths.VIEW_CONFIRM_AC, 0, false, () =>
         {
             UIMgr.Instance.ViewParent.GetComponentInChildren<ViewConfirmAC>().Init(type, count);
         });

@@ -1,7 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 
-[BindPrefabV("Prefab/Pool/NodeRedAnim")]
+[BindPrefabV(Paths.NODE_RED_ANIM_PATH)]
 public class NodeRedAnim : PoolBase
 {
     /// <summary>

@@ -50,7 +50,7 @@ public class NodeRedBtn : UIUtilBase
     private void ClickRed()
     {
         AdMgr.HideBannerAd();
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewRed", 0, false, null);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_RED, 0, false, null);
     }
 
     private void OnDestroy()

@@ -118,13 +118,13 @@ public class NodeRes : UIUtilBase
     void ClickAddEnergy()
     {
         Debug.Log("点击增加体力");
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewAddEnergy", 1, false, null);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_ADDENERGY, 1, false, null);
     }
 
     void ClickWallet()
     {
         Debug.Log("点击奖励金");
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewWallet", 0, false, null);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_WALLET, 0, false, null);
     }
     #endregion
 

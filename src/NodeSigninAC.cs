@@ -31,7 +31,7 @@ public class NodeSigninAC : UIUtilBase
     {
         for (int i = 0; i < ActivityMgr.Instance.SigninData.Length; i++)
         {
-            PoolMgr.Instance.OutPool("Cell_signin", Util.Get("node_cell/" + i).Trans).GetComponent<Cell_signin>().Init(i, ActivityMgr.Instance.SigninData[i]);
+            PoolMgr.Instance.OutPool(Paths.CELL_SIGNIN, Util.Get("node_cell/" + i).Trans).GetComponent<Cell_signin>().Init(i, ActivityMgr.Instance.SigninData[i]);
         }
     }
 

@@ -25,7 +25,7 @@ public class PoolMgr:NormalSingleton<PoolMgr>
     public GameObject OutPool(string objName, Transform parent)
     {
         //如果池中有该预制物体 则直接出池 否则实例化预制物体
-        string path = "Prefab/Pool/" + objName;
+        string path = Paths.POOL_FOLDER + objName;
 
         if (pools.ContainsKey(objName) && pools[objName].Count >0)
         {
@@ -85,8 +85,8 @@ public class PoolMgr:NormalSingleton<PoolMgr>
     {
         for (int i = 0; i < count; i++)
         {
-            GameObject obj = NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/Pool/"+name, parent);
-            PoolBase p = obj.AddComponent(BindUtil.GetViewType("Prefab/Pool/"+name)) as PoolBase;
+            GameObject obj = NormalSingleton<LoadMgr>.Instance.LoadPrefab(Paths.POOL_FOLDER+name, parent);
+            PoolBase p = obj.AddComponent(BindUtil.GetViewType(Paths.POOL_FOLDER+name)) as PoolBase;
             if (p != null)
             {
                  p.InitUI();

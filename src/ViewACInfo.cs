@@ -1,4 +1,4 @@
-[BindPrefabV("Prefab/View/Normal/ViewACInfo")]
+[BindPrefabV(Paths.VIEW_AC_INFO)]
 public class ViewACInfo : ViewBase
 {
     /// <summary>

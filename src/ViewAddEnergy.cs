@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/View/Normal/ViewAddEnergy")]
+[BindPrefabV(Paths.VIEW_ADDENERGY)]
 public class ViewAddEnergy : ViewBase
 {
     public override void InitUI()

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// 添加查看次数
 /// </summary>
-[BindPrefabV("Prefab/View/Normal/ViewAddFind")]
+[BindPrefabV(Paths.VIEW_ADDFIND)]
 public class ViewAddFind : ViewBase
 {
     #region 初始化

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 添加提示 界面
 /// </summary>
-[BindPrefabV("Prefab/View/Normal/ViewAddTip")]
+[BindPrefabV(Paths.VIEW_ADDTIP)]
 public class ViewAddTip : ViewBase
 {
     #region 初始化

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 获取 界面
 /// </summary>
-[BindPrefabV("Prefab/View/Normal/ViewConfirm")]
+[BindPrefabV(Paths.VIEW_CONFIRM)]
 public class ViewConfirm : ViewBase
 {
     #region 参数

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// 活动获得
 /// </summary>
-[BindPrefabV("Prefab/View/Normal/ViewConfirmAC")]
+[BindPrefabV(Paths.VIEW_CONFIRM_AC)]
 public class ViewConfirmAC : ViewBase
 {
     int type;

@@ -1,7 +1,7 @@
 /// <summary>
 /// 断案答错 界面
 /// </summary>
-[BindPrefabV("Prefab/View/Normal/ViewDuananFalse")]
+[BindPrefabV(Paths.VIEW_DUANAN_FALSE)]
 public class ViewDuananFalse : ViewBase
 {
     private CallBack continuePlay;

@@ -1,7 +1,7 @@
 /// <summary>
 /// 断案奖励说明 界面
 /// </summary>
-[BindPrefabV("Prefab/View/Normal/ViewDuananRewardInfo")]
+[BindPrefabV(Paths.VIEW_DUANAN_REWARD_INFO)]
 public class ViewDuananRewardInfo : ViewBase
 {
     public override void InitBtn()

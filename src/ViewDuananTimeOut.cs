@@ -1,7 +1,7 @@
 /// <summary>
 /// 断案超时 界面
 /// </summary>
-[BindPrefabV("Prefab/View/Normal/ViewDuananTimeOut")]
+[BindPrefabV(Paths.VIEW_DUANAN_TIME_OUT)]
 public class ViewDuananTimeOut : ViewBase
 {
     private CallBack refresh;

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 /// <summary>
 /// LevelEnd 界面
 /// </summary>
-[BindPrefabV("Prefab/View/Normal/ViewEnd")]
+[BindPrefabV(Paths.VIEW_END)]
 public class ViewEnd : ViewBase
 {
     #region 初始化UI
@@ -106,7 +106,7 @@ public class ViewEnd : ViewBase
 
         for (int i = 0; i < idioms.Count; i++)
         {
-            NormalSingleton<PoolMgr>.Instance.OutPool("Cell_idiomInfo", content).GetComponent<Cell_idiomInfo>().Init(idioms[i]);
+            NormalSingleton<PoolMgr>.Instance.OutPool(Paths.CELL_IDIOM_INFO_NAME, content).GetComponent<Cell_idiomInfo>().Init(idioms[i]);
         }
 
         // Makes the scroll content take the new cells' size in this frame.
@@ -172,7 +172,7 @@ public class ViewEnd : ViewBase
         // seconds later.
         for (int i = 0; i < 4; i++)
         {
-            var go = NormalSingleton<PoolMgr>.Instance.OutPool("NodeCoinAnimEnd", Util.Get("NodeCoinAnimEnd/img_coin").Trans);
+            var go = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.NODE_COIN_ANIM_END, Util.Get("NodeCoinAnimEnd/img_coin").Trans);
             go.transform.localPosition = Vector3.zero;
             go.GetComponent<NodeCoinAnimEnd>().MoveTo(Util.Get("NodeRes/node_coin/img_iconCoin").Trans);
 
@@ -309,7 +309,7 @@ public class ViewEnd : ViewBase
         isSameView = false;
         AdMgr.ShowInterAd();
         AdMgr.CleanNative();
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewHome");
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_HOME);
     }
 
     void ClickNext()
@@ -325,7 +325,7 @@ public class ViewEnd : ViewBase
             NormalSingleton<UserMgr>.Instance.ChangeEnergy(1, false);
             NormalSingleton<UIMgr>.Instance.HideGuide();
 
-            NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewLevel", 0, true, () =>
+            NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_LEVEL, 0, true, () =>
             {
                 UMMgr.UMEvent("level_data", NormalSingleton<UserMgr>.Instance.GameLv + 1 + "_enter");
                 UMMgr.UMEvent_Lv(NormalSingleton<UserMgr>.Instance.GameLv + 1, (int)Level_state.enter);
@@ -345,7 +345,7 @@ public class ViewEnd : ViewBase
         }
         else
         {
-            NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewAddEnergy");
+            NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_ADDENERGY);
         }
     }
     #endregion

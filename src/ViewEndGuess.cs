@@ -7,7 +7,7 @@ using System.Collections;
 /// <summary>
 /// 猜图 界面
 /// </summary>
-[BindPrefabV("Prefab/View/Normal/ViewEndGuess")]
+[BindPrefabV(Paths.VIEW_END_GUESS)]
 public class ViewEndGuess : ViewBase
 {
     #region 参数设置
@@ -83,14 +83,14 @@ public class ViewEndGuess : ViewBase
         AdMgr.CleanNative();
         AdMgr.ShowInterAd();
         UMMgr.UMEvent("caitu_data", "exit");
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewHome");
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_HOME);
     }
 
     public void ClickNext()
     {
         AdMgr.CleanNative();
         AdMgr.ShowInterAdGuess();
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewLevelGuess", 0, true, () =>
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_LEVEL_GUESS, 0, true, () =>
         {
             UMMgr.UMEvent("caitu_data", NormalSingleton<UserMgr>.Instance.GuessLv + "_enter");
             NormalSingleton<UIMgr>.Instance.ViewParent.GetComponentInChildren<ViewLevelGuess>().RefreshData();
@@ -141,7 +141,7 @@ public class ViewEndGuess : ViewBase
         AdMgr.ShowNativeAd(AdScene.通关结算界面弹出);
         for (int i = 0; i < 4; i++)
         {
-            var go = NormalSingleton<PoolMgr>.Instance.OutPool("NodeCoinAnimEnd", Util.Get("NodeCoinAnimEnd/img_coin").Trans);
+            var go = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.NODE_COIN_ANIM_END, Util.Get("NodeCoinAnimEnd/img_coin").Trans);
             go.transform.localPosition = Vector3.zero;
             go.GetComponent<NodeCoinAnimEnd>().MoveTo(Util.Get("NodeRes/node_coin/img_iconCoin").Trans);
 

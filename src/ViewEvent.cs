@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 游戏主界面-过关任务
 /// </summary>
-[BindPrefabV("Prefab/View/Normal/ViewEvent")]
+[BindPrefabV(Paths.VIEW_EVENT)]
 public class ViewEvent : ViewBase
 {
     #region 初始化
@@ -43,17 +43,17 @@ public class ViewEvent : ViewBase
         // for the shared image used by every other type.
         if (data.type == 0)
         {
-            img_icon.SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage("UI/Event/player/" + data.index));
+            img_icon.SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage(Paths.UI_EVENT_PLAYER + data.index));
             img_icon.Trans.localScale = new Vector3(0.75f, 0.75f);
         }
         else if (data.type == 1)
         {
-            img_icon.SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage("UI/Event/house/" + data.index));
+            img_icon.SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage(Paths.UI_EVENT_HOUSE + data.index));
             img_icon.Trans.localScale = new Vector3(0.6f, 0.6f);
         }
         else
         {
-            img_icon.SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage("UI/Event/2"));
+            img_icon.SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage(Paths.UI_EVENT_FIND));
             img_icon.Trans.localScale = new Vector3(1f, 1f);
         }
     }
@@ -66,7 +66,7 @@ public class ViewEvent : ViewBase
         // Closes this pop-up and clears the native ad before the home view opens.
         Close();
         AdMgr.CleanNative();
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewHome");
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_HOME);
 
     }
 

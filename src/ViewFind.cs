@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 
-[BindPrefabV("Prefab/View/Normal/ViewFind")]
+[BindPrefabV(Paths.VIEW_FIND)]
 public class ViewFind : ViewBase
 {
     private Text text_count;
@@ -96,20 +96,20 @@ public class ViewFind : ViewBase
             s1.Restart();
             s2.Restart();
             int index = UserMgr.Instance.FindList[UserMgr.Instance.FindIndex];
-            Util.Get("node/img_bg/cell0/img").SetSprite(LoadMgr.Instance.LoadImage("UI/Event/hero/" + index), false);
+            Util.Get("node/img_bg/cell0/img").SetSprite(LoadMgr.Instance.LoadImage(Paths.UI_EVENT_HERO + index), false);
             // The 2s delay lets the roughly 1s shake finish before the confirm view opens.
             Invoke("ShowConfirm", 2);
             return;
         }
         // With no draws left, the add-draws view opens instead.
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewAddFind", 0, false, null);
+        UIMgr.Instance.Show(Paths.VIEW_ADDFIND, 0, false, null);
         return;
     }
 
     void ShowConfirm()
     {
         int randomIndex = UserMgr.Instance.FindList[UserMgr.Instance.FindIndex];
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewFindConfirm", 0, false, () =>
+        UIMgr.Instance.Show(Paths.VIEW_FIND_CONFIRM, 0, false, () =>
         {
             Debug.Log(ConfigDataMgr.Instance.list_hero[randomIndex].name + randomIndex);
             UIMgr.Instance.ViewParent.GetComponentInChildren<ViewFindConfirm>().Init(ConfigDataMgr.Instance.list_hero[randomIndex]);

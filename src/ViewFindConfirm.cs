@@ -1,7 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 
-[BindPrefabV("Prefab/View/Normal/ViewFindConfirm")]
+[BindPrefabV(Paths.VIEW_FIND_CONFIRM)]
 public class ViewFindConfirm : ViewBase
 {
 
@@ -69,6 +69,6 @@ public class ViewFindConfirm : ViewBase
     void ClickClose()
     {
         Close();
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewHero", 0, false, null);
+        UIMgr.Instance.Show(Paths.VIEW_HERO, 0, false, null);
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 
-[BindPrefabV("Prefab/View/Normal/ViewFly")]
+[BindPrefabV(Paths.VIEW_FLY)]
 public class ViewFly : ViewBase
 {
     int type;

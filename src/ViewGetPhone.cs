@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[BindPrefabV("Prefab/View/Normal/ViewGetPhone")]
+[BindPrefabV(Paths.VIEW_GET_PHONE)]
 public class ViewGetPhone : ViewBase
 {
     UIUtilData content;
@@ -87,7 +87,7 @@ public class ViewGetPhone : ViewBase
     {
         // Info and close are ignored while a spin or ad holds the mask.
         if (ActivityMgr.Instance.isCanClickBtn)
-            UIMgr.Instance.Show("Prefab/View/Normal/ViewACInfo", 0, false, null);
+            UIMgr.Instance.Show(Paths.VIEW_AC_INFO, 0, false, null);
     }
 
     void ClickClose()

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 
-[BindPrefabV("Prefab/View/Normal/ViewHero")]
+[BindPrefabV(Paths.VIEW_HERO)]
 public class ViewHero : ViewBase
 {
     private List<Cell_hero> listCell = new List<Cell_hero>();
@@ -31,7 +31,7 @@ public class ViewHero : ViewBase
         float totalPosY = 0;
         for (int i = 0; i < NormalSingleton<ConfigDataMgr>.Instance.list_hero_type.Count; i++)
         {
-            var _node = NormalSingleton<PoolMgr>.Instance.OutPool("NodeHeroArray", content);
+            var _node = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.NODE_HERO_ARRAY, content);
             _node.GetComponent<NodeHeroArray>().Init(i);
             _node.transform.localPosition = new Vector3(0, -totalPosY);
             // Stored before this node's height is added, so the entry for each hero type is the

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/View/Normal/ViewHome")]
+[BindPrefabV(Paths.VIEW_HOME)]
 public class ViewHome : ViewBase
 {
     #region 属性
@@ -199,7 +199,7 @@ public class ViewHome : ViewBase
         array_hero = new Cell_hero_home[20];
         for (int i = 0; i < 20; i++)
         {
-            GameObject go = PoolMgr.Instance.OutPool("Cell_hero_home", Util.Get($"node_middle/node_hero/{i}").Trans);
+            GameObject go = PoolMgr.Instance.OutPool(Paths.CELL_HERO_HOME_NAME, Util.Get($"node_middle/node_hero/{i}").Trans);
             array_hero[i] = go.GetComponent<Cell_hero_home>();
         }
         InitHeroDragon();
@@ -230,7 +230,7 @@ public class ViewHome : ViewBase
         ClearPlayerDragon();
         var rank = UserMgr.Instance.GetRank();
         // Loads the prefab named by rank.index under the rank button, 120 units below its pivot.
-        LoadMgr.Instance.LoadPrefab("Prefab/Dragon/Player/" + rank.index, node_player, new Vector3(0, -120));
+        LoadMgr.Instance.LoadPrefab(Paths.PLAYER_DRAGON_FOLDER + rank.index, node_player, new Vector3(0, -120));
         Util.Get("node_bottom/img_rank/text_rank").Text.text = rank.name;
     }
 
@@ -249,7 +249,7 @@ public class ViewHome : ViewBase
     private void RefreshHouse()
     {
         var house = UserMgr.Instance.GetHouse();
-        Sprite sp = LoadMgr.Instance.LoadImage($"UI/Event/house/{house.index}");
+        Sprite sp = LoadMgr.Instance.LoadImage(Paths.UI_EVENT_HOUSE + house.index);
         Util.Get("node_middle/img_house").SetSprite(sp, true);
     }
 
@@ -301,19 +301,19 @@ public class ViewHome : ViewBase
     #region click
     private void ClickDevelop()
     {
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewFind");
+        UIMgr.Instance.Show(Paths.VIEW_FIND);
     }
 
     private void ClickHero()
     {
         Debug.Log("点英雄");
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewHero");
+        UIMgr.Instance.Show(Paths.VIEW_HERO);
     }
 
     private void ClickFind()
     {
         Debug.Log("点将");
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewFind");
+        UIMgr.Instance.Show(Paths.VIEW_FIND);
     }
 
     /// <summary>
@@ -322,25 +322,25 @@ public class ViewHome : ViewBase
     private void ClickTongguan()
     {
         Debug.Log("点击通关");
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewTongguan");
+        UIMgr.Instance.Show(Paths.VIEW_TONGGUAN);
     }
 
     private void ClickLucky()
     {
         Debug.Log("点击转盘");
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewLucky");
+        UIMgr.Instance.Show(Paths.VIEW_LUCKY);
     }
 
     private void ClickHouse()
     {
         Debug.Log("ClickHouse");
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewHouse");
+        UIMgr.Instance.Show(Paths.VIEW_HOUSE);
     }
 
     private void ClickRank()
     {
         Debug.Log("点击段位");
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewRank");
+        UIMgr.Instance.Show(Paths.VIEW_RANK);
     }
 
     private void ClickLevel()
@@ -350,7 +350,7 @@ public class ViewHome : ViewBase
         {
             UserMgr.Instance.ChangeEnergy(1, false);
 
-            UIMgr.Instance.Show("Prefab/View/Normal/ViewLevel", 0, true, () =>
+            UIMgr.Instance.Show(Paths.VIEW_LEVEL, 0, true, () =>
             {
                 // GameLv + 1 is the level about to be played.
                 UMMgr.UMEvent("level_data", $"{UserMgr.Instance.GameLv+1}_enter");
@@ -370,7 +370,7 @@ public class ViewHome : ViewBase
         }
         else
         {
-            UIMgr.Instance.Show("Prefab/View/Normal/ViewAddEnergy");
+            UIMgr.Instance.Show(Paths.VIEW_ADDENERGY);
         }
     }
 
@@ -379,7 +379,7 @@ public class ViewHome : ViewBase
         // Unlocks at GameLv 10; RefreshBtnShow uses the same threshold for the lock icon.
         if (UserMgr.Instance.GameLv >= GameConst.LV_DUANAN_UNLOCK)
         {
-            UIMgr.Instance.Show("Prefab/View/Normal/ViewLevelDuanan", 0, true);
+            UIMgr.Instance.Show(Paths.VIEW_LEVEL_DUANAN, 0, true);
             var viewLevel = UIMgr.Instance.ViewParent.GetComponentInChildren<ViewLevelDuanan>();
             viewLevel.Refresh();
             UMMgr.UMEvent("duanan_data", "enter");
@@ -399,7 +399,7 @@ public class ViewHome : ViewBase
         // Unlocks at GameLv 15, matching RefreshBtnShow.
         if (UserMgr.Instance.GameLv >= GameConst.LV_GUESS_UNLOCK)
         {
-            UIMgr.Instance.Show("Prefab/View/Normal/ViewLevelGuess", 0, true, () =>
+            UIMgr.Instance.Show(Paths.VIEW_LEVEL_GUESS, 0, true, () =>
             {
                     var viewLevel = UIMgr.Instance.ViewParent.GetComponentInChildren<ViewLevelGuess>();
                     viewLevel.RefreshData();
@@ -440,7 +440,7 @@ public class ViewHome : ViewBase
         }
         RefreshGoto();
         ClearPlayerDragon();
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewRankAnim");
+        UIMgr.Instance.Show(Paths.VIEW_RANK_ANIM);
         RefreshPlayerDragon();
     }
 

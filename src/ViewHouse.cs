@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/View/Normal/ViewHouse")]
+[BindPrefabV(Paths.VIEW_HOUSE)]
 public class ViewHouse : ViewBase
 {
     #region 属性
@@ -51,7 +51,7 @@ public class ViewHouse : ViewBase
         rect.sizeDelta = new Vector2(600, (ConfigDataMgr.Instance.list_house.Count) * 100);
         for (int i = 0; i < ConfigDataMgr.Instance.list_house.Count; i++)
         {
-            GameObject go = PoolMgr.Instance.OutPool("Cell_house", content);
+            GameObject go = PoolMgr.Instance.OutPool(Paths.CELL_HOUSE_NAME, content);
             // Each cell sits in the middle of its 100-unit row: i = 0 at y 50, i = 2 at y 250.
             go.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, (i + 0.5f) * 100);
             go.GetComponent<Cell_house>().Init(i, UserMgr.Instance.GetHouse().need);

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/View/Normal/ViewIdiom")]
+[BindPrefabV(Paths.VIEW_IDIOM)]
 public class ViewIdiom : ViewBase
 {
     #region 属性
@@ -36,7 +36,7 @@ public class ViewIdiom : ViewBase
         // Closing returns to the home view only after a guess-image level end.
         if(isGuessImgEnd)
         {
-            UIMgr.Instance.Show("Prefab/View/Normal/ViewHome", 0, true);
+            UIMgr.Instance.Show(Paths.VIEW_HOME, 0, true);
         }
     }
 
@@ -139,7 +139,7 @@ public class ViewIdiom : ViewBase
     /// </summary>
     private IEnumerator CoinAnim()
     {
-        var go = PoolMgr.Instance.OutPool("NodeCoinAnimEnd", Util.Get("NodeCoinAnimEnd/img_coin").Trans);
+        var go = PoolMgr.Instance.OutPool(Paths.NODE_COIN_ANIM_END, Util.Get("NodeCoinAnimEnd/img_coin").Trans);
         AnimCount++;
         if (AnimCount == 3)
         {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/View/Normal/ViewLevel")]
+[BindPrefabV(Paths.VIEW_LEVEL)]
 public class ViewLevel : ViewBase
 {
     /// <summary>
@@ -54,7 +54,7 @@ public class ViewLevel : ViewBase
     {
         EventCenter.Broadcast(EventType.JoinPool);
         // A new level: the last one's end screen is made afresh when next shown.
-        UIMgr.Instance.DestroyView("Prefab/View/Normal/ViewEnd");
+        UIMgr.Instance.DestroyView(Paths.VIEW_END);
         dataLevel = ConfigDataMgr.Instance.GetLvData();
         queue_confirm_index.Clear();
 
@@ -71,7 +71,7 @@ public class ViewLevel : ViewBase
         list_index.Sort();
         foreach (var index in list_index)
         {
-            var go = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_word", node_cell);
+            var go = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.CELL_WORD_NAME, node_cell);
             go.transform.SetAsLastSibling();
             go.GetComponent<RectTransform>().anchoredPosition = GetCellPos(index);
             dic_cell[index] = go.GetComponent<Cell_word>();
@@ -85,7 +85,7 @@ public class ViewLevel : ViewBase
             for (int i = 0; i < 81; i++)
             {
                 if (dic_word.ContainsKey(i)) continue;
-                var go = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_word_develop", node_cell);
+                var go = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.CELL_WORD_DEV_NAME, node_cell);
                 go.GetComponent<RectTransform>().anchoredPosition = GetCellPos(i);
                 go.GetComponent<Cell_word_develop>().Init(i);
             }
@@ -101,7 +101,7 @@ public class ViewLevel : ViewBase
         Tool.SortRandom(list_order);
         for (int i = 0; i < list_order.Count; i++)
         {
-            var go = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_answer", node_answer);
+            var go = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.CELL_ANSWER_NAME, node_answer);
             go.transform.SetAsLastSibling();
             // Rows of 7, spaced 100 apart, like the picture guess mode.
             go.GetComponent<RectTransform>().anchoredPosition = new Vector2((i % 7 - 3) * 100, (-i / 7 + 1) * 100);
@@ -132,7 +132,7 @@ public class ViewLevel : ViewBase
         list_answer?.ForEach(answer => answer.isUsed = true);
         AdMgr.HideBannerAd();
         AdMgr.ShowInterAd();
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewHome", 0, true, null);
+        UIMgr.Instance.Show(Paths.VIEW_HOME, 0, true, null);
     }
 
     /// <summary>
@@ -158,7 +158,7 @@ public class ViewLevel : ViewBase
         else
         {
             UserMgr.Instance.isGuessAddTip = false;
-            UIMgr.Instance.Show("Prefab/View/Normal/ViewAddTip", 0, false, null);
+            UIMgr.Instance.Show(Paths.VIEW_ADDTIP, 0, false, null);
         }
     }
 
@@ -328,12 +328,12 @@ public class ViewLevel : ViewBase
 
     private void ShowRed()
     {
-        var nodeRedAnim = NormalSingleton<PoolMgr>.Instance.OutPool("NodeRedAnim", transform).GetComponent<NodeRedAnim>();
+        var nodeRedAnim = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.NODE_RED_ANIM, transform).GetComponent<NodeRedAnim>();
         nodeRedAnim.Play(Util.Get("NodeRedBtn").Trans, () =>
         {
             nodeRedAnim.JoinPool();
             AdMgr.HideBannerAd();
-            UIMgr.Instance.Show("Prefab/View/Normal/ViewRed", 0, false, null);
+            UIMgr.Instance.Show(Paths.VIEW_RED, 0, false, null);
         });
     }
 

@@ -5,7 +5,7 @@ using DragonBones;
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/View/Normal/ViewLevelDuanan")]
+[BindPrefabV(Paths.VIEW_LEVEL_DUANAN)]
 public class ViewLevelDuanan : ViewBase
 {
     private Text text_duananCount;
@@ -167,7 +167,7 @@ public class ViewLevelDuanan : ViewBase
                 rewardCount = Random.Range(1, 4);
                 break;
         }
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewConfirm", 0, false, null);
+        UIMgr.Instance.Show(Paths.VIEW_CONFIRM, 0, false, null);
         UIMgr.Instance.ViewParent.GetComponentInChildren<ViewConfirm>().Init(rewardType, rewardCount);
     }
 
@@ -206,7 +206,7 @@ public class ViewLevelDuanan : ViewBase
             array_cells[i].Wrong();
         }
         yield return new WaitForSeconds(0.4f);
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewDuananFalse", 1, false, null);
+        UIMgr.Instance.Show(Paths.VIEW_DUANAN_FALSE, 1, false, null);
         UIMgr.Instance.ViewParent.GetComponentInChildren<ViewDuananFalse>().Init(curData, ContinuePlay, GiveUp);
         SetMask(false);
     }
@@ -229,7 +229,7 @@ public class ViewLevelDuanan : ViewBase
     private void ClickBack()
     {
         UMMgr.UMEvent("duanan_data", "exit");
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewHome", 0, true, null);
+        UIMgr.Instance.Show(Paths.VIEW_HOME, 0, true, null);
     }
 
     private void ClickPlay()
@@ -256,7 +256,7 @@ public class ViewLevelDuanan : ViewBase
     private void ClickReward()
     {
         UMMgr.UMEvent("duanan_data", "explain");
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewDuananRewardInfo", 0, false, null);
+        UIMgr.Instance.Show(Paths.VIEW_DUANAN_REWARD_INFO, 0, false, null);
     }
     private void ClickAnswer1()
     {
@@ -347,7 +347,7 @@ public class ViewLevelDuanan : ViewBase
         UMMgr.UMEvent("duanan_data", ((GameConst.COUNT_DUANAN - DailyMgr.Instance.Count_Duanan)) + "_fail");
         isPass = true;
         MonoSingleton<AudioMgr>.Instance.PlayAudio("duanan_fail", 1, false);
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewDuananTimeOut", 0, false, null);
+        UIMgr.Instance.Show(Paths.VIEW_DUANAN_TIME_OUT, 0, false, null);
         UIMgr.Instance.ViewParent.GetComponentInChildren<ViewDuananTimeOut>().Init(rightCount, Refresh);
     }
     private void SetMask(bool state)

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/View/Normal/ViewLevelGuess")]
+[BindPrefabV(Paths.VIEW_LEVEL_GUESS)]
 public class ViewLevelGuess : ViewBase
 {
     /// <summary>
@@ -68,7 +68,7 @@ public class ViewLevelGuess : ViewBase
         list_cell_guess = new List<Cell_word_guess>();
         for (int i = 0; i < 4; i++)
         {
-            var go = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_word_guess", Util.Get($"node_question/{ i}").Trans);
+            var go = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.CELL_WORD_GUESS_NAME, Util.Get($"node_question/{ i}").Trans);
             list_cell_guess.Add(go.GetComponent<Cell_word_guess>());
         }
     }
@@ -77,7 +77,7 @@ public class ViewLevelGuess : ViewBase
     {
         for (int i = 0; i < dataGuess.question.Length; i++)
         {
-            var go = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_answer_guess", node_answer);
+            var go = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.CELL_ANSWER_GUESS_NAME, node_answer);
             // Lays the choices out in rows of 7, spaced 100 apart. i=0 goes to (-300,100), i=6 to
             // (300,100), i=7 to (-300,0) and i=14 to (-300,-100).
             go.GetComponent<RectTransform>().anchoredPosition = new Vector2((i % 7-3) * 100, (-i / 7 + 1) * 100);
@@ -107,7 +107,7 @@ public class ViewLevelGuess : ViewBase
         SetMask(false);
         ChangeTempCoinCount();
         ChangeTipCount();
-        Util.Get("node_question/img_icon").SetSprite(LoadMgr.Instance.LoadImage("UI/Lv/" + dataGuess.id), false);
+        Util.Get("node_question/img_icon").SetSprite(LoadMgr.Instance.LoadImage(Paths.UI_GUESS_LV + dataGuess.id), false);
         Util.Get("text_lv").Text.text = $"第{UserMgr.Instance.GuessLv + 1}关";
         if (UserMgr.Instance.isBannerHide)
         {
@@ -126,7 +126,7 @@ public class ViewLevelGuess : ViewBase
         AdMgr.ShowInterAd();
         UMMgr.UMEvent("caitu_data", "exit");
         UMMgr.UMEvent("caitu_data", UserMgr.Instance.GuessLv + "_leave");
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewHome", 0, true, null);
+        UIMgr.Instance.Show(Paths.VIEW_HOME, 0, true, null);
     }
 
     private void ClickTips()
@@ -162,7 +162,7 @@ public class ViewLevelGuess : ViewBase
         {
             UMMgr.UMEvent("caitu_tip_data", (UserMgr.Instance.GuessLv + 1) + "_open");
             UserMgr.Instance.isGuessAddTip = true;
-            UIMgr.Instance.Show("Prefab/View/Normal/ViewAddTip", 0, false, null);
+            UIMgr.Instance.Show(Paths.VIEW_ADDTIP, 0, false, null);
         }
     }
 
@@ -306,7 +306,7 @@ public class ViewLevelGuess : ViewBase
         EventCenter.Broadcast(EventType.JoinPool);
         UserMgr.Instance.redEndState = 2;
         AdMgr.HideBannerAd();
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewRed", 0, false, null);
+        UIMgr.Instance.Show(Paths.VIEW_RED, 0, false, null);
     }
 
     private bool isPlayingAnim;

@@ -2,7 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/View/Normal/ViewLucky")]
+[BindPrefabV(Paths.VIEW_LUCKY)]
 public class ViewLucky : ViewBase
 {
     public Text text_count;
@@ -86,39 +86,39 @@ public class ViewLucky : ViewBase
             {
                 case 0:
                     UserMgr.Instance.LuckyRed = 46;
-                    UIMgr.Instance.Show("Prefab/View/Normal/ViewRed", 0, false, null);
+                    UIMgr.Instance.Show(Paths.VIEW_RED, 0, false, null);
                     break;
                 case 1:
-                    UIMgr.Instance.Show("Prefab/View/Normal/ViewLuckyConfirm",2,false,()=> {
+                    UIMgr.Instance.Show(Paths.VIEW_LUCKY_CONFIRM,2,false,()=> {
                         UIMgr.Instance.ViewParent.GetComponentInChildren<ViewLuckyConfirm>().Init(0, 100);
                     });
                     break;
                 case 2:
-                    UIMgr.Instance.Show("Prefab/View/Normal/ViewLuckyConfirm", 2, false, () => {
+                    UIMgr.Instance.Show(Paths.VIEW_LUCKY_CONFIRM, 2, false, () => {
                         UIMgr.Instance.ViewParent.GetComponentInChildren<ViewLuckyConfirm>().Init(1, 1);
                     });
                     break;
                 case 3:
                     UserMgr.Instance.LuckyRed = 104;
-                    UIMgr.Instance.Show("Prefab/View/Normal/ViewRed", 0, false, null);
+                    UIMgr.Instance.Show(Paths.VIEW_RED, 0, false, null);
                     break;
                 case 4:
-                    UIMgr.Instance.Show("Prefab/View/Normal/ViewLuckyConfirm", 2, false, () => {
+                    UIMgr.Instance.Show(Paths.VIEW_LUCKY_CONFIRM, 2, false, () => {
                         UIMgr.Instance.ViewParent.GetComponentInChildren<ViewLuckyConfirm>().Init(0, 300);
                     });
                     break;
                 case 5:
-                    UIMgr.Instance.Show("Prefab/View/Normal/ViewLuckyConfirm", 2, false, () => {
+                    UIMgr.Instance.Show(Paths.VIEW_LUCKY_CONFIRM, 2, false, () => {
                         UIMgr.Instance.ViewParent.GetComponentInChildren<ViewLuckyConfirm>().Init(1, 3);
                     });
                     break;
                 case 6:
-                    UIMgr.Instance.Show("Prefab/View/Normal/ViewLuckyConfirm", 2, false, () => {
+                    UIMgr.Instance.Show(Paths.VIEW_LUCKY_CONFIRM, 2, false, () => {
                         UIMgr.Instance.ViewParent.GetComponentInChildren<ViewLuckyConfirm>().Init(0, 500);
                     });
                     break;
                 case 7:
-                    UIMgr.Instance.Show("Prefab/View/Normal/ViewLuckyConfirm", 2, false, () => {
+                    UIMgr.Instance.Show(Paths.VIEW_LUCKY_CONFIRM, 2, false, () => {
                         UIMgr.Instance.ViewParent.GetComponentInChildren<ViewLuckyConfirm>().Init(1, 5);
                     });
                     break;

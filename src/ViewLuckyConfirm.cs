@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/View/Normal/ViewLuckyConfirm")]
+[BindPrefabV(Paths.VIEW_LUCKY_CONFIRM)]
 public class ViewLuckyConfirm : ViewBase
 {
     public override void InitUI()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/View/Normal/ViewRank")]
+[BindPrefabV(Paths.VIEW_RANK)]
 public class ViewRank : ViewBase
 {
     private Transform content;
@@ -45,7 +45,7 @@ public class ViewRank : ViewBase
         content.GetComponent<RectTransform>().sizeDelta = new Vector2(600, ConfigDataMgr.Instance.list_rank.Count * 100);
         for (int i = 0; i < ConfigDataMgr.Instance.list_rank.Count; i++)
         {
-            var go = NormalSingleton<PoolMgr>.Instance.OutPool("Cell_rank", content);
+            var go = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.CELL_RANK_NAME, content);
             go.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, (i + 0.5f)* 100);
             Debug.Log(UserMgr.Instance.GetRank().need+"---");
             go.GetComponent<Cell_rank>().Init(i, UserMgr.Instance.GetRank().need);

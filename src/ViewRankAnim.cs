@@ -6,7 +6,7 @@ using UnityEngine;
 /// Clears isCanClose on every Enable, so a close scheduled during an earlier showing cannot close
 /// this one before its own sequence sets the flag again.
 /// </summary>
-[BindPrefabV("Prefab/View/Normal/ViewRankAnim")]
+[BindPrefabV(Paths.VIEW_RANK_ANIM)]
 public class ViewRankAnim : ViewBase
 {
     UnityEngine.Transform node;
@@ -36,7 +36,7 @@ public class ViewRankAnim : ViewBase
             GameObject.Destroy(node.GetChild(0).gameObject);
         }
         // The rank's index picks the model prefab, which sits 120 units below the node's origin.
-        NormalSingleton<LoadMgr>.Instance.LoadPrefab(string.Format("Prefab/Dragon/Player/{0}", dataEvent.index), node, new Vector3(0, -120));
+        NormalSingleton<LoadMgr>.Instance.LoadPrefab(Paths.PLAYER_DRAGON_FOLDER + dataEvent.index, node, new Vector3(0, -120));
         
 
 

@@ -2,7 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/View/Normal/ViewRed")]
+[BindPrefabV(Paths.VIEW_RED)]
 public class ViewRed : ViewBase
 {
     Transform node_sealed;
@@ -232,7 +232,7 @@ public class ViewRed : ViewBase
         }
         // Cleared so the same LuckyRed is neither shown nor credited again on the next Enable.
         NormalSingleton<UserMgr>.Instance.LuckyRed = 0;
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewWallet", 0, true);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_WALLET, 0, true);
         AdMgr.CleanNative();
     }
     bool isNewVisitorRed;
@@ -288,10 +288,10 @@ public class ViewRed : ViewBase
         switch (NormalSingleton<UserMgr>.Instance.redEndState)
         {
             case 1:
-                NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewEnd", 0, true);
+                NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_END, 0, true);
                 break;
             case 2:
-                NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewEndGuess", 0, true);
+                NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_END_GUESS, 0, true);
                 break;
             case 3:
                 // Expects a ViewLevelDuanan already open under the view parent.

@@ -1,7 +1,7 @@
 /// <summary>
 /// Only sets its fixed texts and wires the close button.
 /// </summary>
-[BindPrefabV("Prefab/View/Normal/ViewTiXianJiLu")]
+[BindPrefabV(Paths.VIEW_TIXIANJILU)]
 public class ViewTiXianJiLu : ViewBase
 {
     public override void InitUI()

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[BindPrefabV("Prefab/View/Normal/ViewTongguan")]
+[BindPrefabV(Paths.VIEW_TONGGUAN)]
 public class ViewTongguan : ViewBase
 {
     public override void InitUI()

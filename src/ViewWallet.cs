@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-[BindPrefabV("Prefab/View/Normal/ViewWallet")]
+[BindPrefabV(Paths.VIEW_WALLET)]
 public class ViewWallet : ViewBase
 {
     Text text_red;
@@ -58,10 +58,10 @@ public class ViewWallet : ViewBase
         switch (NormalSingleton<UserMgr>.Instance.redEndState)
         {
             case 1:
-                NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewEnd",0,true);
+                NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_END,0,true);
                 break;
             case 2:
-                NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewEndGuess", 0, true);
+                NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_END_GUESS, 0, true);
                 break;
             case 3:
                 NormalSingleton<UIMgr>.Instance.ViewParent.GetComponentInChildren<ViewLevelDuanan>().Reward();
@@ -74,7 +74,7 @@ public class ViewWallet : ViewBase
 
     void ClickTiXianJiLu()
     {
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewTiXianJiLu", 0, false);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_TIXIANJILU, 0, false);
     }
 
     void ClickTiXian()
