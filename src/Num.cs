@@ -79,8 +79,8 @@ public class Num
         }
         else
         {
-            result.value = NumExpand.Reduce(num1.value, num2.value);
-            if (num1.isP ? NumExpand.Compare(num1.value, num2.value) : NumExpand.Compare1(num1.value, num2.value))
+            result.value = NumExpand.Subtract(num1.value, num2.value);
+            if (num1.isP ? NumExpand.Compare(num1.value, num2.value) : NumExpand.CompareGreater(num1.value, num2.value))
             {
                 result.isP = num1.isP;
             }
@@ -97,15 +97,15 @@ public class Num
     {
         Num result = new Num();
 
-        // num2 is treated as a non-negative magnitude. For example, -3 + "8": Reduce gives 5 and
+        // num2 is treated as a non-negative magnitude. For example, -3 + "8": Subtract gives 5 and
         // the result is positive.
-        if (num1.isP ? NumExpand.Compare(num1.value, num2) : NumExpand.Compare1(num1.value, num2))
+        if (num1.isP ? NumExpand.Compare(num1.value, num2) : NumExpand.CompareGreater(num1.value, num2))
         {
             result.isP = num1.isP;
             if (num1.isP)
                 result.value = NumExpand.Add(num1.value, num2);
             else
-                result.value = NumExpand.Reduce(num1.value, num2);
+                result.value = NumExpand.Subtract(num1.value, num2);
         }
         else
         {
@@ -113,7 +113,7 @@ public class Num
             if (num1.isP)
                 result.value = NumExpand.Add(num2, num1.value);
             else
-                result.value = NumExpand.Reduce(num2, num1.value);
+                result.value = NumExpand.Subtract(num2, num1.value);
         }
         return result;
     }
@@ -128,7 +128,7 @@ public class Num
         {
             if (num1.isP)
             {
-                result.value = NumExpand.Reduce(num1.value, num2);
+                result.value = NumExpand.Subtract(num1.value, num2);
                 result.isP = true;
             }
             else
@@ -141,7 +141,7 @@ public class Num
         {
             result.isP = false;
             if (num1.isP)
-                result.value = NumExpand.Reduce(num1.value, num2);
+                result.value = NumExpand.Subtract(num1.value, num2);
             else
                 result.value = NumExpand.Add(num1.value, num2);
         }
@@ -156,9 +156,9 @@ public class Num
         // example, 3 - 8 = -5. Different signs: add the magnitudes and keep num1's sign.
         if (num1.isP == num2.isP)
         {
-            result.value = NumExpand.Reduce(num1.value, num2.value);
+            result.value = NumExpand.Subtract(num1.value, num2.value);
 
-            if (num1.isP ? NumExpand.Compare(num1.value, num2.value) : NumExpand.Compare1(num1.value, num2.value))
+            if (num1.isP ? NumExpand.Compare(num1.value, num2.value) : NumExpand.CompareGreater(num1.value, num2.value))
             {
                 result.isP = num1.isP;
             }
@@ -212,7 +212,7 @@ public class Num
     public static float operator /(Num num1, Num num2)
     {
         // Approximate ratio of the magnitudes. Signs are ignored.
-        return NumExpand.Divid1(num1.value, num2.value);
+        return NumExpand.DivideToFloat(num1.value, num2.value);
     }
 
     public static Num operator /(Num num1, string num2)
@@ -220,7 +220,7 @@ public class Num
         Num result = new Num();
 
         // value then holds float text, such as "0.5", rather than a whole number.
-        result.value = NumExpand.Divid1(num1.value, num2).ToString();
+        result.value = NumExpand.DivideToFloat(num1.value, num2).ToString();
         result.isP = num1.isP;
 
         return result;
@@ -237,11 +237,11 @@ public class Num
         {
             if (num1.isP)
             {
-                return NumExpand.Compare1(num1.value, num2.value);
+                return NumExpand.CompareGreater(num1.value, num2.value);
             }
             else
             {
-                return NumExpand.Compare1(num2.value, num1.value);
+                return NumExpand.CompareGreater(num2.value, num1.value);
             }
         }
     }
@@ -255,7 +255,7 @@ public class Num
         }
         else
         {
-            return NumExpand.Compare1(num1.value, num2);
+            return NumExpand.CompareGreater(num1.value, num2);
         }
     }
 
@@ -275,11 +275,11 @@ public class Num
         {
             if (num1.isP)
             {
-                return NumExpand.Compare1(num1.value, Mathf.Abs(num2).ToString());
+                return NumExpand.CompareGreater(num1.value, Mathf.Abs(num2).ToString());
             }
             else
             {
-                return NumExpand.Compare1(Mathf.Abs(num2).ToString(), num1.value);
+                return NumExpand.CompareGreater(Mathf.Abs(num2).ToString(), num1.value);
 
             }
         }
@@ -295,11 +295,11 @@ public class Num
         {
             if (num1.isP)
             {
-                return NumExpand.Compare1(num2.value, num1.value);
+                return NumExpand.CompareGreater(num2.value, num1.value);
             }
             else
             {
-                return NumExpand.Compare1(num1.value, num2.value);
+                return NumExpand.CompareGreater(num1.value, num2.value);
 
             }
         }
@@ -313,7 +313,7 @@ public class Num
         }
         else
         {
-            return NumExpand.Compare1(num2, num1.value);
+            return NumExpand.CompareGreater(num2, num1.value);
         }
     }
 
@@ -331,11 +331,11 @@ public class Num
         {
             if (num1.isP)
             {
-                return NumExpand.Compare1(Mathf.Abs(num2).ToString(), num1.value);
+                return NumExpand.CompareGreater(Mathf.Abs(num2).ToString(), num1.value);
             }
             else
             {
-                return NumExpand.Compare1(num1.value, Mathf.Abs(num2).ToString());
+                return NumExpand.CompareGreater(num1.value, Mathf.Abs(num2).ToString());
 
             }
         }
@@ -351,7 +351,7 @@ public class Num
         {
             if (num1.isP)
             {
-                // Compare means ≥ on magnitudes, whereas Compare1 is strict.
+                // Compare means ≥ on magnitudes, whereas CompareGreater is strict.
                 return NumExpand.Compare(num1.value, num2.value);
             }
             else

@@ -74,7 +74,7 @@ public static class NumExpand
     /// <param name="num1"></param>
     /// <param name="num2"></param>
     /// <returns></returns>
-    public static string Reduce(this string num1, string num2)
+    public static string Subtract(this string num1, string num2)
     {
         // The larger operand always goes first, so the result is |a - b| and the caller decides
         // the sign.
@@ -171,7 +171,7 @@ public static class NumExpand
     public static bool Compare(this string strNum1, string strNum2)
     {
         // Length decides first, which is only valid without leading zeros. Equal strings return
-        // true, so this is ≥. Compare1 below is strict >.
+        // true, so this is ≥. CompareGreater below is strict >.
         if (strNum1.Length > strNum2.Length)
         {
             return true;
@@ -193,7 +193,7 @@ public static class NumExpand
         }
     }
 
-    public static bool Compare1(this string strNum1, string strNum2)
+    public static bool CompareGreater(this string strNum1, string strNum2)
     {
         if (strNum1.Length > strNum2.Length)
         {
@@ -292,7 +292,7 @@ public static class NumExpand
         return removeFrontZero(strNum1.Substring(0, strNum1.Length - power));
     }
 
-    public static float Divid1(this string strNum1, string strNum2)
+    public static float DivideToFloat(this string strNum1, string strNum2)
     {
         // A divisor of "0" also yields 0 rather than failing.
         if (strNum1 == "0" || strNum2 == "0")
