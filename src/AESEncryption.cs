@@ -33,23 +33,23 @@ public class AESEncryption
 
         byte[] byteArray = Encoding.UTF8.GetBytes(plainText);
 
-        int m = (byteArray.Length + 1) % 16;
+        int remainder = (byteArray.Length + 1) % 16;
 
-        int a = 0;
+        int padLength = 0;
 
-        if (m != 0)
+        if (remainder != 0)
 
         {
 
-            a = 16 - m;
+            padLength = 16 - remainder;
 
         }
 
-        byte[] inputByteArray = new byte[byteArray.Length + 1 + a];
+        byte[] inputByteArray = new byte[byteArray.Length + 1 + padLength];
 
         System.Buffer.BlockCopy(byteArray, 0, inputByteArray, 0, byteArray.Length);
 
-        inputByteArray[inputByteArray.Length - 1] = Convert.ToByte(a);
+        inputByteArray[inputByteArray.Length - 1] = Convert.ToByte(padLength);
 
 
 
@@ -113,25 +113,25 @@ public class AESEncryption
 
         sa.Padding = PaddingMode.PKCS7;
 
-        int m = (inputByteArray.Length + 1) % 16;
+        int remainder = (inputByteArray.Length + 1) % 16;
 
 
 
-        int a = 0;
+        int padLength = 0;
 
-        if (m != 0)
+        if (remainder != 0)
 
         {
 
-            a = 16 - m;
+            padLength = 16 - remainder;
 
         }
 
-        byte[] inputByteArray1 = new byte[inputByteArray.Length + 1 + a];
+        byte[] paddedByteArray = new byte[inputByteArray.Length + 1 + padLength];
 
-        System.Buffer.BlockCopy(inputByteArray, 0, inputByteArray1, 0, inputByteArray.Length);
+        System.Buffer.BlockCopy(inputByteArray, 0, paddedByteArray, 0, inputByteArray.Length);
 
-        inputByteArray1[inputByteArray1.Length - 1] = Convert.ToByte(a);
+        paddedByteArray[paddedByteArray.Length - 1] = Convert.ToByte(padLength);
 
 
 
@@ -145,7 +145,7 @@ public class AESEncryption
 
         CryptoStream cs = new CryptoStream(ms, sa.CreateEncryptor(), CryptoStreamMode.Write);
 
-        cs.Write(inputByteArray1, 0, inputByteArray1.Length);
+        cs.Write(paddedByteArray, 0, paddedByteArray.Length);
 
         cs.FlushFinalBlock();
 
@@ -207,9 +207,9 @@ public class AESEncryption
 
         }
 
-        int j = count > 0 ? Convert.ToInt32(inputByteArray[count - 1]) : 0;
+        int padLength = count > 0 ? Convert.ToInt32(inputByteArray[count - 1]) : 0;
 
-        var plainText = new byte[Math.Max(count - 1 - j, 0)];
+        var plainText = new byte[Math.Max(count - 1 - padLength, 0)];
 
         System.Buffer.BlockCopy(inputByteArray, 0, plainText, 0, plainText.Length);
 
